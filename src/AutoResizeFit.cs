@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public class AutoResizeFit : MonoBehaviour
+{
+	private float	fOrginalSizeX;
+	private float	fOrginalSizeY;
+
+	public float	BaseSizeX = 960.0f;
+	public float	BaseSizeY = 640.0f;
+	
+	private void Awake()
+	{
+		// Scales are computed once from the Awake-time scale; there is no resize afterwards.
+		fOrginalSizeX = transform.localScale.x;
+		fOrginalSizeY = transform.localScale.y;
+		
+		ResizeScale();	
+	}
+	
+	private void ResizeScale()
+	{
+		float fMyScaleRatio;
+		fMyScaleRatio = ((float)Screen.width*1f) / ((float)Screen.height*1f);
+		
+		// Narrower screens stretch y to origX / ratio; wider ones stretch x to origY × ratio.
+		// Scale (1, 1) becomes y 0.75 at 4:3 and x ≈ 1.78 at 16:9.
+		if(fMyScaleRatio < (BaseSizeX / BaseSizeY))
+		{
+			transform.localScale = new Vector3(fOrginalSizeX, (fOrginalSizeX / fMyScaleRatio), transform.localScale.z);
+		}
+		else
+		{
+			transform.localScale = new Vector3((fOrginalSizeY * fMyScaleRatio), fOrginalSizeY, transform.localScale.z);
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Explicit values 0 to 2, with eRESULT the last step.
+/// </summary>
+public enum EGameStep : int
+{
+  eSTART = 0,
+  ePLAYGAME = 1,
+  eRESULT = 2
+}

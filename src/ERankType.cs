@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Implicit values 0 to 3, with eDefault 0 as the initial value.
+/// </summary>
+public enum ERankType:int
+{
+  eDefault,
+  eLoad,
+  eDidRank,
+  eFiailedRank,
+}
