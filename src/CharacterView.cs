@@ -1,4 +1,5 @@
 using UnityEngine;
+using CC = c;
 
 public class CharacterView : MonoBehaviour 
 {

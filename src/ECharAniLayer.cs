@@ -10,4 +10,6 @@ public enum ECharAniLayer : int
 	BREATH		= 2,
 	SIGN		= 3,
 	TOP			= 4,
+	HEAD_AXIS_ROTATE	= LOOKAT,
+	INTERACT	= SIGN,
 }

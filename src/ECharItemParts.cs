@@ -28,4 +28,7 @@ public enum ECharItemParts : int
 	EARRING = 18,
 	EXTERNAL = 19,	//외부 아이템 : TPose 왜곡	
 	LENGTH,
+	SIZE = LENGTH,
+	MultiMAX = EXTERNAL,	//외부 아이템 제외
+	BODY = FACE,	//뼈대를 가진 파츠
 }

@@ -14,4 +14,5 @@ public enum EEffectPositionType : int
 		YOU_FOLLOW,
 		CENTER_FOLLOW,
 		BOTH_FOLLOW,
+		NONE = -1,
 }

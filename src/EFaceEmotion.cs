@@ -15,5 +15,5 @@ public enum EFaceEmotion : int
 	SMILEFIX = 6,	//웃기 고정	
 	ANGRYFIX = 7,	//화난상태 고정
 	SLEEPFIX = 8,	//졸기
-	
+	NONE = IGNORE,	//기본값 : 변경안함
 }

@@ -7,5 +7,7 @@ public enum EGameStep : int
 {
   eSTART = 0,
   ePLAYGAME = 1,
-  eRESULT = 2
+  eRESULT = 2,
+  eWAIT = 3,
+  eREADY = 4
 }

@@ -9,4 +9,5 @@ public enum  EProductDistributionType : int
 	SALE = 1,
 	GIFT = 2,
 	EVENT = 3,
+	NONE = -1,
 }

@@ -10,4 +10,6 @@ public enum ERankType:int
   eLoad,
   eDidRank,
   eFiailedRank,
+  eRank,
+  eTotalRank,
 }

@@ -2,38 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum EPopupManagerSkinType
-{
-    NORMAL,
-    WARNING,
-    BEAUTIFUL,
-}
-
-/// <summary>
-/// The order matters: PickItem uses (int)eStyle as the index into each skin's panel array, so every
-/// array needs its six panels in this order.
-/// </summary>
-public enum EPopupManagerStyle
-{
-    STYLE1_TITLE_MESSAGE,		// 타이틀,메시지
-    STYLE2_TITLE_MESSAGE_BUTTON,		// 타이틀,메시지,버튼
-    STYLE3_TITLE_MESSAGE_BUTTON_BUTTON,		// 타이틀,메시지,버튼,버튼
-    STYLE4_TITLE_MESSAGE_IMAGE,		// 타이틀,메시지,이미지
-    STYLE5_TITLE_MESSAGE_IMAGE_BUTTON,		// 타이틀,메시지,이미지,버튼
-    STYLE6_TITLE_MESSAGE_IMAGE_BUTTON_BUTTON,		// 타이틀,메시지,이미지,버튼,버튼
-}
-
-/// <summary>
-/// Passed to ButtonFunction to say how a dialog was closed; only the two button values carry a
-/// message to send.
-/// </summary>
-public enum EPopupManagerClosed
-{
-    NO_BUTTON_PRESSED,
-    FIRST_BUTTON_PRESSED,
-    SECOND_BUTTON_PRESSED,
-}
-
 public class PopupManager : MonoBehaviour
 {
 

@@ -996,7 +996,7 @@ public class SceneManager : MonoBehaviour
 		{
 			string strPPids = string.Empty;
 			bool bSendMsg = true;
-			string strWorld = INI.World;
+			string strWorld = INI.World.ToString();
 			if ( InfoFriendsList.GetInstance.g_arrFriendsList.Count == 0 )
 			{
 				InfoPlayer.g_bPHPFriendPlayList = true;
