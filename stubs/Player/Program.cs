@@ -16,8 +16,8 @@ public static class Program
 
 	public static int Main(string[] p_args)
 	{
-		string scene = p_args.FirstOrDefault(a => !a.StartsWith("--")) ?? "1.MenuScene";
 		int at = Array.IndexOf(p_args, "--data");
+		string scene = p_args.Where((a, i) => !a.StartsWith("--") && i != at + 1).FirstOrDefault() ?? "1.MenuScene";
 		string data = at >= 0 && at + 1 < p_args.Length ? p_args[at + 1] : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "game-player");
 		StandInServer server = null;
 		if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("http_proxy")))

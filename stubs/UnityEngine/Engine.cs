@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 
 namespace UnityEngine
 {
@@ -46,6 +47,8 @@ namespace UnityEngine
 		/// <summary>Starts the player on a scene ("1.MenuScene") or on a component named by its class (a test harness).</summary>
 		public static void Boot(string p_sceneOrComponent, string p_dataPath)
 		{
+			// The game's scripts, as the player loads its script assembly.
+			AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly).LoadFromAssemblyName(new AssemblyName("Game"));
 			Application.s_PersistentDataPath = p_dataPath;
 			Directory.CreateDirectory(p_dataPath);
 			Type component = p_sceneOrComponent.Contains(".") ? null : FindType(p_sceneOrComponent);
@@ -256,7 +259,7 @@ namespace UnityEngine
 			{
 				return found;
 			}
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly a in AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly).Assemblies)
 			{
 				found = a.GetType(p_name) ?? a.GetType("UnityEngine." + p_name);
 				if (found != null)
