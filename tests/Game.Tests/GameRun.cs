@@ -31,11 +31,17 @@ public sealed class GameRun : IDisposable
 	public readonly StandInServer Server;
 	public readonly string Data;
 
-	public GameRun(string p_scene = "1.MenuScene", string p_data = null)
+	readonly bool m_OwnsData;
+
+	/// <summary>Starts the scene (or component); the member's state may be set first; a data folder given is kept.</summary>
+	public GameRun(string p_scene = "1.MenuScene", Action<MemberState> p_member = null, string p_data = null)
 	{
+		m_OwnsData = p_data == null;
 		Data = p_data ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Server = StandInServer.Start(Path.Combine(Data, "server"));
+		p_member?.Invoke(Server.Member);
 		Environment.SetEnvironmentVariable("http_proxy", Server.ProxyUrl);
+		m_Context.LoadFromAssemblyName(new AssemblyName("UnityEngine"));
 		m_Player = m_Context.LoadFromAssemblyName(new AssemblyName("Player"));
 		Type engine = Type("UnityEngine.Engine");
 		engine.GetField("Log").SetValue(null, TextWriter.Synchronized(m_Log));
@@ -61,6 +67,15 @@ public sealed class GameRun : IDisposable
 	}
 
 	public string Log { get { return m_Log.ToString(); } }
+
+	/// <summary>The scene loaded last.</summary>
+	public string Scene { get { return (string)Get("UnityEngine.Application", "loadedLevelName"); } }
+
+	/// <summary>Whether an object of that name is active now.</summary>
+	public bool Shows(string p_name)
+	{
+		return Run("show").Split('\n').Any(l => l.Trim() == p_name || l.Trim().StartsWith(p_name + " \""));
+	}
 
 	/// <summary>A static field or property of the game (or a stand-in), as the running game holds it.</summary>
 	public object Get(string p_type, string p_member)
@@ -94,12 +109,9 @@ public sealed class GameRun : IDisposable
 	{
 		Server.Dispose();
 		m_Context.Unload();
-		try
+		if (m_OwnsData)
 		{
 			Directory.Delete(Data, true);
-		}
-		catch (IOException)
-		{
 		}
 	}
 }
