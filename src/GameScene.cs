@@ -135,6 +135,7 @@ public class GameScene : MonoBehaviour {
         fAutoPerfectTime = ClassGameBalance.fDefaultAutoPerfectTime;
 
         IntegrateClass.bFeverMode = false;
+        IntegrateClass.bAutoPlay = false;
 
 		nComboState = 0;
 
@@ -1020,7 +1021,7 @@ public class GameScene : MonoBehaviour {
 		{
 			if (fRatio * 100.0f < ClassGameBalance.Grade[(int)IntegrateClass.nDifficulty,i])
 			{
-				gradeIndex = i - 1;
+				gradeIndex = Mathf.Max(i - 1, 0);
 				break;
 			}
 		}		

@@ -222,6 +222,7 @@ public class Main_Game : MonoBehaviour
 		Invoke("DelayPlaySound", 5);
 		CGame.objGamePlay.PlaySoundGameStart();
 
+		CGame.objGameScene.SetGameState(EGameStep.eREADY);
 		IntegrateClass.nPreviewTime = 0;
 	}
 

@@ -135,8 +135,7 @@ public class AniEvent : MonoBehaviour
 
 
 	/// <summary>
-	/// Row 1 starts with the event count. Event rows start at index 3, one per event. A row with an
-	/// empty first field does not advance the counter, so every later iteration reads it again.
+	/// Row 1 starts with the event count. Event rows start at index 3, one per event.
 	/// </summary>
 	void CreateAniEventListbyMusic()
 	{
@@ -186,7 +185,11 @@ public class AniEvent : MonoBehaviour
 			str = strData.Split(',');
 
 			if(str[0] == string.Empty)
+			{
+				iStrCounter++;
+				i--;
 				continue;
+			}
 			
 			eventdata = new CAniEventData();
 			eventdata.iIndex = Convert.ToInt32(str[0]);
@@ -524,7 +527,11 @@ public class CamEvent : MonoBehaviour
 			str = strEventTable.Split(',');
 
 			if(str[0] == string.Empty)
+			{
+				iStrCounter++;
+				i--;
 				continue;
+			}
 
 			eventdata = new CCamEventData();
 			eventdata.iIndex = Convert.ToInt32(str[0]);

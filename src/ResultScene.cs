@@ -190,7 +190,7 @@ public class ResultScene : MonoBehaviour
 
         switch (IntegrateClass.iGrade)
         {
-            case 0: case 5: case 15: case 20:
+            case 0: case 5: case 10: case 15: case 20:
                 Grade_F.active = true;
                 CMain.c_CharacterManager.myCharacter.comp.Play_SpecialAni(((int)ENUM_Ani.ANI_LOSE).ToString(), 0.3f, false);
                 break;

@@ -155,6 +155,7 @@ public class ResultScene_EventReceiver : MonoBehaviour {
 		{
 			case 0:
 			case 5:
+			case 10:
 			case 15:
 			case 20:
 				sGradeName = "Grade F";

@@ -94,12 +94,19 @@ public static class Program
 
 	static GameObject Find(string p_name)
 	{
-		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == p_name);
+		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().LastOrDefault(t => Named(t, p_name))?.gameObject;
 		if (go == null)
 		{
 			Engine.Log.WriteLine("[player] no active object " + p_name);
 		}
 		return go;
+	}
+
+	/// <summary>"A/B" names the object B whose parent is A (one of many objects named B, as a note's "note3/BaseNote").</summary>
+	static bool Named(Transform p_t, string p_path)
+	{
+		int slash = p_path.LastIndexOf('/');
+		return p_t != null && p_t.name == p_path.Substring(slash + 1) && (slash < 0 || Named(p_t.parent, p_path.Substring(0, slash)));
 	}
 
 	/// <summary>A scene button not there yet is made under the scene root with that scene's event receiver.</summary>

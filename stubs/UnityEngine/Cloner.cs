@@ -120,12 +120,31 @@ namespace UnityEngine
 				}
 				return copy;
 			}
-			return p_value;
+			return Serialized(p_value);
 		}
 
 		static object CopyItem(object p_item)
 		{
-			return p_item is AnimationState s ? new AnimationState { clip = s.clip, name = s.name, speed = s.speed, weight = s.weight, layer = s.layer, wrapMode = s.wrapMode, blendMode = s.blendMode } : p_item;
+			return p_item is AnimationState s ? new AnimationState { clip = s.clip, name = s.name, speed = s.speed, weight = s.weight, layer = s.layer, wrapMode = s.wrapMode, blendMode = s.blendMode } : Serialized(p_item);
+		}
+
+		/// <summary>A [Serializable] class of the project is serialized by value: the copy gets its own instance.</summary>
+		static object Serialized(object p_value)
+		{
+			Type t = p_value?.GetType();
+			if (t == null || !t.IsClass || !t.IsSerializable || t.Assembly == typeof(object).Assembly || p_value is Object)
+			{
+				return p_value;
+			}
+			object copy = Activator.CreateInstance(t, true);
+			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				if (!f.IsNotSerialized && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null))
+				{
+					f.SetValue(copy, Copy(f.GetValue(p_value)));
+				}
+			}
+			return copy;
 		}
 
 		static void Remap(Component p_c, Dictionary<Object, Object> p_map)
