@@ -52,12 +52,13 @@ public static class Program
 			}
 			return;
 		case "click":
-			if (Find(arg) == null && GUI.Shown.Contains(arg))
+			GameObject go = Find(arg);
+			if (go == null && GUI.Shown.Contains(arg))
 			{
 				GUI.Click(arg);
 				break;
 			}
-			GameObject go = Find(arg) ?? MakeButton(arg);
+			go = go ?? MakeButton(arg);
 			if (go != null)
 			{
 				Press(go);
@@ -66,14 +67,15 @@ public static class Program
 			}
 			break;
 		case "press":
-			Press(Find(arg));
+			Press(Find(arg) ?? MakeButton(arg));
 			break;
 		case "release":
-			Release(Find(arg));
+			Release(Find(arg) ?? MakeButton(arg));
 			break;
 		case "drag":
 			string[] parts = arg.Split(' ');
-			Drag(Find(string.Join(" ", parts.Take(parts.Length - 2))), float.Parse(parts[parts.Length - 2], CultureInfo.InvariantCulture), float.Parse(parts[parts.Length - 1], CultureInfo.InvariantCulture));
+			string dragged = string.Join(" ", parts.Take(parts.Length - 2));
+			Drag(Find(dragged) ?? MakeButton(dragged), float.Parse(parts[parts.Length - 2], CultureInfo.InvariantCulture), float.Parse(parts[parts.Length - 1], CultureInfo.InvariantCulture));
 			break;
 		case "key":
 			Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg));
@@ -94,12 +96,7 @@ public static class Program
 
 	static GameObject Find(string p_name)
 	{
-		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == p_name);
-		if (go == null)
-		{
-			Engine.Log.WriteLine("[player] no active object " + p_name);
-		}
-		return go;
+		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).LastOrDefault(g => g.name == p_name);
 	}
 
 	/// <summary>A scene button not there yet is made under the scene root with that scene's event receiver.</summary>
@@ -109,12 +106,14 @@ public static class Program
 		Type receiver = root != null ? Engine.FindType(root.name + "_EventReceiver") : null;
 		if (receiver == null)
 		{
+			Engine.Log.WriteLine("[player] no active object " + p_name);
 			return null;
 		}
 		GameObject go = new GameObject(p_name);
 		go.transform.parent = root.transform;
 		go.AddComponent(receiver);
 		Engine.Log.WriteLine("[player] made " + p_name + " with " + receiver.Name);
+		Engine.Frame();
 		return go;
 	}
 

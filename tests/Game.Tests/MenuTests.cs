@@ -1,0 +1,46 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+/// <summary>The main menu's buttons and the option scene.</summary>
+public class MenuTests
+{
+	static GameRun AtMenu(string p_data = null)
+	{
+		GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; }, p_data: p_data);
+		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
+		return run;
+	}
+
+	[Fact]
+	public void GameButtonOpensTheLobbyOrSignedOutTheLoginOnceASecond()
+	{
+		using (GameRun run = AtMenu())
+		{
+			run.Set("InfoPlayer", "g_PPLogIn", false);
+			string log = run.Run("click Game Button", "click Game Button", "wait 1");
+			Assert.Single(Regex.Matches(log, "login screen opened"));
+			Assert.Equal("1.MenuScene", run.Scene);
+			run.Set("InfoPlayer", "g_PPLogIn", true);
+			run.Run("click Game Button", "wait 1");
+			Assert.Equal("2.LobbyScene", run.Scene);
+		}
+	}
+
+	[Fact]
+	public void OptionsSurviveARestartThroughTheOptionFile()
+	{
+		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "options-" + System.Guid.NewGuid().ToString("N"));
+		using (GameRun run = AtMenu(data))
+		{
+			run.Run("click RedButton_Option", "wait 1", "click Button_3GLTE", "click Button_OK", "wait 1");
+			Assert.Equal("1.MenuScene", run.Scene);
+		}
+		using (GameRun run = AtMenu(data))
+		{
+			Assert.Equal(0, run.Get("INI", "UseDataNetwork"));
+			run.Run("click RedButton_Option", "wait 1");
+			Assert.True(run.Shows("_buttonData_Off"));
+		}
+		System.IO.Directory.Delete(data, true);
+	}
+}
