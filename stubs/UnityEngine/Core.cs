@@ -132,22 +132,19 @@ namespace UnityEngine
 	public static class GUI
 	{
 		internal static readonly List<string> s_Drawn = new List<string>();
-		static readonly List<string> s_Shown = new List<string>();
 		static string s_Clicked;
 
 		public static GUISkin skin;
 		public static Color color = Color.white;
 
 		/// <summary>The buttons drawn in the last frame.</summary>
-		public static IList<string> Shown { get { return s_Shown; } }
+		public static IList<string> Shown { get { return s_Drawn; } }
 
 		/// <summary>The next frame's GUI.Button with this label returns true.</summary>
 		public static void Click(string p_label) { s_Clicked = p_label; }
 
 		internal static void BeginFrame()
 		{
-			s_Shown.Clear();
-			s_Shown.AddRange(s_Drawn);
 			s_Drawn.Clear();
 		}
 

@@ -115,7 +115,7 @@ namespace UnityEngine
 					Debug.LogError("Description: no type " + typeName);
 					continue;
 				}
-				Component c = p_go.m_Components.FirstOrDefault(x => x.GetType() == type) ?? Engine.CreateComponent(p_go, type);
+				Component c = p_go.m_Components.FirstOrDefault(x => x.GetType() == type && !made.Contains(x)) ?? Engine.CreateComponent(p_go, type);
 				made.Add(c);
 				if (open >= 0)
 				{
