@@ -610,8 +610,8 @@ public class PopupManager : MonoBehaviour
 		
 		// Cuts input at once, so a second click cannot overwrite the recorded button.
 		DisableMyEvent();
-        // Only records the request. The item stays queued, and the message goes out in
-        // OnCloseTweenFinished after the close animation.
+        // Records the request and plays the close tweens. The item stays queued, and the message
+        // goes out in OnCloseTweenFinished after the close animation.
         switch (_listPopupItem[0].eType)
         {
             case EPopupManagerSkinType.NORMAL:
@@ -636,6 +636,7 @@ public class PopupManager : MonoBehaviour
                 }
                 break;
         }
+        _compPopupManager.OnOpenTweenFinishedNoButton_Next();
     }
 	
 	public void OnOpenTweenFinished()
@@ -749,6 +750,7 @@ public class PopupManager : MonoBehaviour
 		// Clones the template kept hidden since Awake. Reparenting keeps the world position, so
 		// local position and scale are copied back from the template.
 		GameObject goPopupMessage = Instantiate(_goSysMsgMother) as GameObject;
+        goPopupMessage.SetActiveRecursively(true);
         goPopupMessage.transform.parent = _goSysMsgAnchor.transform;
         goPopupMessage.transform.localPosition = _goSysMsgMother.transform.localPosition;
         goPopupMessage.transform.localScale = _goSysMsgMother.transform.localScale;
