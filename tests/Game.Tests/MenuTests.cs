@@ -27,6 +27,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void NewsWithoutBannersSaysSoAndEscapeAsksBeforeQuitting()
+	{
+		using (GameRun run = AtMenu())
+		{
+			Assert.Contains("NEWS가 없습니다.", run.Run("click RedButton_News", "wait 2", "show"));
+			run.Run("click Button_First", "wait 2", "key Escape", "wait 2");
+			Assert.Contains("게임을 종료하시겠습니까?", run.Run("show"));
+			Assert.DoesNotContain("[application] Quit", run.Log);
+			Assert.Contains("[application] Quit", run.Run("click Button_First", "wait 2"));
+		}
+	}
+
+	[Fact]
 	public void OptionsSurviveARestartThroughTheOptionFile()
 	{
 		string data = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "options-" + System.Guid.NewGuid().ToString("N"));
