@@ -316,11 +316,9 @@ public class LobbyScene : MonoBehaviour
 		int i = 0;
 		foreach( ThumbImageInfo item in listThumb )
 		{
-			if(i >= nMinimumIndex && i <= nMaximumIndex)
+			if(i >= nMinimumIndex && i <= nMaximumIndex && item.bLoad == false)
 			{
-				if(item.bLoad == true)
-					continue;
-				
+				item.bLoad = true;
 				DownManager.Add(EDownManagerType.TEXTURE2D, INI.ConnectFTPPath+"img/album/"+item.strResourceName+".png", false, this.gameObject, "DOWNLOADED");			
 			}
 			i++;

@@ -115,6 +115,7 @@ public static class Program
 		go.transform.parent = root.transform;
 		go.AddComponent(receiver);
 		Engine.Log.WriteLine("[player] made " + p_name + " with " + receiver.Name);
+		Engine.Frame();	// as a button the scene holds, it has started (its Start finds the scene) before it is touched
 		return go;
 	}
 

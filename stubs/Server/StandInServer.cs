@@ -248,7 +248,7 @@ public sealed class StandInServer : IDisposable
 		case "SortMusic.php":
 			return "2,5;3,1;3,2;4,3;4,4;4,1";		// ESortType NEWSONG 2, RECOMMEND 3, POPULARITY 4
 		case "BrowserMusic.php":
-			return "1,1,DANCE,1;1,2,DANCE,2;1,3,DANCE,3;2,4,BALLAD,1;2,5,BALLAD,2";
+			return "1,1,DANCE,1;1,2,DANCE,2;1,3,DANCE,3;2,4,BALLAD,1;2,5,BALLAD,2;3,3,POP,1;3,5,POP,2";	// 3..8 browsers: the lobby has button groups for those
 		case "PlayList.php":
 			return string.Concat(m.Plays.Select(p => string.Join(",", p.Id, p.Score, p.Grade, p.GradeDifficulty, p.GradeCollection, p.Perfect, p.Good, p.Bad, p.Miss, p.Fever, p.MaxCombo, p.UpdateTime) + ";"));
 		case "FriendResult.php":
