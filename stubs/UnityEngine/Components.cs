@@ -56,7 +56,16 @@ namespace UnityEngine
 		public bool useWorldSpace = true;
 
 		public void SetVertexCount(int p_count) { System.Array.Resize(ref m_Positions, p_count); }
-		public void SetPosition(int p_index, Vector3 p_position) { m_Positions[p_index] = p_position; }
+		/// <summary>The bounds hold the line's points.</summary>
+		public void SetPosition(int p_index, Vector3 p_position)
+		{
+			m_Positions[p_index] = p_position;
+			bounds = new Bounds(m_Positions[0], Vector3.zero);
+			foreach (Vector3 p in m_Positions)
+			{
+				bounds.Encapsulate(p);
+			}
+		}
 		public void SetColors(Color p_start, Color p_end) { }
 		public void SetWidth(float p_start, float p_end) { }
 	}

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+/// <summary>Playing a song from GameWait's start buttons to the result or the game-over scene.</summary>
+public class GameTests
+{
+	static GameRun StartSong(string p_level)
+	{
+		GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; });
+		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
+		run.Run("click Game Button");
+		Assert.True(run.Until(() => run.Shows("0MusicList_1_1")));
+		run.Run("click 0MusicList_1_1");
+		Assert.True(run.Until(() => run.Shows("ButtonGameStart" + p_level)));
+		run.Run("click ButtonGameStart" + p_level);
+		Assert.True(run.Until(() => run.Scene == "4.GameScene"));
+		return run;
+	}
+
+	/// <summary>A note's BaseNote shows when its ring starts closing. The k-th note to show gets the k-th plan entry:
+	/// frames from then to the press ("" for none), then the commands of the next frames, X standing for the note.</summary>
+	static void Play(GameRun p_run, params string[] p_plan)
+	{
+		Dictionary<int, string> due = new Dictionary<int, string>();
+		HashSet<string> seen = new HashSet<string>();
+		for (int f = 0, k = 0; p_run.Scene == "4.GameScene" && f < 1500; f++)
+		{
+			HashSet<string> live = new HashSet<string>();
+			string note = null;
+			foreach (string line in p_run.Run("show").Split('\n'))
+			{
+				note = line.StartsWith("  note") ? line.Trim() : line.StartsWith("    ") ? note : null;
+				if (line == "    BaseNote")
+				{
+					live.Add(note);
+				}
+			}
+			foreach (string shown in live.Except(seen))
+			{
+				string[] steps = p_plan[k++].Split(';');
+				for (int i = 0; steps[0].Length > 0 && i < steps.Length; i++)
+				{
+					due.Add(f + int.Parse(steps[0]) + i, (i == 0 ? "press X" : steps[i]).Replace("X", shown + "/BaseNote"));
+				}
+			}
+			seen = live;
+			p_run.Run(due.ContainsKey(f) ? due[f] : "wait 0.034");
+		}
+	}
+
+	[Fact]
+	public void PressesAtTheNoteTimesAreJudgedScoredAndReachThePlayList()
+	{
+		using (GameRun run = StartSong("Easy"))
+		{
+			// First Step at 120 BPM: a ring closes two beats (30 frames) after its note shows. 4 frames early is GOOD,
+			// 7 late BAD (windows 0.1/0.2/0.3 s); the slides are flicked towards their end, the drag note drawn to it.
+			Play(run, "30", "26", "37", "30;drag X 80 0;release X", "30;drag X 120 120;drag X 120 120;release X", "", "30", "30", "30;drag X 0 160;release X");
+			Assert.True(run.Until(() => run.Scene == "5.ResultScene"));
+			Assert.Equal(new[] { 8, 1, 1, 1, 6 }, new[] { "nPerfectCount", "nGoodCount", "nBadCount", "nMissCount", "nMaxComboCount" }.Select(f => (int)run.Get("IntegrateClass", f)));
+			// 8 PERFECT (the drag note's end and the pattern sector's last touch count twice) x 70, GOOD 40, BAD 10,
+			// and 2 x 500 for the pattern sector all PERFECT
+			Assert.Equal(1610, run.Get("IntegrateClass", "iScore"));
+			PlayRecord play = run.Server.Member.Plays.Single();
+			Assert.Equal((1, 1610, 1, 1, 8, 6), (play.Id, play.Score, play.Grade, play.GradeDifficulty, play.Perfect, play.MaxCombo));
+			Assert.Contains("g_labelScore \"1610\"", run.Run("show"));
+		}
+	}
+
+	[Fact]
+	public void LettingEveryNotePassEndsInGameOverAndAgainPlaysTheSongAgain()
+	{
+		using (GameRun run = StartSong("Hard"))
+		{
+			Assert.True(run.Until(() => run.Scene == "11.GameOverScene"));
+			// 16 misses at -24 empty the 384 star energy a play starts with
+			Assert.Equal(16, run.Get("IntegrateClass", "nMissCount"));
+			Assert.Empty(run.Server.Member.Plays);
+			run.Run("click Button_Again");
+			Assert.True(run.Until(() => run.Scene == "4.GameScene"));
+			Assert.True(run.Until(() => run.Shows("BaseNote")));
+		}
+	}
+
+	[Fact]
+	public void JudgementWindowsAreGameInfosForTheSongsDifficulty()
+	{
+		using (GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; }))
+		{
+			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
+			const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
+			object note = Activator.CreateInstance(run.Type("NoteAttribute"));
+			note.GetType().GetField("fGuideLifeTime", any).SetValue(note, 1f);
+			// difficulty 0: 0.10/0.20/0.30 s either side of the ring's close, difficulty 4: 0.06/0.12/0.20
+			foreach ((int d, float offset, string grade) in new[] { (0, 0.09f, "PERFECT"), (0, -0.11f, "GOOD"), (0, 0.29f, "BAD"), (0, -0.31f, "MISS"), (4, -0.05f, "PERFECT"), (4, 0.07f, "GOOD"), (4, 0.13f, "BAD"), (4, -0.21f, "MISS") })
+			{
+				run.Set("IntegrateClass", "vCollisionTime", ((Array)run.Get("ClassGameBalance", "v3Perfect")).GetValue(d));
+				note.GetType().GetField("fAccumTime", any).SetValue(note, 1f + offset);
+				Assert.Equal(grade, note.GetType().GetMethod("CheckGradeByTime", any).Invoke(note, null).ToString());
+			}
+		}
+	}
+
+	[Fact]
+	public void ARatioBelowTheLowestGradeBandIsThatDifficultysF()
+	{
+		using (GameRun run = StartSong("Normal"))
+		{
+			// Normal is the song's difficulty index 2; with F from 10 %, a play with no touch is below every band
+			((Array)run.Get("ClassGameBalance", "Grade")).SetValue(10, 2, 0);
+			Assert.True(run.Until(() => run.Scene == "5.ResultScene"));
+			Assert.Equal((10, false), ((int)run.Get("IntegrateClass", "iGrade"), (bool)run.Get("IntegrateClass", "bPlayerGetBadge")));
+			Assert.Equal(10, run.Server.Member.Plays.Single().Grade);
+			run.Run("click Button_First", "wait 1", "click ButtonTwitter", "wait 1");
+			Assert.Contains("(Grade F)", run.Run("show"));
+		}
+	}
+}
