@@ -67,6 +67,9 @@ public class GameTests
 			PlayRecord play = run.Server.Member.Plays.Single();
 			Assert.Equal((1, 1610, 1, 1, 8, 6), (play.Id, play.Score, play.Grade, play.GradeDifficulty, play.Perfect, play.MaxCombo));
 			Assert.Contains("g_labelScore \"1610\"", run.Run("show"));
+			Assert.Contains("updateMyScore(1610, 3001)", run.Log);
+			// star points: difficulty 0's 30 x the score ratio (0.37, grade C) added to the 300 held
+			Assert.Equal("11 USEGAME_300_0_11_311_1000_0_2001_First Step", run.Server.Member.StarPointLog.Single());
 		}
 	}
 
