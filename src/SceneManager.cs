@@ -2030,7 +2030,7 @@ public class SceneManager : MonoBehaviour
 		}
 		else
 		{	
-			g_bLoadFriends = true;
+			g_nLoadState = LOADSTATE.MYINFO;
 		}
 	}
 	
@@ -2110,7 +2110,7 @@ public class SceneManager : MonoBehaviour
 		}
 		else
 		{	
-			g_bLoadFriends = true;
+			g_nLoadState = LOADSTATE.MYINFO;
 		}
 	}
 	
