@@ -49,7 +49,7 @@ public class GenderSelectScene : MonoBehaviour
 	{
 		// Tapping the gender already shown does nothing, so the character is not killed and
 		// rebuilt.
-		if( InfoPlayer.g_iMyGender == (int)p_eCharGender ) {
+		if( InfoPlayer.g_iMyGender == (int)p_eCharGender && CMain.c_CharacterManager.myCharacter != null ) {
 			return;
 		}
 		

@@ -232,7 +232,7 @@ public sealed class StandInServer : IDisposable
 		case "GameInfo_Table.php":
 			return _strGameInfoTable;
 		case "LoadUserData.php":
-			return string.Join(",", m.MemberId, m.Gender, m.Level, m.Exp, m.Title, m.Phone, m.GiftPoint, m.GiftCount, m.Gender == 0 ? "NEW_MEMBER" : "MEMBER");
+			return string.Join(",", m.MemberId, m.Gender, m.Level, m.Exp, m.Title, m.Phone, m.GiftPoint, m.GiftCount, m.Gender == 0 || m.Items.Count == 0 ? "NEW_MEMBER" : "MEMBER");
 		case "MusicPurchase.php":
 			if (Text(p_form, "query_type") == "SELECT")
 			{

@@ -68,6 +68,14 @@ public sealed class GameRun : IDisposable
 
 	public string Log { get { return m_Log.ToString(); } }
 
+	/// <summary>A member who chose a gender, was dressed and has played: the start leads to the menu.</summary>
+	public static void Returning(MemberState p_member)
+	{
+		p_member.Gender = 2;
+		p_member.Exp = 10;
+		p_member.Items.Add(new ItemRecord { UUItemID = 1, ProductID = 122800701, Count = 1, Equiped = true, Passthrough = "PT1" });
+	}
+
 	/// <summary>The scene loaded last.</summary>
 	public string Scene { get { return (string)Get("UnityEngine.Application", "loadedLevelName"); } }
 

@@ -6,7 +6,7 @@ public class LobbyTests
 {
 	static GameRun Lobby(Action<MemberState> p_member = null)
 	{
-		GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; p_member?.Invoke(m); });
+		GameRun run = new GameRun(p_member: m => { GameRun.Returning(m); p_member?.Invoke(m); });
 		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 		run.Run("click Game Button");
 		Assert.True(run.Until(() => run.Shows("0MusicList_1_1")));

@@ -6,7 +6,7 @@ public class MenuTests
 {
 	static GameRun AtMenu(string p_data = null)
 	{
-		GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; }, p_data: p_data);
+		GameRun run = new GameRun(p_member: GameRun.Returning, p_data: p_data);
 		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 		return run;
 	}

@@ -6,7 +6,7 @@ public class StartTests
 	[Fact]
 	public void ReturningMemberReachesTheMenu()
 	{
-		using (GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; }))
+		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 			Assert.Contains("LOADING... 100%", run.Run("show"));
