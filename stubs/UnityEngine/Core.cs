@@ -174,7 +174,8 @@ namespace UnityEngine
 	{
 		public static Event current { get; } = new Event();
 
-		public Vector2 mousePosition;
+		/// <summary>The pointer in GUI coordinates (y down from the top).</summary>
+		public Vector2 mousePosition { get { return new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y); } }
 	}
 
 	public class GUIStyle

@@ -1,0 +1,29 @@
+using Xunit;
+
+/// <summary>The tutorial: its notes pressed and judged, the gift put on, the tutorial song started at level 1.</summary>
+public class TutorialTests
+{
+	[Fact]
+	public void PressedNotesLeadToTheTutorialSongAtLevelOne()
+	{
+		using (GameRun run = new GameRun())
+		{
+			Assert.True(run.Until(() => run.Scene == "9.GenderSelect"));
+			run.Run("click Button_F", "wait 1", "click Button_OK");
+			Assert.True(run.Until(() => run.Scene == "8.Tutorial"));
+			// Before the second normal note shows, the ring is still wide: a miss, and the host asks again for a PERFECT.
+			run.Run("wait 9", "click Button_NoteNormal", "wait 3.2", "click Button_NoteNormal");
+			Assert.Contains("PERFECT가 나올 때까지", run.Run("wait 1", "show"));
+			run.Run("click Button_NoteNormal", "wait 4", "press Button_NoteSlide", "drag Button_NoteSlide 100 100", "release Button_NoteSlide",
+				"wait 3.5", "press Button_NoteDrag", "drag Button_NoteDrag 300 0", "wait 0.1", "release Button_NoteDrag", "wait 3");
+			Assert.Contains("Tutorial Shirt 획득!", run.Run("show"));
+			run.Run("click Button_First");
+			Assert.True(run.Until(() => run.Scene == "4.GameScene"));
+			object song = run.Get("IntegrateClass", "selectedMusicData");
+			Assert.Equal(run.Get("INI", "TutorialMusic"), song.GetType().GetField("iMusicID").GetValue(song));
+			Assert.Equal("First Step", run.Get("IntegrateClass", "szMusicTitle"));
+			Assert.Equal(1, run.Get("IntegrateClass", "nLevel"));
+			Assert.Contains(run.Server.Member.Items, i => i.ProductID == 122800701 && i.Equiped);
+		}
+	}
+}
