@@ -25,4 +25,16 @@ public class StartTests
 			Assert.Equal(2, run.Server.Member.Gender);
 		}
 	}
+
+	/// <summary>A member who chose a gender but was not dressed yet is still new, and taps the same card again.</summary>
+	[Fact]
+	public void NewMemberWithAStoredGenderGetsTheCharacterItTaps()
+	{
+		using (GameRun run = new GameRun(p_member: m => m.Gender = 2))
+		{
+			Assert.True(run.Until(() => run.Scene == "9.GenderSelect"));
+			run.Run("click Button_F", "wait 1", "click Button_OK");
+			Assert.True(run.Until(() => run.Scene == "8.Tutorial"));
+		}
+	}
 }
