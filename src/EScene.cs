@@ -20,5 +20,5 @@ public enum EScene : int
 	eGameOverScene = 12,
 	eFriendsScene = 13,
 	eNewsScene = 14,
-	eStart = 15,
+	eStart = eDefaultScene,
 }

@@ -316,12 +316,9 @@ public class ShopScene : MonoBehaviour
 		int nCount = 0;
 		foreach (ThumbImageInfo item in listThumb)
 		{
-			if (nCount >= nStart && nCount <= nEnd)
+			if (nCount >= nStart && nCount <= nEnd && !item.bLoad)
 			{
-				if (item.bLoad)
-				{
-					continue;
-				}
+				item.bLoad = true;
 				DownManager.Add (EDownManagerType.TEXTURE2D, INI.ConnectFTPPath + "img/album/" + item.strResourceName + ".png", false, gameObject, "DOWNLOADED");
 			}
 			nCount ++;
@@ -609,10 +606,9 @@ public class ShopScene : MonoBehaviour
 	{
 		// Blocks input before the balance check. A shortfall popup returns through POPUP_DidShop,
 		// which lifts the block and switches to the coin page.
-		SetBlock (true);
-
 		if (!InfoPlayer.g_bAnonymous)
 		{
+			SetBlock (true);
 			bool bBuyActive = true;
 
 			// On sale, the balance is compared with the sale price; otherwise with the full price.
@@ -749,14 +745,14 @@ public class ShopScene : MonoBehaviour
 				int private_current_starpoint = private_prev_starpoint + nStarPoint;
 
 				int private_prev_musicpoint = InfoPlayer.g_iMyMusicPoint;
-				int private_cur_musicpoint = InfoPlayer.g_StartPointInAppList[i].iMusicPoint;
+				int private_cur_musicpoint = InfoPlayer.g_StartPointInAppList[i].bSale ? InfoPlayer.g_StartPointInAppList[i].iSaleMusicPoint : InfoPlayer.g_StartPointInAppList[i].iMusicPoint;
 
 				// Fields are previous stars, 0, added stars, new stars, previous coins and the
 				// product's coin price. Example: 50 stars, a name ending "100", 500 coins and a
 				// price of 300 give "BUYSTARPOINT_50_0_100_150_500_300_NA_NA".
 				string LogData = "BUYSTARPOINT_" + private_prev_starpoint + "_0_" + nStarPoint + "_" + private_current_starpoint + "_" + private_prev_musicpoint + "_" + private_cur_musicpoint + "_NA_NA";
 				BribevelPlusManager.g_BribevelPlus.BribevelPlus_starPoint(this.gameObject, nStarPoint, LogData);
-				InfoPlayer.g_iMyMusicPoint -= InfoPlayer.g_StartPointInAppList[i].iMusicPoint;
+				InfoPlayer.g_iMyMusicPoint -= private_cur_musicpoint;
 				SetMusicPoint ();
 				// The star-point path returns before the POPUP_DidBlock at the end, so the input
 				// block stays up here. PHPDidStarPoint clears it.
