@@ -5,7 +5,7 @@ public class ShopTests
 {
 	static GameRun Shop()
 	{
-		GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; });
+		GameRun run = new GameRun(p_member: GameRun.Returning);
 		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 		run.Run("click Shop Button");
 		Assert.True(run.Until(() => run.Shows("Button_Coin_0")));
