@@ -43,6 +43,7 @@ public class MenuScene : MonoBehaviour
 		if ((UnityEngine.Object)gameObject)
 		{
 			CMain.c_SceneManager = gameObject.AddComponent<SceneManager>();
+			CMain.c_DownloadFile = gameObject.AddComponent<DownloadFile>();
 			BribevelPlusManager bribevelPlusManager = gameObject.AddComponent<BribevelPlusManager>();
 		}
 	}

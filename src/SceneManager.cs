@@ -855,6 +855,7 @@ public class SceneManager : MonoBehaviour
 		if ( INI.OffLineMode == true )
 		{
 			CMain.c_DownloadFile.OffLineGameInfo();	
+			PHPDidGameInfo( new CDownManagerItem( EDownManagerType.PHP, null, null, 0, gameObject, "PHPDidGameInfo" ) );
 		}
 		else
 		{
@@ -873,6 +874,7 @@ public class SceneManager : MonoBehaviour
 		if ( INI.OffLineMode == true )
 		{
 			InfoPlayer.SetUserDataOffLine();
+			PHPRequestMusicTable();
 		}
 		else
 		{
@@ -909,6 +911,7 @@ public class SceneManager : MonoBehaviour
 		{
 			InfoMusicTable.GetInstance.Init( INI.OffLineData );
 			InfoPlayer.g_bPHPMusicTable = true;
+			PHPRequestSortMusic();
 		}
 		else
 		{
@@ -942,6 +945,7 @@ public class SceneManager : MonoBehaviour
 			}
 			IntegrateClass.eSortType = ESortType.NONE;
 			
+			c._CharacterManager = gameObject.AddComponent<CharacterManager>();
 			CMain.c_SceneManager.ChangeScene( EScene.eLobbyScene );
 		}
 		else
