@@ -33,8 +33,8 @@ public sealed class GameRun : IDisposable
 
 	readonly bool m_OwnsData;
 
-	/// <summary>Starts the scene (or component); the member's state may be set first; a data folder given is kept.</summary>
-	public GameRun(string p_scene = "1.MenuScene", Action<MemberState> p_member = null, string p_data = null)
+	/// <summary>Starts the scene (or component); the member's state (and, where the game offers no way, its statics) may be set first; a data folder given is kept.</summary>
+	public GameRun(string p_scene = "1.MenuScene", Action<MemberState> p_member = null, string p_data = null, Action<GameRun> p_before = null)
 	{
 		m_OwnsData = p_data == null;
 		Data = p_data ?? Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
@@ -43,6 +43,8 @@ public sealed class GameRun : IDisposable
 		Environment.SetEnvironmentVariable("http_proxy", Server.ProxyUrl);
 		m_Context.LoadFromAssemblyName(new AssemblyName("UnityEngine"));
 		m_Player = m_Context.LoadFromAssemblyName(new AssemblyName("Player"));
+		m_Context.LoadFromAssemblyName(new AssemblyName("Game"));
+		p_before?.Invoke(this);
 		Type engine = Type("UnityEngine.Engine");
 		engine.GetField("Log").SetValue(null, TextWriter.Synchronized(m_Log));
 		engine.GetMethod("Boot").Invoke(null, new object[] { p_scene, Path.Combine(Data, "player") });
