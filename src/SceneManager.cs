@@ -2034,7 +2034,7 @@ public class SceneManager : MonoBehaviour
 		}
 		else
 		{	
-			g_bLoadFriends = true;
+			g_nLoadState = LOADSTATE.MYINFO;
 		}
 	}
 	
@@ -2114,7 +2114,7 @@ public class SceneManager : MonoBehaviour
 		}
 		else
 		{	
-			g_bLoadFriends = true;
+			g_nLoadState = LOADSTATE.MYINFO;
 		}
 	}
 	

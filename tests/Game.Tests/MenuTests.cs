@@ -6,7 +6,7 @@ public class MenuTests
 {
 	static GameRun AtMenu(string p_data = null)
 	{
-		GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; }, p_data: p_data);
+		GameRun run = new GameRun(p_member: GameRun.Returning, p_data: p_data);
 		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 		return run;
 	}
@@ -23,6 +23,19 @@ public class MenuTests
 			run.Set("InfoPlayer", "g_PPLogIn", true);
 			run.Run("click Game Button", "wait 1");
 			Assert.Equal("2.LobbyScene", run.Scene);
+		}
+	}
+
+	[Fact]
+	public void NewsWithoutBannersSaysSoAndEscapeAsksBeforeQuitting()
+	{
+		using (GameRun run = AtMenu())
+		{
+			Assert.Contains("NEWS가 없습니다.", run.Run("click RedButton_News", "wait 2", "show"));
+			run.Run("click Button_First", "wait 2", "key Escape", "wait 2");
+			Assert.Contains("게임을 종료하시겠습니까?", run.Run("show"));
+			Assert.DoesNotContain("[application] Quit", run.Log);
+			Assert.Contains("[application] Quit", run.Run("click Button_First", "wait 2"));
 		}
 	}
 
