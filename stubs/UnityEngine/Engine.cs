@@ -54,7 +54,11 @@ namespace UnityEngine
 			Type component = p_sceneOrComponent.Contains(".") ? null : FindType(p_sceneOrComponent);
 			if (component != null && typeof(Component).IsAssignableFrom(component))
 			{
-				new GameObject(p_sceneOrComponent).AddComponent(component);
+				// As a scene holding just that script: its empty serialized fields get blank objects.
+				SceneRoot = MakePlaceholder(p_sceneOrComponent, null);
+				List<Component> made = new List<Component> { CreateComponent(SceneRoot, component) };
+				FillSerializedFields(made[0], made);
+				made.ForEach(Awaken);
 			}
 			else
 			{
