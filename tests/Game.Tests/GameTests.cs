@@ -9,7 +9,7 @@ public class GameTests
 {
 	static GameRun StartSong(string p_level)
 	{
-		GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; });
+		GameRun run = new GameRun(p_member: GameRun.Returning);
 		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 		run.Run("click Game Button");
 		Assert.True(run.Until(() => run.Shows("0MusicList_1_1")));
@@ -91,7 +91,7 @@ public class GameTests
 	[Fact]
 	public void JudgementWindowsAreGameInfosForTheSongsDifficulty()
 	{
-		using (GameRun run = new GameRun(p_member: m => { m.Gender = 2; m.Exp = 10; }))
+		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 			const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
