@@ -61,13 +61,17 @@ public static class Program
 			go = go ?? MakeButton(arg);
 			if (go != null)
 			{
-				Press(go);
+				Press(go, Vector3.zero);
 				Release(go);
 				go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 			}
 			break;
 		case "press":
-			Press(Find(arg) ?? MakeButton(arg));
+			string[] at = arg.Split(' ');
+			float dx = 0f, dy = 0f;
+			bool offset = at.Length > 2 && float.TryParse(at[at.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx) & float.TryParse(at[at.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy);
+			string pressed = offset ? string.Join(" ", at.Take(at.Length - 2)) : arg;
+			Press(Find(pressed) ?? MakeButton(pressed), offset ? new Vector3(dx, dy, 0f) : Vector3.zero);
 			break;
 		case "release":
 			Release(Find(arg) ?? MakeButton(arg));
@@ -137,7 +141,8 @@ public static class Program
 		}
 	}
 
-	static void Press(GameObject p_go)
+	/// <summary>Presses at the object's centre, or that many pixels off it.</summary>
+	static void Press(GameObject p_go, Vector3 p_offset)
 	{
 		if (p_go == null)
 		{
@@ -146,7 +151,7 @@ public static class Program
 		s_Pressed = p_go;
 		s_Dragged = false;
 		Vector3 p = p_go.transform.position;
-		s_PressPos = new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, 0f);
+		s_PressPos = new Vector3(p.x + Screen.width / 2f, p.y + Screen.height / 2f, 0f) + p_offset;
 		Input.mousePosition = s_PressPos;
 		p_go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
 		Pointer(p_go, "PRESS", s_PressPos);

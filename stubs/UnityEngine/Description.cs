@@ -1,5 +1,6 @@
 // The engine stand-in's own plain text format for placeholder prefabs, asset bundles and scene lines: an indented tree
-// of objects, each with its components and the fields they set, and named text sections. See README.md.
+// of objects ("!Name" made inactive), each with its components and the fields they set, and named text sections. See
+// README.md.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -56,7 +57,7 @@ namespace UnityEngine
 			{
 				int depth = line.Length - line.TrimStart('\t').Length;
 				string[] path = SplitObjectLine(line.Trim(), out string tag, out string comps);
-				GameObject go = new GameObject(path[path.Length - 1], true);
+				GameObject go = new GameObject(path[path.Length - 1].TrimStart('!'), true) { m_Active = !path[path.Length - 1].StartsWith("!") };
 				if (tag != null)
 				{
 					go.tag = tag;

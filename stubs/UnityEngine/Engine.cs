@@ -573,10 +573,12 @@ namespace UnityEngine
 			{
 				string[] path = Description.SplitObjectLine(spec.Trim(), out string tag, out string components);
 				Transform parent = null;
-				for (int i = 0; i < path.Length; i++)
+				foreach (string part in path)
 				{
-					Transform t = parent == null ? s_Objects.FirstOrDefault(o => o.transform.parent == null && o.name == path[i])?.transform : parent.Find(path[i]);
-					parent = t ?? MakePlaceholder(path[i], parent).transform;
+					string name = part.TrimStart('!');
+					Transform t = parent == null ? s_Objects.FirstOrDefault(o => o.transform.parent == null && o.name == name)?.transform : parent.Find(name);
+					parent = t ?? MakePlaceholder(name, parent).transform;
+					parent.gameObject.m_Active &= name == part;
 				}
 				GameObject go = parent.gameObject;
 				go.m_Placeholder = true;
@@ -659,20 +661,18 @@ namespace UnityEngine
 			return p_type != null && (p_type == typeof(GameObject) || typeof(Component).IsAssignableFrom(p_type));
 		}
 
-		/// <summary>A blank object named after the field, below the script's object, holding a component of the field's type.</summary>
+		/// <summary>A blank object named after the field, below the script's object (the one the scene line placed there,
+		/// if any), holding a component of the field's type.</summary>
 		static object Blank(string p_name, Type p_type, Component p_owner, List<Component> p_made)
 		{
-			GameObject blank = MakePlaceholder(p_name, p_owner.transform);
-			if (p_type == typeof(GameObject))
-			{
-				return blank;
-			}
+			GameObject blank = p_owner.transform.m_Children.FirstOrDefault(t => t.name == p_name)?.gameObject ?? MakePlaceholder(p_name, p_owner.transform);
 			Type concrete = p_type == typeof(Collider) ? typeof(BoxCollider) : p_type == typeof(Renderer) ? typeof(MeshRenderer) : p_type;
-			if (concrete.IsAbstract)
+			Component c = blank.m_Components.FirstOrDefault(p_type.IsInstanceOfType);
+			if (p_type == typeof(GameObject) || c != null || concrete.IsAbstract)
 			{
-				return null;
+				return p_type == typeof(GameObject) ? blank : (object)c;
 			}
-			Component c = CreateComponent(blank, concrete);
+			c = CreateComponent(blank, concrete);
 			p_made.Add(c);
 			return c;
 		}
