@@ -12,7 +12,7 @@ public class PopupTests
 			Assert.Contains("Button_First \"OK\"", shown);
 			Assert.DoesNotContain("Title Only", shown);
 
-			run.Run("click Button_First");
+			run.Run("click Button_Second");
 			Assert.Equal("TEST", run.Get("PopupManager", "_strButtonFunction"));
 			Assert.StartsWith("PopupManager_Test ", run.Get("PopupManager", "_goButtonTarget").ToString());
 			shown = run.Run("wait 1.5", "show");
