@@ -382,9 +382,9 @@ public class CamEvent : MonoBehaviour
 		if(g_bActive == false)
 			return;
 
-		if(g_iPlayEventIndex < g_iEventCount)
+		if(g_iPlayEventIndex < g_iEventCount || g_pEventData != null)
 		{
-			CCamEventData data = g_arrEventList[g_iPlayEventIndex];
+			CCamEventData data = g_pEventData ?? g_arrEventList[g_iPlayEventIndex];
 
 			if(data != null)
 			{
