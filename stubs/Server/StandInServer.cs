@@ -367,7 +367,7 @@ public sealed class StandInServer : IDisposable
 		return Save(sb.ToString());
 	}
 
-	// "UUItemID,ProductID,PassthroughKey" of a new item of a product in the product table.
+	// "UUItemID,ProductID,PassthroughKey" of a new item of a product in the product table; a posted myexp is added to the member's exp.
 	private string CreateItem(Dictionary<string, string> p_form)
 	{
 		int nProductID = Number(p_form, "product_id");
@@ -375,6 +375,7 @@ public sealed class StandInServer : IDisposable
 		{
 			return string.Empty;
 		}
+		Member.Exp += Number(p_form, "myexp");
 		ItemRecord item = new ItemRecord
 		{
 			UUItemID = Member.NextItemId++, ProductID = nProductID, PublishingID = Number(p_form, "publisher_id"),

@@ -76,6 +76,7 @@ public sealed class GameRun : IDisposable
 		p_member.Gender = 2;
 		p_member.Exp = 10;
 		p_member.Items.Add(new ItemRecord { UUItemID = 1, ProductID = 122800701, Count = 1, Equiped = true, Passthrough = "PT1" });
+		p_member.NextItemId = 2;
 	}
 
 	/// <summary>The scene loaded last.</summary>

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The tutorial: its notes pressed and judged, the gift put on, the tutorial song started at level 1.</summary>
+/// <summary>The tutorial: its notes pressed and judged, the gift put on, the tutorial song started at level 1, and the tutorial not shown again.</summary>
 public class TutorialTests
 {
 	[Fact]
@@ -13,9 +13,14 @@ public class TutorialTests
 			Assert.True(run.Until(() => run.Scene == "8.Tutorial"));
 			// Before the second normal note shows, the ring is still wide: a miss, and the host asks again for a PERFECT.
 			run.Run("wait 9", "click Button_NoteNormal", "wait 3.2", "click Button_NoteNormal");
-			Assert.Contains("PERFECT가 나올 때까지", run.Run("wait 1", "show"));
-			run.Run("click Button_NoteNormal", "wait 4", "press Button_NoteSlide", "drag Button_NoteSlide 100 100", "release Button_NoteSlide",
-				"wait 3.5", "press Button_NoteDrag", "drag Button_NoteDrag 300 0", "wait 0.1", "release Button_NoteDrag", "wait 3");
+			Assert.Contains("PERFECT가 나올 때까지", run.Run("wait 0.9", "show"));
+			// The note shown 3.5 s after the first press: 0.6 s into its ring's closing (360 to 110 in 1 s) the ring is
+			// 210 wide, GOOD, and the note comes again.
+			run.Run("click Button_NoteNormal");
+			dynamic good = run.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "goGrade_Good" });
+			Assert.Equal(30f, good.transform.localPosition.y);
+			run.Run("wait 1.5", "click Button_NoteNormal", "wait 4.5", "press Button_NoteSlide", "drag Button_NoteSlide 100 100", "release Button_NoteSlide",
+				"wait 4", "press Button_NoteDrag", "drag Button_NoteDrag 300 0", "wait 0.1", "release Button_NoteDrag", "wait 3");
 			Assert.Contains("Tutorial Shirt 획득!", run.Run("show"));
 			run.Run("click Button_First");
 			Assert.True(run.Until(() => run.Scene == "4.GameScene"));
@@ -24,6 +29,11 @@ public class TutorialTests
 			Assert.Equal("First Step", run.Get("IntegrateClass", "szMusicTitle"));
 			Assert.Equal(1, run.Get("IntegrateClass", "nLevel"));
 			Assert.Contains(run.Server.Member.Items, i => i.ProductID == 122800701 && i.Equiped);
+			// The gift's item request recorded the finished tutorial: the next start goes to the menu.
+			using (GameRun next = new GameRun(p_data: run.Data))
+			{
+				Assert.True(next.Until(() => next.Shows("_panel_Menu")));
+			}
 		}
 	}
 }
