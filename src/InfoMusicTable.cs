@@ -160,6 +160,8 @@ public class InfoMusicTable
             newInfoMusic.iLeaderboard = System.Convert.ToInt32(strTmp[iTemp]);
         iTemp++;
 
+        if (newInfoMusic.FreePass == 1)
+            g_listFreePass.Add(newInfoMusic);
         g_DataList.Add(newInfoMusic);
     }
 

@@ -20,6 +20,14 @@ public class MyPageScene : MonoBehaviour
 		SetMusicPoint();
 	}
 
+	void Update()
+	{
+		if (CMain.c_SceneManager)
+		{
+			CMain.c_SceneManager.AndroidBackButton(CMain.g_OdlSceneMyPage);
+		}
+	}
+
 	/// <summary>
 	/// 결제된 캐릭터 아이템을 DB 에 만들어 인벤토리에 넣고 (캐쉬 구매), 입력 막기를 푼다. 0 이면 막기만 푼다.
 	/// </summary>

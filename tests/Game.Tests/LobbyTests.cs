@@ -29,6 +29,9 @@ public class LobbyTests
 			Assert.Contains("LabelTitle \"First Step\"", shown);
 			Assert.Contains("LabelTitle \"Night Runner\"", shown);
 			Assert.True(run.Shows("ButtonPurchase_2"));
+			run.Run("click ButtonFreepass", "wait 1");
+			Assert.Single(run.Run("show").Split('\n'), l => l.Contains("MusicList_"));
+			Assert.True(run.Shows("0MusicList_1_1"));
 			run.Run("click ButtonPopular", "wait 1");
 			Assert.True(run.Shows("0MusicList_3_3") && run.Shows("2MusicList_1_1") && !run.Shows("1MusicList_2_2"));
 			run.Run("click ButtonSearch", "wait 1", "click SearchButton_2", "wait 1");

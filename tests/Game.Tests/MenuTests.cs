@@ -1,7 +1,7 @@
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The main menu's buttons and the option scene.</summary>
+/// <summary>The main menu's buttons, the option scene and MyPage.</summary>
 public class MenuTests
 {
 	static GameRun AtMenu(string p_data = null)
@@ -36,6 +36,25 @@ public class MenuTests
 			Assert.Contains("게임을 종료하시겠습니까?", run.Run("show"));
 			Assert.DoesNotContain("[application] Quit", run.Log);
 			Assert.Contains("[application] Quit", run.Run("click Button_First", "wait 2"));
+		}
+	}
+
+	[Fact]
+	public void BackKeyLeavesMyPageForTheSceneItWasOpenedFrom()
+	{
+		using (GameRun run = AtMenu())
+		{
+			run.Run("click MyPage Button", "wait 2");
+			Assert.Equal("6.MyPageScene", run.Scene);
+			Assert.False(run.Shows("goBlock"));
+			run.Run("key Escape", "wait 2");
+			Assert.Equal("1.MenuScene", run.Scene);
+			run.Run("wait 2", "click Game Button");
+			Assert.True(run.Until(() => run.Shows("0MusicList_1_1")));
+			run.Run("click 0MusicList_1_1");
+			Assert.True(run.Until(() => run.Scene == "3.GameWaitScene"));
+			run.Run("wait 2", "click ButtonMyBag", "wait 2", "key Escape", "wait 2");
+			Assert.Equal("3.GameWaitScene", run.Scene);
 		}
 	}
 
