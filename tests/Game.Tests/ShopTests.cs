@@ -17,9 +17,11 @@ public class ShopTests
 	{
 		using (GameRun run = Shop())
 		{
-			run.Run("click ButtonPoint", "wait 1", "click Button_Point_2", "wait 1", "click Button_First", "wait 2");
-			Assert.Contains("purchaseProductsSingleId(4003) UNPAID", run.Log);
+			run.Run("click ButtonPoint", "wait 1", "click Button_Point_3", "wait 1", "click Button_First", "wait 2");
+			Assert.Contains("purchaseProductsSingleId(4004) UNPAID", run.Log);
 			Assert.True(run.Shows("Label_Title \"뮤직 구매 실패\"") && !run.Shows("goBlock") && !run.Shows("goLoadingIcon"));
+			run.Run("click Button_First", "wait 1", "click ButtonCoin", "wait 1", "click Button_Coin_3", "wait 1", "click Button_First", "wait 2");
+			Assert.Contains("openPurchase(5004) UNPAID", run.Log);
 			run.Run("click Button_First", "wait 1", "click ButtonMusic", "wait 1", "click Button_PurchaseMusic_3", "wait 1", "click Button_RealPurchase", "wait 2");
 			Assert.Contains("purchaseProductsSingleId(1003) UNPAID", run.Log);
 			Assert.False(run.Shows("goBlock"));
