@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: starts the first scene (or the scene or component named on the command line), runs
-// frames, and reads typed lines as the touch screen and keys (wait, click, press, release, drag, key, show, quit).
+// frames, and reads typed lines as the touch screen and keys (wait, click, press, release, drag, key, add, show, quit).
 // Unless http_proxy already points at one, it starts the server stand-in and points http_proxy at it.
 using System;
 using System.Globalization;
@@ -85,6 +85,11 @@ public static class Program
 			Input.Press((KeyCode)Enum.Parse(typeof(KeyCode), arg));
 			Engine.Frame();
 			break;
+		case "add":
+			GameObject added = new GameObject(arg);
+			added.transform.parent = Engine.SceneRoot.transform;
+			added.AddComponent(arg);
+			break;
 		case "show":
 			Show();
 			return;
@@ -92,7 +97,7 @@ public static class Program
 			Engine.Quitting = true;
 			return;
 		default:
-			Engine.Log.WriteLine("commands: wait SECONDS | click NAME | press NAME | release NAME | drag NAME DX DY | key KEYCODE | show | quit");
+			Engine.Log.WriteLine("commands: wait SECONDS | click NAME | press NAME | release NAME | drag NAME DX DY | key KEYCODE | add NAME | show | quit");
 			return;
 		}
 		Engine.Frame();

@@ -1,16 +1,22 @@
+using System.Linq;
 using Xunit;
 
-/// <summary>The start: the load chain to the menu, and a new member's gender choice.</summary>
+/// <summary>The start: the load chain to the menu, a new member's gender choice, and components started by name.</summary>
 public class StartTests
 {
+	/// <summary>Test, added at the menu as in the editor during play, makes a random female character at the origin.</summary>
 	[Fact]
-	public void ReturningMemberReachesTheMenu()
+	public void ReturningMemberReachesTheMenuWhereAnAddedTestMakesAFemaleCharacter()
 	{
 		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 			Assert.Contains("LOADING... 100%", run.Run("show"));
 			Assert.True(run.Shows("_anchor_RedButtonGroup"));
+			string shown = run.Run("add Test", "wait 1", "show");
+			Assert.Equal(2, shown.Split('\n').Count(l => l.StartsWith("  Char_Item_f_face_")));
+			dynamic position = ((dynamic)run.Get("c", "_CharacterManager")).myCharacter.go.transform.position;
+			Assert.True(position.x == 0f && position.z == 0f);
 		}
 	}
 
