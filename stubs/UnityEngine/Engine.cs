@@ -51,7 +51,7 @@ namespace UnityEngine
 			AssemblyLoadContext.GetLoadContext(typeof(Engine).Assembly).LoadFromAssemblyName(new AssemblyName("Game"));
 			Application.s_PersistentDataPath = p_dataPath;
 			Directory.CreateDirectory(p_dataPath);
-			Type component = p_sceneOrComponent.Contains(".") ? null : FindType(p_sceneOrComponent);
+			Type component = p_sceneOrComponent.Contains(".") || SceneLine(p_sceneOrComponent) != null ? null : FindType(p_sceneOrComponent);
 			if (component != null && typeof(Component).IsAssignableFrom(component))
 			{
 				// As a scene holding just that script: its empty serialized fields get blank objects.
@@ -547,11 +547,16 @@ namespace UnityEngine
 			s_PendingOp = p_op;
 		}
 
+		static string SceneLine(string p_name)
+		{
+			return File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scenes.txt"))
+				.FirstOrDefault(l => l.StartsWith(p_name + " = ", StringComparison.Ordinal));
+		}
+
 		/// <summary>Destroys what is not kept across loads, then makes the scene's objects from its line in Scenes.txt.</summary>
 		static void LoadScene(string p_name)
 		{
-			string line = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Scenes.txt"))
-				.FirstOrDefault(l => l.StartsWith(p_name + " = ", StringComparison.Ordinal));
+			string line = SceneLine(p_name);
 			if (line == null)
 			{
 				Debug.LogError("Level '" + p_name + "' couldn't be loaded because it is not in Scenes.txt");

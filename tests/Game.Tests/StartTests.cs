@@ -43,4 +43,17 @@ public class StartTests
 			Assert.True(run.Until(() => run.Scene == "8.Tutorial"));
 		}
 	}
+
+	/// <summary>CBONETEST's scene line: go2's unboned part gets the bones of go1's face.</summary>
+	[Fact]
+	public void CbonetestGivesGo2sMeshGo1sBones()
+	{
+		using (GameRun run = new GameRun("CBONETEST"))
+		{
+			dynamic test = ((dynamic)run.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "CBONETEST" })).GetComponent("CBONETEST");
+			System.Type smr = run.Type("UnityEngine.SkinnedMeshRenderer");
+			Assert.Equal(10, test.go2.GetComponentInChildren(smr).bones.Length);
+			Assert.Equal((object[])test.go1.GetComponentInChildren(smr).bones, (object[])test.go2.GetComponentInChildren(smr).bones);
+		}
+	}
 }
