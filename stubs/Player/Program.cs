@@ -110,11 +110,11 @@ public static class Program
 		return p_t != null && p_t.name == p_path.Substring(slash + 1) && (slash < 0 || Named(p_t.parent, p_path.Substring(0, slash)));
 	}
 
-	/// <summary>A scene button not there yet is made under the scene root with that scene's event receiver.</summary>
+	/// <summary>A scene button not there yet (a plain name, not "A/B") is made under the scene root with that scene's event receiver.</summary>
 	static GameObject MakeButton(string p_name)
 	{
 		GameObject root = Engine.SceneRoot;
-		Type receiver = root != null ? Engine.FindType(root.name + "_EventReceiver") : null;
+		Type receiver = root != null && !p_name.Contains("/") ? Engine.FindType(root.name + "_EventReceiver") : null;
 		if (receiver == null)
 		{
 			Engine.Log.WriteLine("[player] no active object " + p_name);
