@@ -104,8 +104,9 @@ public sealed class StandInServer : IDisposable
 		{
 			string[] f = strSong.Split(',');
 			int nId = int.Parse(f[0]);
-			// 46 beats: the charts' last sector (beat 36) and the closing camera event (beat 44) fit in.
-			string strSeconds = (46 * 60f / int.Parse(f[1])).ToString("0.0", CultureInfo.InvariantCulture);
+			// 180 beats (90 s at 120 BPM): the charts (to beat 36) and the camera events (to beat 44) fit in, and the full
+			// score of GameScene's grade, the notes per second x 90 s, stays near the chart's notes, as in a full-length song.
+			string strSeconds = (180 * 60f / int.Parse(f[1])).ToString("0.0", CultureInfo.InvariantCulture);
 			byte[] bundle = Encoding.UTF8.GetBytes(strTemplate.Replace("{song}", f[2]).Replace("{BPM}", f[1]).Replace("{SEC}", strSeconds));
 			_dicContent["bundle/music/AND_U350/AND_U350_" + f[2] + "_" + f[3] + ".unity3d"] = bundle;
 			_strMusicTable += string.Join(",", f[0], f[1], f[2], f[3], f[4], f[5], f[6], "OK", bundle.Length, f[7], f[8], 1000 + nId, 2000 + nId, 3000 + nId) + ";";

@@ -65,11 +65,23 @@ public class GameTests
 			// and 2 x 500 for the pattern sector all PERFECT
 			Assert.Equal(1610, run.Get("IntegrateClass", "iScore"));
 			PlayRecord play = run.Server.Member.Plays.Single();
-			Assert.Equal((1, 1610, 1, 1, 8, 6), (play.Id, play.Score, play.Grade, play.GradeDifficulty, play.Perfect, play.MaxCombo));
+			Assert.Equal((1, 1610, 2, 1, 8, 6), (play.Id, play.Score, play.Grade, play.GradeDifficulty, play.Perfect, play.MaxCombo));
 			Assert.Contains("g_labelScore \"1610\"", run.Run("show"));
 			Assert.Contains("updateMyScore(1610, 3001)", run.Log);
-			// star points: difficulty 0's 30 x the score ratio (0.37, grade C) added to the 300 held
-			Assert.Equal("11 USEGAME_300_0_11_311_1000_0_2001_First Step", run.Server.Member.StarPointLog.Single());
+			// star points: difficulty 0's 30 x the score ratio (0.63, grade B) added to the 300 held
+			Assert.Equal("18 USEGAME_300_0_18_318_1000_0_2001_First Step", run.Server.Member.StarPointLog.Single());
+		}
+	}
+
+	[Fact]
+	public void EveryNoteOnTimeWithFeverEarnsSAndTheResultShowsOnlyThatGrade()
+	{
+		using (GameRun run = StartSong("Easy"))
+		{
+			// fever (x3 for 10 s) pressed after the first note
+			Play(run, "30;click btnFever_0", "30", "30", "30;drag X 80 0;release X", "30;drag X 120 120;drag X 120 120;release X", "30", "30", "30", "30;drag X 0 160;release X");
+			Assert.True(run.Until(() => run.Scene == "5.ResultScene"));
+			Assert.Equal(new[] { "_Easy_R0", "Grade_S" }, run.Run("show").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Grade_") || l.EndsWith("_R0")));
 		}
 	}
 
@@ -114,7 +126,7 @@ public class GameTests
 		{
 			// Normal is the song's difficulty index 2; with F from 10 %, a play with no touch is below every band
 			((Array)run.Get("ClassGameBalance", "Grade")).SetValue(10, 2, 0);
-			Assert.True(run.Until(() => run.Scene == "5.ResultScene"));
+			Assert.True(run.Until(() => run.Scene == "5.ResultScene", 120f));
 			Assert.Equal((10, false), ((int)run.Get("IntegrateClass", "iGrade"), (bool)run.Get("IntegrateClass", "bPlayerGetBadge")));
 			Assert.Equal(10, run.Server.Member.Plays.Single().Grade);
 			run.Run("click Button_First", "wait 1", "click ButtonTwitter", "wait 1");
