@@ -15,6 +15,7 @@ public class StartTests
 			Assert.True(run.Shows("_anchor_RedButtonGroup"));
 			string shown = run.Run("add Test", "wait 1", "show");
 			Assert.Equal(2, shown.Split('\n').Count(l => l.StartsWith("  Char_Item_f_face_")));
+			Assert.DoesNotContain("Not Enough EssentialParts", shown);
 			dynamic position = ((dynamic)run.Get("c", "_CharacterManager")).myCharacter.go.transform.position;
 			Assert.True(position.x == 0f && position.z == 0f);
 		}

@@ -20,7 +20,12 @@ public class TutorialTests
 			dynamic good = run.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "goGrade_Good" });
 			Assert.Equal(30f, good.transform.localPosition.y);
 			run.Run("wait 1.5", "click Button_NoteNormal", "wait 4.5", "press Button_NoteSlide", "drag Button_NoteSlide 100 100", "release Button_NoteSlide",
-				"wait 4", "press Button_NoteDrag", "drag Button_NoteDrag 300 0", "wait 0.1", "release Button_NoteDrag", "wait 3");
+				"wait 4", "press Button_NoteDrag", "drag Button_NoteDrag 150 0", "wait 0.1", "release Button_NoteDrag");
+			// The drag is measured from where the last touch ended (580 px): 50 px of the ~205 the green line needs, a miss,
+			// and the drag note comes again.
+			dynamic miss = run.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "goGrade_Miss" });
+			Assert.Equal(30f, miss.transform.localPosition.y);
+			run.Run("wait 1.4", "press Button_NoteDrag", "drag Button_NoteDrag 460 0", "wait 0.1", "release Button_NoteDrag", "wait 3");
 			Assert.Contains("Tutorial Shirt 획득!", run.Run("show"));
 			run.Run("click Button_First");
 			Assert.True(run.Until(() => run.Scene == "4.GameScene"));
