@@ -127,7 +127,11 @@ public class DownloadFile : MonoBehaviour
                 }
                 else
                 {
-                    if (pInfo.eType == EDownloadType.eText)
+                    if (pInfo.eType == EDownloadType.eTexture_BribeVel)
+                    {
+                        g_www = new WWW(pInfo.sFileName);
+                    }
+                    else if (pInfo.eType == EDownloadType.eText)
                     {
                         g_www = new WWW(INI.ConnectFTPPath + "info/" + pInfo.sFileName);
                     }
@@ -197,6 +201,13 @@ public class DownloadFile : MonoBehaviour
                     g_www = null;
 
                     g_fDownRatio = 1.0f;
+                }
+                else
+                {
+                    // A type with no address above makes no request: the entry is dropped with no
+                    // callback, so the queue moves on.
+                    DeleteList(0);
+                    g_bWaitComplete = false;
                 }
             }
         }
@@ -268,7 +279,8 @@ public class DownloadFile : MonoBehaviour
         // Handles the map bundle first, then the gender-specific animation bundle. The map bundle
         // is only fetched and cached when missing, and it is not loaded here. With map version 12
         // its file is "AND_" + INI.UnityVer + "_MapBundle_12.unity3d". g_www_Ani is reused for
-        // both requests, so the bundle held by the previous request is released first.
+        // both requests, so the bundle held by the previous call is released first, and the map
+        // request before the animation request is made.
         UnloadAniBundle();
 
         bool bWrite = true;
@@ -292,9 +304,10 @@ public class DownloadFile : MonoBehaviour
             g_www_Ani = new WWW(INI.ConnectFTPPath + "bundle/map/" + sFile);
             yield return g_www_Ani;
 
-            FileStream cache = new FileStream(sFileLocation + "/" + sFile, FileMode.Create);	// 파일 사용
+            // A failed download is not cached, so the next check fetches the map bundle again.
+            FileStream cache = g_www_Ani.error == null ? new FileStream(sFileLocation + "/" + sFile, FileMode.Create) : null;	// 파일 사용
 
-            if (g_www_Ani != null)
+            if (cache != null)
             {
                 cache.Write(g_www_Ani.bytes, 0, g_www_Ani.bytes.Length);		// 파일 저장
                 cache.Seek(0, SeekOrigin.Begin);
@@ -302,6 +315,8 @@ public class DownloadFile : MonoBehaviour
 
                 yield return true;
             }
+            g_www_Ani.Dispose();
+            g_www_Ani = null;
         }
         InfoPlayer.g_bDidDownloadMap = true;
 
@@ -343,13 +358,13 @@ public class DownloadFile : MonoBehaviour
             yield return g_www_Ani;
         }
 
-        // The error is only logged; the steps below still run.
+        // The error is logged and the response is not cached; the steps below still run.
         if (g_www_Ani.error != null)
         {
             Debug.LogError(g_www_Ani.error);
         }
 
-        if (bWrite)
+        if (bWrite && g_www_Ani.error == null)
         {
             FileStream cache = new FileStream(sFileLocation + "/" + sFile, FileMode.Create);	// 파일 사용
 
@@ -438,10 +453,10 @@ public class DownloadFile : MonoBehaviour
                 // If the timer exceeds the maximum time, exit the loop
                 if (elapsedTime >= 10f)
                     break;
-                yield return g_www_Asset;
+                yield return null;
             }
 
-            yield return g_www_Asset;
+            yield return null;
         }
         else
         {
@@ -866,10 +881,8 @@ public class DownloadFile : MonoBehaviour
 
         ClassPHPResult cLassReturn = null;
         cLassReturn = Utility.DecodingPHPResult(www.text, INI.HashKey);
-        if (cLassReturn.eResult == EPHPResult.SUCCESS)
-        {
-            www.Dispose();
-        }
+        // Released whatever the result; cLassReturn keeps the body sent below.
+        www.Dispose();
 
         www = null;
 
@@ -960,6 +973,8 @@ public class DownloadFile : MonoBehaviour
 
                 g_fDownRatio = 0.0f;	// 다운로드 상태 적용하기
                 g_bWaitComplete = false;// 대기하기 종료
+                g_www.Dispose();
+                g_www = null;
                 yield break;
             }
             CMain.g_fNetTime = 0f;
@@ -970,6 +985,8 @@ public class DownloadFile : MonoBehaviour
             InfoPlayer.UpdateBuyList_ProductID();
             g_fDownRatio = 1.0f;	// 다운로드 상태 적용하기
             g_bWaitComplete = false;// 대기하기 종료
+            g_www.Dispose();
+            g_www = null;
             InfoPlayer.g_bPHPMusicTable = true;
         }
 
@@ -1023,6 +1040,8 @@ public class DownloadFile : MonoBehaviour
             }
 
             g_bWaitComplete = false;
+            g_www.Dispose();
+            g_www = null;
             InfoPlayer.g_bPHPPlayList = true;
         }
 
@@ -1097,6 +1116,8 @@ public class DownloadFile : MonoBehaviour
                 }
 
                 g_bWaitComplete = false;
+                g_www.Dispose();
+                g_www = null;
 
                 CMain.g_fNetTime = 0f;
                 InfoPlayer.g_bPHPFriendPlayList = true;

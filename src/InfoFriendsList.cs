@@ -154,7 +154,7 @@ class InfoFriendsList
     {
         if (g_iHighscorePlayList != null)
         {
-            if (id >= g_iHighscorePlayList.Length)
+            if (id > g_iHighscorePlayList.Length)
             {
                 return null;
             }
@@ -193,7 +193,7 @@ class InfoFriendsList
     /// Records are separated by ';' and hold eleven comma fields: PPID, Id, Score, Grade,
     /// GradeCollection, Perfect, Good, Bad, Miss, Fever, MaxCombo. An empty field leaves that
     /// member at its default, and a record with fewer than eleven fields throws. Records are
-    /// appended to any already held.
+    /// appended to any already held, and the high-score index is then rebuilt over them all.
     /// </summary>
     public void SetPlayList(string sData)
     {
@@ -250,5 +250,6 @@ class InfoFriendsList
                 g_arrPlayList.Add(_sTempPlay);
             }
         }
+        SortFriendHighScore();
     }
 }

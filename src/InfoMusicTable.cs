@@ -108,7 +108,8 @@ public class InfoMusicTable
     /// <summary>
     /// Expects fourteen comma fields: ID, Bpm, Bundle, Version, FreePass, New, Difficulty, Status,
     /// FileSize, Title, Musician, non-consumable product, consumable product and leaderboard. Fewer
-    /// fields throw, and an empty number keeps its default. Bpm is parsed with the current culture.
+    /// fields throw, and an empty number keeps its default. Bpm is read with a '.' decimal point,
+    /// as the server writes it, whatever the device's locale.
     /// </summary>
     public void InsertMusic(string s)
     {
@@ -125,7 +126,7 @@ public class InfoMusicTable
             newInfoMusic.iMusicID = System.Convert.ToInt32(strTmp[iTemp]);
         iTemp++;
         if (string.IsNullOrEmpty(strTmp[iTemp]) == false)
-            newInfoMusic.Bpm = (float)System.Convert.ToDouble(strTmp[iTemp]);
+            newInfoMusic.Bpm = (float)System.Convert.ToDouble(strTmp[iTemp], System.Globalization.CultureInfo.InvariantCulture);
         iTemp++;
         newInfoMusic.Bundle = strTmp[iTemp++];
         newInfoMusic.Version = strTmp[iTemp++];
@@ -308,6 +309,7 @@ public class InfoMusicTable
     public void DownBrowserMusic(string sData)
     {
         g_listBrowserTotalList.Clear();
+        g_listBrowserInfo.Clear();
 
         string[] sInfoData = sData.Split(';');
 

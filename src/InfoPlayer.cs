@@ -454,12 +454,12 @@ public class InfoPlayer
 	}
 	
 	/// <summary>
-	/// Returns without removing anything when id is not below the current list count. With
-	/// duplicate IDs, only the last match is removed.
+	/// Removes the event with that ID, whatever its place in the list; an empty list is left
+	/// as it is. With duplicate IDs, only the last match is removed.
 	/// </summary>
 	public static void DeleteEvent(int id)
 	{
-		if(id >= g_EventList.Count) return;
+		if(0 == g_EventList.Count) return;
 		
 		int _find	= -1;
 		

@@ -7,6 +7,7 @@ public class SInfoInApp
 	public float	std_price_vat;
 	public float	price_vat;
 	public string	product_name	= string.Empty;
+	public string	product_category	= string.Empty;
 	public float	sale_price_vat;
 	public string	currency		= string.Empty;
 	public string	display_yn		= string.Empty;

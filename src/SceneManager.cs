@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class SceneManager : MonoBehaviour
@@ -1125,8 +1126,8 @@ public class SceneManager : MonoBehaviour
 			{
 				g_sServiceVer = listResult[0];
 			}
-			g_fServerVer = Convert.ToSingle( g_sServiceVer );
-			g_fVer = Convert.ToSingle( INI.APPVer );			
+			g_fServerVer = Convert.ToSingle( g_sServiceVer, CultureInfo.InvariantCulture );
+			g_fVer = Convert.ToSingle( INI.APPVer, CultureInfo.InvariantCulture );			
 			
 			//-- 튜토리얼곡
 			if ( string.IsNullOrEmpty(listResult[1]) == false )
@@ -1179,39 +1180,39 @@ public class SceneManager : MonoBehaviour
 			//-- 게임결과판정
 			int iGameBalance = 13;
 			//-- Perfect
-			ClassGameBalance.v3Perfect[4].x = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[4].x = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[4].y = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[4].y = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[4].z = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[4].z = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
 			//-- 업적 Great
-			ClassGameBalance.v3Perfect[3].x = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[3].x = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[3].y = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[3].y = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[3].z = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[3].z = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
 			//-- 업적 Good
-			ClassGameBalance.v3Perfect[2].x = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[2].x = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[2].y = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[2].y = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[2].z = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[2].z = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
 			//-- 업적 Bad
-			ClassGameBalance.v3Perfect[1].x = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[1].x = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[1].y = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[1].y = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[1].z = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[1].z = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
 			//-- 업적 Miss
-			ClassGameBalance.v3Perfect[0].x = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[0].x = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[0].y = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[0].y = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
-			ClassGameBalance.v3Perfect[0].z = Convert.ToSingle( listResult[iGameBalance] );
+			ClassGameBalance.v3Perfect[0].z = Convert.ToSingle( listResult[iGameBalance], CultureInfo.InvariantCulture );
 			iGameBalance += 1;
 			
 			//-- 생명력 증감소값
@@ -1676,7 +1677,7 @@ public class SceneManager : MonoBehaviour
 					
 					eachCat = each.GetField("product_category");
 					if ( eachCat ) {
-						p_info.product_name = eachCat.str;
+						p_info.product_category = eachCat.str;
 					}
 					
 					eachCat = each.GetField("sale_price_vat");

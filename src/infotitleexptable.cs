@@ -91,12 +91,12 @@ public class InfoTitleExpTable
 	}
 	
 	/// <summary>
-	/// Levels start at 1, so level 1 reads g_arrData[0]. A level at or above the entry count
+	/// Levels start at 1, so level 1 reads g_arrData[0]. A level above the entry count
 	/// returns null, and a level below 1 throws.
 	/// </summary>
 	private STitleExp GetData_Level (int iLevel)
 	{
-		if (iLevel >= g_arrData.Count)
+		if (iLevel > g_arrData.Count)
 			return null;
 		
 		return g_arrData [iLevel - 1];

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -88,5 +89,82 @@ public class CoreTests
 			Assert.Equal(1, hits["/map.unity3d"]);
 			listener.Stop();
 		}
+	}
+
+	public class Named : MonoBehaviour
+	{
+		public readonly List<string> Names = new List<string>();
+
+		void Got(string p_name) { Names.Add(p_name); }
+	}
+
+	/// <summary>DownloadFile's queue fetches a forced friend picture from its whole address and passes over a type it
+	/// has no address for; a map or animation bundle that fails to download is not cached, so it is fetched again.</summary>
+	[Fact]
+	public void DownloadFileQueueMovesOnAndFailedBundlesAreNotCached()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "downloadfile-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		byte[] png = new byte[24];
+		new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }.CopyTo(png, 0);
+		png[19] = png[23] = 16;
+		File.WriteAllBytes(Path.Combine(dir, "friend.png"), png);
+		INI.FilePath = Path.Combine(dir, "cache");
+		INI.ConnectFTPPath = "file://" + dir + "/server/";
+		GameObject go = new GameObject("download");
+		DownloadFile file = go.AddComponent<DownloadFile>();
+		Named receiver = go.AddComponent<Named>();
+		file.Init();
+		file.Download(false, "song.unity3d", "Got", EDownloadType.eAssetBundle, "song");
+		file.Download(true, "file://" + dir + "/friend.png", "Got", EDownloadType.eTexture_BribeVel, "friend");
+		for (int i = 0; i < 10; i++)
+		{
+			file.StartCoroutine(file.UpdateDownload());
+			Engine.Frame();
+		}
+		Assert.Equal(new[] { "friend" }, receiver.Names);
+		Assert.Empty(file.g_DownloadList);
+
+		file.CheckDownloadAnim_Map(false);
+		for (int i = 0; i < 10; i++)
+		{
+			Engine.Frame();
+		}
+		Assert.True(InfoPlayer.g_bDidDownloadAni);
+		Assert.Empty(Directory.GetFiles(INI.FilePath));
+		Directory.Delete(dir, true);
+	}
+
+	/// <summary>The music table's tempo reads the same under a comma-decimal locale; friends' best scores are indexed up
+	/// to the last song; a second browser list replaces the tabs; a completed event leaves the event list.</summary>
+	[Fact]
+	public void ServerListsReadAlikeEverywhereIndexEverySongAndReplaceWhatTheyHeld()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		InfoMusicTable table = InfoMusicTable.GetInstance;
+		table.InsertMusic("1,120,song01,1,1,0,1,OK,7498,First Step,Band,1001,2001,3001");
+		table.InsertMusic("2,127.5,song02,1,0,0,2,OK,7498,Second,Band,1002,2002,3002");
+		CultureInfo.CurrentCulture = culture;
+		Assert.Equal(127.5f, table.g_DataList[1].Bpm);
+
+		Type friends = typeof(InfoMusicTable).Assembly.GetType("InfoFriendsList");
+		object list = friends.GetProperty("GetInstance").GetValue(null);
+		friends.GetMethod("Init").Invoke(list, null);
+		friends.GetMethod("SetPlayList").Invoke(list, new object[] { "11,2,500,1,0,5,0,0,0,0,5;12,2,900,1,0,9,0,0,0,0,9;" });
+		SPlayData best = (SPlayData)friends.GetMethod("GetFriendHighScore").Invoke(list, new object[] { 2 });
+		Assert.Equal(12, best?.PPID);
+
+		table.DownBrowserMusic("1,1,DANCE,1;2,2,BALLAD,1");
+		table.DownBrowserMusic("1,1,DANCE,1;2,2,BALLAD,1");
+		Assert.Equal(new[] { 0, 1 }, table.g_listBrowserInfo.Select(b => b.nBaseID));
+
+		InfoPlayer.g_EventList = new List<SEventData>();
+		InfoPlayer.EnterEvent("1,0,FREE_PLAY,a;2,0,REVIEW_WRITE,b");
+		InfoPlayer.DeleteEvent(2);
+		Assert.Equal(new[] { 1 }, InfoPlayer.g_EventList.Select(e => e.iEventID));
 	}
 }

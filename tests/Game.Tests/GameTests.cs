@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Xunit;
@@ -100,9 +101,15 @@ public class GameTests
 		}
 	}
 
+	/// <summary>Read from GameInfo.php on a device whose locale writes decimals with a comma.</summary>
 	[Fact]
 	public void JudgementWindowsAreGameInfosForTheSongsDifficulty()
 	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
 		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
@@ -117,6 +124,7 @@ public class GameTests
 				Assert.Equal(grade, note.GetType().GetMethod("CheckGradeByTime", any).Invoke(note, null).ToString());
 			}
 		}
+		CultureInfo.CurrentCulture = culture;
 	}
 
 	[Fact]
