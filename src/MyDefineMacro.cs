@@ -89,7 +89,7 @@ public class AniEvent : MonoBehaviour
 	/// </summary>
 	void UpdateAniEvent(float AccTime)
 	{
-		if(g_iPlayEventIndex < g_iEventCount)
+		if(g_iPlayEventIndex < g_arrEventList.Count)
 		{
 			CAniEventData data = g_arrEventList[g_iPlayEventIndex];
 			if(data != null && data.fStartTime < AccTime)
@@ -129,7 +129,7 @@ public class AniEvent : MonoBehaviour
 		}
 
 		c._CharacterManager.myCharacter.comp.Set_AniSpeed(strAnim, fSpeed);
-		c._CharacterManager.myCharacter.comp.Play_SpecialAni(strAnim, 0.5f, true);
+		c._CharacterManager.myCharacter.comp.Play_SpecialAni(strAnim, fBlend, true);
 	}
 
 
@@ -382,7 +382,7 @@ public class CamEvent : MonoBehaviour
 		if(g_bActive == false)
 			return;
 
-		if(g_iPlayEventIndex < g_iEventCount || g_pEventData != null)
+		if(g_iPlayEventIndex < g_arrEventList.Count || g_pEventData != null)
 		{
 			CCamEventData data = g_pEventData ?? g_arrEventList[g_iPlayEventIndex];
 
@@ -456,7 +456,7 @@ public class CamEvent : MonoBehaviour
 			for(int i=0; i<g_arrLookAtList.Count; i++)
 			{
 				GameObject obj = g_arrLookAtList[i];
-				if(obj.name == sLookAt)
+				if(obj && obj.name == sLookAt)
 				{
 					g_objLookAt = obj;
 					break;
@@ -596,7 +596,7 @@ public class CamEvent : MonoBehaviour
 					GameObject obj = Utility.FindObjectTransform(c._CharacterManager.myCharacter.go, data.sLookAt);
 					
 					g_arrLookAtList.Add(obj);
-					if(!g_objLookAt)
+					if(!g_objLookAt && obj)
 					{
                         if( (obj.name == "fst_neck1")
                             || (obj.name == "fst_spine3"))

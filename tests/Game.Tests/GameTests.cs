@@ -7,7 +7,7 @@ using Xunit;
 /// <summary>Playing a song from GameWait's start buttons to the result or the game-over scene.</summary>
 public class GameTests
 {
-	static GameRun StartSong(string p_level)
+	static GameRun StartSong(string p_level, Action<GameRun> p_atWait = null)
 	{
 		GameRun run = new GameRun(p_member: GameRun.Returning);
 		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
@@ -15,6 +15,7 @@ public class GameTests
 		Assert.True(run.Until(() => run.Shows("0MusicList_1_1")));
 		run.Run("click 0MusicList_1_1");
 		Assert.True(run.Until(() => run.Shows("ButtonGameStart" + p_level)));
+		p_atWait?.Invoke(run);
 		run.Run("click ButtonGameStart" + p_level);
 		Assert.True(run.Until(() => run.Scene == "4.GameScene"));
 		return run;
@@ -82,6 +83,26 @@ public class GameTests
 			Play(run, "30;click btnFever_0", "30", "30", "30;drag X 80 0;release X", "30;drag X 120 120;drag X 120 120;release X", "30", "30", "30", "30;drag X 0 160;release X");
 			Assert.True(run.Until(() => run.Scene == "5.ResultScene"));
 			Assert.Equal(new[] { "_Easy_R0", "Grade_S" }, run.Run("show").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Grade_") || l.EndsWith("_R0")));
+		}
+	}
+
+	/// <summary>The song's dance and camera tables count 7 events in 5 and 4 rows, the camera's first looking at no bone:
+	/// the song plays to the result with no fault, the camera taking each event, the last one's field of view too.</summary>
+	[Fact]
+	public void EventTablesCountingPastTheirRowsWithALookAtOfNonePlayToTheResult()
+	{
+		using (GameRun run = StartSong("Easy", r =>
+		{
+			dynamic tables = r.Get("InfoDownload", "GetInstance");
+			FieldInfo text = r.Type("UnityEngine.TextAsset").GetField("m_Text", BindingFlags.Instance | BindingFlags.NonPublic);
+			text.SetValue(tables.g_CamTable, "Count\n7\nIndex,Beat,CamAniIndex,LookAt,FOV,Blend\n0,0,0,NONE,45,0.5\n1,8,2,fst_neck1,40,0.5\n2,16,3,fst_spine3,50,0.5\n3,28,4,fst_neck1,55,0.5\n");
+			text.SetValue(tables.g_AniTable, ((string)tables.g_AniTable.text).Replace("Count\n5", "Count\n7"));
+		}))
+		{
+			dynamic camera = ((dynamic)run.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "Main Camera" })).GetComponent("Camera");
+			Assert.True(run.Until(() => camera.fieldOfView == 55f));
+			Assert.True(run.Until(() => run.Scene == "5.ResultScene", 120f));
+			Assert.DoesNotContain("Exception", run.Log);
 		}
 	}
 
