@@ -165,6 +165,9 @@ public class ClassCharEffect
 		else
 		{
 			fSpawnDelay -= Time.deltaTime;
+			// The instances stay hidden until the delay has run out.
+			if(fSpawnDelay > 0.0f)
+				return;
 			
 			if(goEffectMe)
 			{
