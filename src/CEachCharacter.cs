@@ -400,13 +400,14 @@ public class CEachCharacter
 		triedParts = p_CProductTableCharItem;
 		List<CInfoTableCharItem> listResult = comp.Change_Parts( p_CProductTableCharItem.info );
 
-		// Only the latest try-on's displaced items are kept.
-		listDeletedCMyCharItem.Clear();
+		// Items an earlier try-on displaced stay listed while they are equipped and still not shown,
+		// as when this try-on replaces that one in the same slot; the latest displaced items are added.
+		listDeletedCMyCharItem.RemoveAll( p_item => p_item.Equiped == false || comp.ListCCharItem.Exists( p_part => p_part != null && p_part.info == p_item.product.info ) );
 		foreach ( CInfoTableCharItem infoTableCharItem in listResult )
 		{
 			foreach ( CMyCharItem myCharItem in listInvenCMyCharItem )
 			{
-				if ( myCharItem.product.info == infoTableCharItem && myCharItem.Equiped == true )
+				if ( myCharItem.product.info == infoTableCharItem && myCharItem.Equiped == true && listDeletedCMyCharItem.Contains( myCharItem ) == false )
 				{
 					listDeletedCMyCharItem.Add(myCharItem);
 				}

@@ -19,6 +19,8 @@ public class CharacterManager : MonoBehaviour {
 	public Shader			shaderToonBasic;
 	
 	public bool 			_bEnableMouseUp = true;
+	// The next character's id; it only grows, so a killed character's id is never handed out again.
+	private int				_nNextCharacterId = 0;
 
 	public GameObject goScreenClickTarget;
 	
@@ -170,7 +172,7 @@ public class CharacterManager : MonoBehaviour {
 	}
 	public void Add_Character_Basic( ECharGender p_eGender )
 	{
-		string id = _dicCEachCharacter.Count.ToString();
+		string id = (_nNextCharacterId++).ToString();
 		CEachCharacter ecc = CreateCharacterUserData(id,p_eGender);
 		Create_CharacterGameObject(id);
 		
@@ -178,7 +180,7 @@ public class CharacterManager : MonoBehaviour {
 	}
 	public void Add_Character_RandomProduct(ECharGender p_eGender)
 	{
-		string id = _dicCEachCharacter.Count.ToString();
+		string id = (_nNextCharacterId++).ToString();
 		CEachCharacter ecc = CreateCharacterUserData(id,p_eGender);
 		{
 			List<CProductTable> ctlpt = Make_Random_listCInfoTableCharItem( p_eGender );
@@ -217,7 +219,7 @@ public class CharacterManager : MonoBehaviour {
 	}
 	public void Create_Character_fromDBString( ECharGender p_eGender, string p_DBString )
 	{
-		string id = _dicCEachCharacter.Count.ToString();
+		string id = (_nNextCharacterId++).ToString();
 		CEachCharacter ecc = CreateCharacterUserData(id,p_eGender);
 		ecc.Add_DBString_listInvenCMyCharItem( p_DBString );
 		
@@ -262,7 +264,7 @@ public class CharacterManager : MonoBehaviour {
 		if( myCharacter == null ) { return; }
 		if( myCharacter.go == null ) { return; }
 		
-		if( myCharacter.comp.nLookAtScreenClickPoint && Camera.current && Input.GetMouseButton(0) ) {
+		if( myCharacter.comp.nLookAtScreenClickPoint && Camera.main && Input.GetMouseButton(0) ) {
 			if( goScreenClickTarget == null ) {
 				// The target prefab is loaded once and reused on later clicks.
 				GameObject resObj = (GameObject) Resources.Load("System/LookAtTarget/LookAtScreenTarget_Prefab");
@@ -270,7 +272,7 @@ public class CharacterManager : MonoBehaviour {
 			}
 			// ScreenToWorldPoint reads z as the distance from the camera, so this object's z minus
 			// 0.2 sets the target's depth.
-			goScreenClickTarget.transform.position = Camera.current.ScreenToWorldPoint( new Vector3( Input.mousePosition.x, Input.mousePosition.y, gameObject.transform.position.z-0.2f ) );
+			goScreenClickTarget.transform.position = Camera.main.ScreenToWorldPoint( new Vector3( Input.mousePosition.x, Input.mousePosition.y, gameObject.transform.position.z-0.2f ) );
 			myCharacter.comp.LookAtTarget( goScreenClickTarget, 1.0f );
 		}
 	}

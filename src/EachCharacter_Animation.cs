@@ -117,7 +117,7 @@ public class EachCharacter_Animation : MonoBehaviour
 				// Re-triggered during fade-out: the timer is moved onto the fade-in ramp at the
 				// same weight, so there is no jump. Example: Length 2, FadeLength 0.5, Timer 2.25
 				// gives weight 0.5; Timer becomes 0.25, and fade-in at 0.25 is also 0.5.
-				_fTopLayerAni_Timer = _fTopLayerAni_FadeLength * (1.0f-fCurrentWeight);
+				_fTopLayerAni_Timer = _fTopLayerAni_FadeLength * fCurrentWeight;
 				
 			}
 			else
@@ -652,7 +652,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			// Example: clip length 2.0 at speed 1 gives 1.7 s. Ending 0.3 s early starts the 0.3 s
 			// crossfade back to IDLE in Update_SpecialAni before the clip finishes. Unlike the
 			// overload below, an unknown name throws here.
-			_fSpecialLayerAni_Length = (_dicCInfoTableCharSpecialAni[p_strName].aniClip.length * _listCCharItem[(int)ECharItemParts.BODY].go.animation[p_strName].speed) - 0.3f;
+			_fSpecialLayerAni_Length = (_dicCInfoTableCharSpecialAni[p_strName].aniClip.length / _listCCharItem[(int)ECharItemParts.BODY].go.animation[p_strName].speed) - 0.3f;
 		}
 		Play_SpecialAni(p_strName, p_fFadeLength, p_bStopBeforePlay);
 	}

@@ -41,4 +41,25 @@ public class TutorialTests
 			}
 		}
 	}
+
+	/// <summary>The gift's try-on, tried twice over the equipped shirt: undone, the equipped shirt shows again; bought, the
+	/// equipped shirt is taken off.</summary>
+	[Fact]
+	public void ATryOnTriedTwiceIsUndoneToTheEquippedShirtAndBoughtInItsPlace()
+	{
+		using (GameRun run = new GameRun(p_member: GameRun.Returning))
+		{
+			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
+			dynamic me = ((dynamic)run.Get("c", "_CharacterManager")).myCharacter;
+			dynamic blouse = ((dynamic)run.Get("CCharTables", "dicCProductTableCharItem"))[122801901];
+			me.Try_Parts(blouse);
+			me.Try_Parts(blouse);
+			me.RevertParts_and_RemoveTriedParts();
+			Assert.Equal(228007, me.comp.ListCCharItem[5].info.nId);
+			me.Try_Parts(blouse);
+			me.Try_Parts(blouse);
+			Assert.True(me.Add_TriedParts_fromDBString_toInven("2,122801901,PT2"));
+			Assert.False(me.listInvenCMyCharItem[0].Equiped);
+		}
+	}
 }
