@@ -351,7 +351,7 @@ public class BribevelPlus : MonoBehaviour
 
 	public void BribevelPlus_openLeaderboardDetail(int leaderboardID)
 	{
-		PPPlugController.openLeaderboardDetail(2811);
+		PPPlugController.openLeaderboardDetail(leaderboardID);
 	}
 	/* 리더보드 리스트 */
 	public void BribevelPlus_listLeaderboards()

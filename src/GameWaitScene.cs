@@ -663,6 +663,9 @@ public class GameWaitScene : MonoBehaviour
 
     public void DidMusicBundle(CDownManagerItem item)
     {
+        // No level is startable until this song's bundle shows its note tables, so a failed
+        // download leaves no earlier song's charts startable.
+        CMain.CanStartEasy = CMain.CanStartNormal = CMain.CanStartHard = false;
         AssetBundle bundle = (AssetBundle)item.objDownloaded;
         if (bundle)
         {
@@ -751,7 +754,7 @@ public class GameWaitScene : MonoBehaviour
         }
 
         // The bar fills and the start button appears whenever this callback runs. The difficulty
-        // buttons are then set from the CanStart flags.
+        // buttons are then set from the CanStart flags, all false without a bundle.
         sliderLoadingBar.fillAmount = 1;
 
         goDownload.SetActiveRecursively(false);

@@ -63,6 +63,11 @@ public class LobbyScene : MonoBehaviour
 					Destroy(goSearch.transform.FindChild("SubButtons"+nNum).gameObject);
 				}
 			}
+			// Other counts have no group: every group goes and no button is placed.
+			if(goLobbySubButtons == null)
+			{
+				return;
+			}
 			
 			// Positions are captured by list index before any renaming, so each browser's button
 			// ends up in the slot of its place in g_listBrowserInfo.

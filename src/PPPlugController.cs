@@ -56,6 +56,11 @@ public class PPPlugController{
 				result = ppFacade.Call<bool> ("initializeBribevelPlus", _mainActivityinstance, gameObject, appId, appKey, appSecret, isStandalone,  
 					apiServer, country.ToString(), screenOrientation.ToString(), logLeven.ToString(), pg.ToString(), gcmSenderId); 
 			}							
+			else
+			{
+				// No activity yet: nothing is made, and a later call may try again.
+				return false;
+			}
 			
 			initializePurchase();
 			
@@ -536,7 +541,7 @@ public class PPPlugController{
 		////////////////////////////////
 		public static void updateToastBannerDisplayState(TOASTBANNER_DISPLAY_STATE state, int bannerType)
 		{
-			ppFacade.Call ("updateToastBannerDisplayState", state, bannerType);
+			ppFacade.Call ("updateToastBannerDisplayState", state.ToString(), bannerType);
 		}
 		
 		#endregion

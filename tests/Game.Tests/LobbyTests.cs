@@ -61,11 +61,46 @@ public class LobbyTests
 			Assert.True(run.Until(() => run.Shows("ButtonGameStartEasy")));
 			Assert.True(run.Shows("ButtonGameStartNormal") && run.Shows("ButtonGameStartHard"));
 			Assert.Contains("Label_MusicName \"First Step\"", run.Run("show"));
+			object plus = run.Get("BribevelPlusManager", "g_BribevelPlus");
+			plus.GetType().GetMethod("BribevelPlus_openLeaderboardDetail").Invoke(plus, new object[] { 3001 });
+			Assert.Contains("openLeaderboardDetail(3001)", run.Log);
 			run.Run("click ButtonGameStartHard");
 			Assert.True(run.Until(() => run.Scene == "4.GameScene"));
 			Assert.Equal(3, run.Get("IntegrateClass", "nLevel"));
 			Assert.Equal(4, run.Get("IntegrateClass", "nDifficulty"));
 			Assert.NotNull(run.Get("IntegrateClass", "HardNote"));
+		}
+	}
+
+	[Fact]
+	public void ABundleCallbackWithNoBundleLeavesNoLevelStartable()
+	{
+		using (GameRun run = Lobby())
+		{
+			run.Run("click 0MusicList_1_1");
+			Assert.True(run.Until(() => run.Shows("ButtonGameStartEasy")));
+			// the song's download called back again with no bundle, as Unity gives for a broken one
+			object item = run.Get("IntegrateClass", "downloadedSelectMusic");
+			item.GetType().GetField("objDownloaded").SetValue(item, null);
+			object wait = run.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "GameWaitScene" });
+			wait.GetType().GetMethod("SendMessage", new[] { typeof(string), typeof(object) }).Invoke(wait, new object[] { "DidMusicBundle", item });
+			Assert.False(run.Shows("ButtonGameStartEasy") || run.Shows("ButtonGameStartNormal") || run.Shows("ButtonGameStartHard"));
+		}
+	}
+
+	[Fact]
+	public void TwoBrowsersFromTheServerLeaveTheSearchTabWithoutButtons()
+	{
+		using (GameRun run = new GameRun(p_member: GameRun.Returning))
+		{
+			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
+			object table = run.Get("InfoMusicTable", "GetInstance");
+			((System.Collections.IList)table.GetType().GetField("g_listBrowserInfo").GetValue(table)).RemoveAt(2);
+			run.Run("click Game Button");
+			Assert.True(run.Until(() => run.Shows("0MusicList_1_1")));
+			run.Run("click ButtonSearch", "wait 1");
+			Assert.False(run.Shows("SearchButton_1"));
+			Assert.DoesNotContain("Exception", run.Log);
 		}
 	}
 
