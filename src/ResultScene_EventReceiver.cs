@@ -114,8 +114,10 @@ public class ResultScene_EventReceiver : MonoBehaviour {
 	
     void POPUP_DidFaceBook()
 	{	        
-		string sName = "\"name\":\"" + _sPopupMessage + "\"";
-		string sCaption = "\"caption\":\"3D로 즐기는 최강 댄스게임, 탭소닉스타!!\n새로워진 탭소닉, 이제는 3D로 즐기세요.\"";
+		// The message goes into a JSON string escaped, as a level-up or badge line breaks it and a
+		// title may hold a quote; the caption's line break is written escaped too.
+		string sName = "\"name\":\"" + _sPopupMessage.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r") + "\"";
+		string sCaption = "\"caption\":\"3D로 즐기는 최강 댄스게임, 탭소닉스타!!\\n새로워진 탭소닉, 이제는 3D로 즐기세요.\"";
     	string sLink = "\"link\":\"http://www.game-portal.example/games/212?os=android\"";	        
     	string sPicture = "\"picture\":\"http://img.game-portal.example/mstar/img/system/FB_90X88.jpg\"";
     	string sDescription = "\"description\":\"From TAPSONIC STAR\"";			
@@ -129,7 +131,7 @@ public class ResultScene_EventReceiver : MonoBehaviour {
 	
 	void POPUP_DidTwitter()
 	{
-		string sJsonString = "{" + "\"message\":\"" + _sPopupMessage + "\"" + "}";
+		string sJsonString = "{" + "\"message\":\"" + _sPopupMessage.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r") + "\"" + "}";
 
 		INI.bSNS_FaceBook = false;
 		BribevelPlusManager.g_BribevelPlus.BribevelPlus_openMessagePosting(2, sJsonString);

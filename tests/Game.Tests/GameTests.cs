@@ -7,9 +7,9 @@ using Xunit;
 /// <summary>Playing a song from GameWait's start buttons to the result or the game-over scene.</summary>
 public class GameTests
 {
-	static GameRun StartSong(string p_level)
+	static GameRun StartSong(string p_level, Action<MemberState> p_member = null)
 	{
-		GameRun run = new GameRun(p_member: GameRun.Returning);
+		GameRun run = new GameRun(p_member: m => { GameRun.Returning(m); p_member?.Invoke(m); });
 		Assert.True(run.Until(() => run.Shows("_panel_Menu")));
 		run.Run("click Game Button");
 		Assert.True(run.Until(() => run.Shows("0MusicList_1_1")));
@@ -122,15 +122,20 @@ public class GameTests
 	[Fact]
 	public void ARatioBelowTheLowestGradeBandIsThatDifficultysF()
 	{
-		using (GameRun run = StartSong("Normal"))
+		// with level 2's 100 exp the play levels up, so the message shared starts with a line of its own
+		using (GameRun run = StartSong("Normal", m => m.Exp = 100))
 		{
 			// Normal is the song's difficulty index 2; with F from 10 %, a play with no touch is below every band
 			((Array)run.Get("ClassGameBalance", "Grade")).SetValue(10, 2, 0);
 			Assert.True(run.Until(() => run.Scene == "5.ResultScene", 120f));
 			Assert.Equal((10, false), ((int)run.Get("IntegrateClass", "iGrade"), (bool)run.Get("IntegrateClass", "bPlayerGetBadge")));
 			Assert.Equal(10, run.Server.Member.Plays.Single().Grade);
-			run.Run("click Button_First", "wait 1", "click ButtonTwitter", "wait 1");
+			Assert.True(run.Shows("Grade_F"));
+			run.Run("click Button_First", "wait 1", "click Button_First", "wait 1", "click ButtonTwitter", "wait 1");
 			Assert.Contains("(Grade F)", run.Run("show"));
+			Assert.Contains("트위터 공유성공", run.Run("click Button_First", "wait 2", "show"));
+			run.Run("click Button_First", "wait 1", "click ButtonFaceBook", "wait 1");
+			Assert.Contains("페이스북 공유성공", run.Run("click Button_First", "wait 2", "show"));
 		}
 	}
 }
