@@ -256,6 +256,8 @@ public class PopupManager : MonoBehaviour
                 if (_TweenRotation_Opened[0] != null)
                     _TweenRotation_Opened[0].Reset();
             }            
+            // No dialog shows now; the next Play shows the one left at the head of the queue.
+            _bShowNow = false;
 		}
 
         foreach (UICamera cUICamera in _listUICameraEnabled)
@@ -769,7 +771,9 @@ public class PopupManager : MonoBehaviour
         _goCurrentSysMsg = goPopupMessage;
 
         // The popup camera must be on for the message to show, even when no dialog is playing.
-        _UICameraPopupManager.enabled = true;
+        // Popup input stays as it is while a dialog shows, so a closing one keeps its input off.
+        if (_bShowNow == false)
+            _UICameraPopupManager.enabled = true;
         _goUICameraPopupManager.active = true;
         _goUICameraPopupManager.camera.enabled = true;
         _bShowSysMsgNow = true;

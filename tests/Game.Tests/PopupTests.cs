@@ -22,4 +22,17 @@ public class PopupTests
 			Assert.DoesNotContain("Exception", run.Log);
 		}
 	}
+
+	[Fact]
+	public void StoppedDuringADialogThePopupCameraGoesOffWithTheSystemMessage()
+	{
+		using (GameRun run = new GameRun("PopupManager_Test"))
+		{
+			run.Run("click Add ButtonStyle", "click Play", "wait 0.5", "click SystemMessage", "click Stop");
+			Assert.False((bool)run.Get("PopupManager", "IsShowNow"));
+			Assert.True(run.Shows("SysMsgAnchor"));
+			run.Run("wait 2.5");
+			Assert.False(run.Shows("Camera"));
+		}
+	}
 }
