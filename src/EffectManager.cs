@@ -133,8 +133,8 @@ public class EffectManager
 		if(null != currSprite)
 		{
 			currSprite.gameObject.active = true;
-			currSprite.transform.position = vPos;
-            vPos.z = -1f;
+			vPos.z = -1f;
+            currSprite.transform.position = vPos;
 
 			currSprite.PlayAnim("LinePerfect");
 		}

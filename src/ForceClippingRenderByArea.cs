@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Disables every MonoBehaviour on direct children instead of deactivating the objects.
@@ -9,6 +10,7 @@ public class ForceClippingRenderByArea : MonoBehaviour
 	public Bounds clipBounds;
 	
 	bool isViewFlag = true;
+	List<MonoBehaviour> _listHidden = new List<MonoBehaviour>();	// the ones this script turned off
 	
 	/// <summary>
 	/// Needs a BoxCollider on this object, or these calls throw.
@@ -43,16 +45,18 @@ public class ForceClippingRenderByArea : MonoBehaviour
 			{				
 				(GetComponent<BoxCollider>() as Collider).enabled = true;
 				
-				// Re-enables every MonoBehaviour, including ones that were disabled before hiding.
+				// Re-enables only the MonoBehaviours that hiding turned off; ones disabled before stay off.
 				for (int i = 0; i < transform.childCount; i++)
 				{
 					MonoBehaviour [] temp = transform.GetChild(i).GetComponents<MonoBehaviour>();
 					
 					foreach (MonoBehaviour monoTemp in temp)
 					{
-						monoTemp.enabled = true;
+						if (_listHidden.Contains(monoTemp))
+							monoTemp.enabled = true;
 					}
 				}
+				_listHidden.Clear();
 				
 				isViewFlag = true;
 			}
@@ -69,6 +73,8 @@ public class ForceClippingRenderByArea : MonoBehaviour
 					
 					foreach (MonoBehaviour monoTemp in temp)
 					{
+						if (monoTemp.enabled)
+							_listHidden.Add(monoTemp);
 						monoTemp.enabled = false;
 					}
 				}

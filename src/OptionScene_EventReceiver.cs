@@ -44,7 +44,7 @@ public class OptionScene_EventReceiver : MonoBehaviour
 			string text5 = InfoPlayer.g_iMyLevel.ToString();
 			// The support page query carries the device model, account email, music and star
 			// points, level and app version.
-			string text6 = "?type=qualaNex&version=" + INI.DeviceVer + "_" + INI.DeviceBundleVer + "&break=N&device_nm=" + text + "&pm_email=" + text2 + "&tapPoint=" + text3 + "_" + text4 + "&level=" + text5 + "&game_version=" + INI.APPVer + "&class_type=29";
+			string text6 = "?type=qualaNex&version=" + INI.DeviceVer + "_" + INI.DeviceBundleVer + "&break=N&device_nm=" + WWW.EscapeURL(text) + "&pm_email=" + WWW.EscapeURL(text2) + "&tapPoint=" + text3 + "_" + text4 + "&level=" + text5 + "&game_version=" + INI.APPVer + "&class_type=29";
 			Application.OpenURL(INI.URL_NeoCS + text6);
 		}
 		else if (base.name == "Button_OK")

@@ -53,7 +53,8 @@ public class ShopScene_EventReceiver : MonoBehaviour
 		if(_shopScene == null)
 			return;
 		
-		if (CMain.c_SceneManager)
+		// ButtonBack's ClickEffect plays the click itself.
+		if (CMain.c_SceneManager && this.name != "ButtonBack")
         {
             CMain.c_SceneManager.PlayEffectSound("ButtonClick");
         }
