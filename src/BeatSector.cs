@@ -25,7 +25,7 @@ public class ScriptNoteInfo
     [XmlAttributeAttribute("EndLineIndex")]
     public int nEndLineIndex = -1;
     [XmlAttributeAttribute("GuideLineIndex")]
-    public int nGuideBeatIndex = 1;
+    public int nGuideBeatIndex = -1;
     [XmlAttributeAttribute("LinkeNoteIndex")]
     public int nLinkNoteIndex = -1;
     [XmlAttributeAttribute("StartPositionX")]

@@ -38,6 +38,8 @@ public class GamePlay : MonoBehaviour {
 	{
 		NoteManager.GetInstance.OnDestroy();
 		EffectManager.GetInstance.OnDestroy();	
+		if( IntegrateClass.renderTex )
+			Destroy( IntegrateClass.renderTex );
 	}
 	
 	void Awake()
@@ -82,7 +84,7 @@ public class GamePlay : MonoBehaviour {
 			IntegrateClass.rednerCam = renderCam;
 			
 			// The 480x320 RGB565 target is created only on desktop.
-			IntegrateClass.rednerCam.targetTexture = new RenderTexture(480, 320, 24, RenderTextureFormat.RGB565);	
+			IntegrateClass.rednerCam.targetTexture = IntegrateClass.renderTex = new RenderTexture(480, 320, 24, RenderTextureFormat.RGB565);	
 	
 		}
 		else
@@ -101,7 +103,7 @@ public class GamePlay : MonoBehaviour {
 	{
 		WWW www = new WWW(szURL);
 		yield return www;
-	    if (www != null) 
+	    if (www != null && null == www.error) 
 		{
 			wwwData			= www.bytes;
 			NoteManager.GetInstance.ReadWWWXML(wwwData, nType);
@@ -128,8 +130,10 @@ public class GamePlay : MonoBehaviour {
 		nReadyBeatCount	= NoteManager.GetInstance.GetAtBeatSectorIndex(1) - 
 						  NoteManager.GetInstance.GetAtBeatSectorIndex(0);
 		// This is integer division, so a gap of 16 beats between the first two sectors gives 4,
-		// while a gap under 4 gives 0. Unlike Reset, nothing here raises it to 1.
+		// while a gap under 4 gives 0, which is raised to 1 as in Reset.
 		nReadyBeatCount	= nReadyBeatCount / 4;
+		if(nReadyBeatCount == 0)
+			nReadyBeatCount	= 1;
 		
 		IntegrateClass.nReadyBeatCount	= nReadyBeatCount;
 		
@@ -260,8 +264,10 @@ public class GamePlay : MonoBehaviour {
 				else
 				{
 					// This is integer division again, so a following sector shorter than 4 beats
-					// leaves the lookahead at 0.
+					// gives 0, which is raised to 1 as in Reset.
 					nReadyBeatCount = (nNextNextSectorBeatIndex - nNextSectorBeatIndex) / 4;
+					if(nReadyBeatCount == 0)
+						nReadyBeatCount = 1;
 					
 					IntegrateClass.nReadyBeatCount = nReadyBeatCount;
 				}

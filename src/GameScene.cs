@@ -896,7 +896,7 @@ public class GameScene : MonoBehaviour {
 			spriteLevel.PlayAnim(IntegrateClass.difficultyMode.ToString());
 			Vector3 vOffset = spriteLevel.transform.localPosition;
 			vOffset.x = vSpriteLevel.x + fxOffset;
-            vOffset.y *= fRatioY;
+            vOffset.y = vSpriteLevel.y * fRatioY;
 			spriteLevel.transform.localPosition = vOffset;
 		}
 	}
@@ -1217,8 +1217,8 @@ public class GameScene : MonoBehaviour {
             int iCalc = InfoPlayer.g_iMyStarPoint - IntegrateClass.iUseStarPoint;
             if (iCalc <= 0)
             {
-                iStarcalc = -InfoPlayer.g_iMyStarPoint;
-                IntegrateClass.iPlayerStarPoint = 0;
+                iStarcalc = -InfoPlayer.g_iMyStarPoint + IntegrateClass.iAddStarPoint;
+                IntegrateClass.iPlayerStarPoint = IntegrateClass.iAddStarPoint;
                 sData = "USEGAME_" + InfoPlayer.g_iMyStarPoint + "_" + IntegrateClass.iUseStarPoint + "_" + IntegrateClass.iAddStarPoint + "_" + IntegrateClass.iPlayerStarPoint + "_" + iAfterAlCount + "_" + iAddDefaultPoint + "_" + buyIndex + "_" + sTitle;
                 BribevelPlusManager.g_BribevelPlus.BribevelPlus_starPoint(CMain.c_SceneManager.gameObject, iStarcalc, sData);
             }

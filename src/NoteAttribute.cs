@@ -48,6 +48,7 @@ public class NoteAttribute : MonoBehaviour
 	private bool bAutoTouched = false;
 	private float fA = 0.0f;
 	private float fB = 0.0f;
+	private static int nLinkLineFrame = -1;
 	
 	void Awake()
 	{
@@ -146,6 +147,8 @@ public class NoteAttribute : MonoBehaviour
 				
 				if( 1 == noteInfo.nNoteType )
 				{
+					bTouchEffect = false;
+					bGradeEffect = false;
 					aGrade[2] = ENoteGrade.PERFECT;
 					TouchAllEffect();
 				}
@@ -200,9 +203,11 @@ public class NoteAttribute : MonoBehaviour
 		
 		UpdateGuide();
 		
-		if( linkLine )
+		if( linkLine && nLinkLineFrame != Time.frameCount )
 		{
-			// sharedMaterial scrolls the texture on every link line that uses this material.
+			// sharedMaterial scrolls the texture on every link line that uses this material, so
+			// only the first note with a link line moves it in each frame.
+			nLinkLineFrame = Time.frameCount;
 			Vector2 vOffset = linkLine.sharedMaterial.mainTextureOffset;
 			vOffset.x += IntegrateClass.fLinklineOffset * Time.deltaTime;
 			linkLine.sharedMaterial.mainTextureOffset = vOffset;
@@ -681,20 +686,20 @@ public class NoteAttribute : MonoBehaviour
 	
 	public void FadeIn( float fFadeTime, float fDelayTime )
 	{
-		FadeSprite.Do( spriteNote, EZAnimation.ANIM_MODE.To, baseNote.color, Color.clear,
+		FadeSprite.Do( spriteNote, EZAnimation.ANIM_MODE.To, Color.clear, Color.white,
 					 new EZAnimation.Interpolator( EZAnimation.linear ),
 					 fFadeTime, fDelayTime,
-					 null, FadeOutDelegate );
-		FadeSprite.Do( baseNote, EZAnimation.ANIM_MODE.To, baseNote.color, Color.clear,
+					 null, null );
+		FadeSprite.Do( baseNote, EZAnimation.ANIM_MODE.To, Color.clear, Color.white,
 					 new EZAnimation.Interpolator( EZAnimation.linear ),
 					 fFadeTime, fDelayTime,
-					 null, FadeOutDelegate );
+					 null, null );
 		if( 4 == noteInfo.nNoteType )
 		{
-			FadeSprite.Do( guideNote, EZAnimation.ANIM_MODE.To, baseNote.color, Color.clear,
+			FadeSprite.Do( guideNote, EZAnimation.ANIM_MODE.To, Color.clear, Color.white,
 					 new EZAnimation.Interpolator( EZAnimation.linear ),
 					 fFadeTime, fDelayTime,
-					 null, FadeOutDelegate );
+					 null, null );
 		}
 	}
 	
@@ -1285,7 +1290,7 @@ public class NoteAttribute : MonoBehaviour
 			return 0.3f;
 		}
 		
-		return baseNote.width * 0.5f * fRatioY;
+		return baseNote.width * 0.5f;
 	}
 	
 	/// <summary>
@@ -1478,7 +1483,7 @@ public class NoteAttribute : MonoBehaviour
 		if( null != textNote )
 		{
 			textNote.gameObject.active = true;
-			textNote.Text = ( noteInfo.nIndex + 1 ).ToString();
+			textNote.Text = nNumber.ToString();
 		}
 	}
 	
@@ -1503,7 +1508,7 @@ public class NoteAttribute : MonoBehaviour
 				spriteNote.PlayAnim( noteInfo.nNoteType );
 			}
 		}
-		else if( null != guideNote )
+		if( null != guideNote )
 		{
 			if( bFever )
 			{
@@ -1550,7 +1555,7 @@ public class NoteAttribute : MonoBehaviour
 
 		// Line through the start and end points, as y = fA * x + fB. Start (-100, 50) and end
 		// (100, 150) give fA = 100 / 200 = 0.5 and fB = (-15000 - 5000) / -200 = 100, so x = 0
-		// maps to y = 100. Both divisions need x1 != x2.
+		// maps to y = 100. Both divisions need x1 != x2; vertical lanes do not use them.
 		fA = ( y2 - y1 ) / ( x2 - x1 );
 		fB = ( ( x1 * y2 ) - ( x2 * y1 ) ) / ( x1 - x2 );
 	}
@@ -1566,8 +1571,9 @@ public class NoteAttribute : MonoBehaviour
 		}
 		else
 		{
-			// Vertical movement inverts the same line to get x from y. This needs fA != 0.
-			fResult = ( fValue - fB ) / fA;
+			// Vertical movement takes x from y on the same line through the start and end points.
+			// This needs y1 != y2 only, so a start and end that share x give that x.
+			fResult = vScreenStart.x + ( ( fValue - vScreenStart.y ) * ( vScreenEnd.x - vScreenStart.x ) / ( vScreenEnd.y - vScreenStart.y ) );
 		}
 		
 		return fResult;

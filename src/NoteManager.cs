@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -17,7 +18,7 @@ public class NoteManager : MonoBehaviour {
 		get{
             lock(padlock)
 			{
-		        if(instance == null)
+		        if(ReferenceEquals(instance, null))
 				{
 		            instance = new NoteManager();
 		        }
@@ -170,7 +171,7 @@ public class NoteManager : MonoBehaviour {
 			{
 				if(listNotes[i].noteInfo.nNoteType == 4 || listNotes[i].noteInfo.nNoteType == 5)
 				{
-					vPos = GetPreGuidePos(listNotes[i].noteInfo.nIndex);
+					vPos = GetPreGuidePos(GetGuideIndex(listNotes[i].noteInfo.nGuideBeatIndex) - 1);
 				}
 				else
 				{
@@ -260,7 +261,7 @@ public class NoteManager : MonoBehaviour {
 					NoteAttribute noteAttr = GetNoteAttr(nLinkNoteIndex);
 					if(null != noteAttr && noteAttr.noteInfo.nNoteType == 1)
 						return noteAttr.noteInfo.GetEndPos();
-					else
+					else if(null != noteAttr)
 						return noteAttr.noteInfo.GetStartPos();
 				}
 				else if(i > 0){
@@ -930,10 +931,10 @@ public class NoteManager : MonoBehaviour {
 
 		xw.WriteStartElement("NoteInfo");
 		
-		xw.WriteAttributeString("BPM", IntegrateClass.fBPM.ToString());
+		xw.WriteAttributeString("BPM", IntegrateClass.fBPM.ToString(CultureInfo.InvariantCulture));
 		// The attribute name is written and read with this exact spelling. Changing it on one side
 		// stops existing files from loading their music offset.
-		xw.WriteAttributeString("MusicOffeset", IntegrateClass.fMusicOffset.ToString());
+		xw.WriteAttributeString("MusicOffeset", IntegrateClass.fMusicOffset.ToString(CultureInfo.InvariantCulture));
 
 		for (int i = 0; i < listBeatSector.Count; i++){
 			// Cleared sectors carry nSector -1 and are left out of the file.
@@ -963,15 +964,15 @@ public class NoteManager : MonoBehaviour {
 					xw.WriteEndElement();
 					
 					xw.WriteStartElement("StartPosition");
-					xw.WriteAttributeString("x", note.fStartPosX.ToString());
-					xw.WriteAttributeString("y", note.fStartPosY.ToString());
+					xw.WriteAttributeString("x", note.fStartPosX.ToString(CultureInfo.InvariantCulture));
+					xw.WriteAttributeString("y", note.fStartPosY.ToString(CultureInfo.InvariantCulture));
 					xw.WriteAttributeString("StartLineIndex", note.nStartLineIndex.ToString());
 					
 					xw.WriteEndElement();
 					
 					xw.WriteStartElement("EndPosition");
-					xw.WriteAttributeString("x", note.fEndPosX.ToString());
-					xw.WriteAttributeString("y", note.fEndPosY.ToString());
+					xw.WriteAttributeString("x", note.fEndPosX.ToString(CultureInfo.InvariantCulture));
+					xw.WriteAttributeString("y", note.fEndPosY.ToString(CultureInfo.InvariantCulture));
 					xw.WriteAttributeString("EndLineIndex", note.nEndLineIndex.ToString());
 					
 					xw.WriteEndElement();
@@ -1007,12 +1008,12 @@ public class NoteManager : MonoBehaviour {
 			switch (textReader.Name){
 			case "NoteInfo":
 				if(textReader.GetAttribute("BPM") != null){
-					IntegrateClass.fBPM = (float)Convert.ToDouble(textReader.GetAttribute("BPM"));
+					IntegrateClass.fBPM = (float)Convert.ToDouble(textReader.GetAttribute("BPM"), CultureInfo.InvariantCulture);
                     IntegrateClass.nUnitBeatSector = 1;
 				}
 				
 				if(textReader.GetAttribute("MusicOffeset") != null){
-					IntegrateClass.fMusicOffset = (float)Convert.ToDouble(textReader.GetAttribute("MusicOffeset"));
+					IntegrateClass.fMusicOffset = (float)Convert.ToDouble(textReader.GetAttribute("MusicOffeset"), CultureInfo.InvariantCulture);
 				}
 				break;
 			// A BeatSector element is added to the list only when it carries a Content attribute.
@@ -1047,9 +1048,9 @@ public class NoteManager : MonoBehaviour {
 					listBeat[nIndex].aNoteInfo[nPatternIndex] = new ScriptNoteInfo();
 					
 					listBeat[nIndex].aNoteInfo[nPatternIndex].nIndex = Convert.ToInt32(textReader.GetAttribute("Index"));
-					// nTotalPatternCount starts as the number of notes read so far, and each type
-					// 1 note adds one more. For example, three notes with one of type 1 give 4.
-					listBeat[nIndex].nTotalPatternCount = nPatternIndex + 1;
+					// nTotalPatternCount counts each note read, and each type 1 note adds one
+					// more. For example, three notes with one of type 1 give 4.
+					listBeat[nIndex].nTotalPatternCount++;
 				}
 				break;
 			case "NoteType":
@@ -1070,11 +1071,11 @@ public class NoteManager : MonoBehaviour {
 				break;
 			case "StartPosition":
 				if(textReader.GetAttribute("x") != null){
-					listBeat[nIndex].aNoteInfo[nPatternIndex].fStartPosX = (float)Convert.ToDouble(textReader.GetAttribute("x"));
+					listBeat[nIndex].aNoteInfo[nPatternIndex].fStartPosX = (float)Convert.ToDouble(textReader.GetAttribute("x"), CultureInfo.InvariantCulture);
 				}
 				
 				if(textReader.GetAttribute("y") != null){
-					listBeat[nIndex].aNoteInfo[nPatternIndex].fStartPosY = (float)Convert.ToDouble(textReader.GetAttribute("y"));
+					listBeat[nIndex].aNoteInfo[nPatternIndex].fStartPosY = (float)Convert.ToDouble(textReader.GetAttribute("y"), CultureInfo.InvariantCulture);
 				}
 				
 				if(textReader.GetAttribute("StartLineIndex") != null){
@@ -1083,11 +1084,11 @@ public class NoteManager : MonoBehaviour {
 				break;
 			case "EndPosition":
 				if(textReader.GetAttribute("x") != null){
-					listBeat[nIndex].aNoteInfo[nPatternIndex].fEndPosX = (float)Convert.ToDouble(textReader.GetAttribute("x"));
+					listBeat[nIndex].aNoteInfo[nPatternIndex].fEndPosX = (float)Convert.ToDouble(textReader.GetAttribute("x"), CultureInfo.InvariantCulture);
 				}
 				
 				if(textReader.GetAttribute("y") != null){
-					listBeat[nIndex].aNoteInfo[nPatternIndex].fEndPosY = (float)Convert.ToDouble(textReader.GetAttribute("y"));
+					listBeat[nIndex].aNoteInfo[nPatternIndex].fEndPosY = (float)Convert.ToDouble(textReader.GetAttribute("y"), CultureInfo.InvariantCulture);
 				}
 				
 				if(textReader.GetAttribute("EndLineIndex") != null){

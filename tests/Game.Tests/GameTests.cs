@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Text;
+using QualaNex;
+using UnityEngine;
 using Xunit;
 
 /// <summary>Playing a song from GameWait's start buttons to the result or the game-over scene.</summary>
@@ -78,10 +82,14 @@ public class GameTests
 	{
 		using (GameRun run = StartSong("Easy"))
 		{
-			// fever (x3 for 10 s) pressed after the first note
+			// the member holds just the 50 star points that fever (x3 for 10 s) costs; pressed after the first note
+			run.Set("InfoPlayer", "g_iMyStarPoint", 50);
+			run.Set("IntegrateClass", "iPlayerStarPoint", 50);
 			Play(run, "30;click btnFever_0", "30", "30", "30;drag X 80 0;release X", "30;drag X 120 120;drag X 120 120;release X", "30", "30", "30", "30;drag X 0 160;release X");
 			Assert.True(run.Until(() => run.Scene == "5.ResultScene"));
 			Assert.Equal(new[] { "_Easy_R0", "Grade_S" }, run.Run("show").Split('\n').Select(l => l.Trim()).Where(l => l.StartsWith("Grade_") || l.EndsWith("_R0")));
+			// all 50 spent, and the 33 earned (difficulty 0's 30 x the score ratio 1.1) kept
+			Assert.Equal("-17 USEGAME_50_50_33_33_1000_0_2001_First Step", run.Server.Member.StarPointLog.Single());
 		}
 	}
 
@@ -98,6 +106,55 @@ public class GameTests
 			Assert.True(run.Until(() => run.Scene == "4.GameScene"));
 			Assert.True(run.Until(() => run.Shows("BaseNote")));
 		}
+	}
+
+	[Fact]
+	public void OnAScreenTwiceTheBaseSizeTheLevelMarkStaysAndADragEndsOnlyInsideItsEndCircle()
+	{
+		using (GameRun run = StartSong("Easy"))
+		{
+			// the level mark as Start leaves it when the scene places it 10 up: 20 on the 640-high screen
+			object scene = run.Get("CGame", "objGameScene");
+			scene.GetType().GetField("vSpriteLevel", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scene, Activator.CreateInstance(run.Type("UnityEngine.Vector3"), 0f, 10f, 0f));
+			dynamic mark = run.Type("UnityEngine.GameObject").GetMethod("Find").Invoke(null, new object[] { "spriteLevel" });
+			mark.transform.localPosition = (dynamic)Activator.CreateInstance(run.Type("UnityEngine.Vector3"), 0f, 20f, 0f);
+			// energy up after the first note takes the level to Normal, the next miss back to Easy; the drag note is let
+			// go 99 px short of its end, outside the end circle (58 x 2 x 1.2 / 2 = 69.6 px)
+			Play(run, "30;click btnEnergyUp", "", "", "", "30;drag X 170 170;release X", "", "", "", "");
+			Assert.Equal(20f, (float)mark.transform.localPosition.y);
+			Assert.Equal((2, 8), ((int)run.Get("IntegrateClass", "nPerfectCount"), (int)run.Get("IntegrateClass", "nMissCount")));
+		}
+	}
+
+	/// <summary>A chart read where the decimal mark is a comma; a pattern sector whose drag note is not its last.</summary>
+	[Fact]
+	public void ChartsReadTheSameEverywhereAndADragNoteCountsTwiceInItsPattern()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			NoteManager notes = new NoteManager();
+			notes.ReadWWWXML(Encoding.UTF8.GetBytes("<NoteInfo BPM=\"123.5\" MusicOffeset=\"0.25\"><BeatSector Index=\"8\" MoveType=\"0\" Pattern=\"True\" Content=\"\">"
+				+ "<Note Index=\"0\"><NoteType Index=\"1\"/><StartPosition x=\"-135\" y=\"0\"/><EndPosition x=\"-15\" y=\"0\"/></Note>"
+				+ "<Note Index=\"1\"><NoteType Index=\"0\"/><StartPosition x=\"105\" y=\"0\"/></Note></BeatSector></NoteInfo>"), 0);
+			Assert.Equal((123.5f, 0.25f, 3), (IntegrateClass.fBPM, IntegrateClass.fMusicOffset, notes.nPerfectTotalPatternCount));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
+	public void AVerticalDragNoteWhoseStartAndEndShareXFollowsThatX()
+	{
+		const BindingFlags any = BindingFlags.Instance | BindingFlags.NonPublic;
+		NoteAttribute note = new NoteAttribute { eMoveLineType = EMoveLineType.TtoB };
+		typeof(NoteAttribute).GetField("vScreenStart", any).SetValue(note, new Vector3(40f, 120f, 0f));
+		typeof(NoteAttribute).GetField("vScreenEnd", any).SetValue(note, new Vector3(40f, -120f, 0f));
+		typeof(NoteAttribute).GetMethod("MakeLinearFunction", any).Invoke(note, null);
+		Assert.Equal(40f, typeof(NoteAttribute).GetMethod("GetLinearFunction", any).Invoke(note, new object[] { 30f }));
 	}
 
 	[Fact]
