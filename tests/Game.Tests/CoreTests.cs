@@ -141,10 +141,7 @@ public class CoreTests
 	public void ServerListsReadAlikeEverywhereIndexEverySongAndReplaceWhatTheyHeld()
 	{
 		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
-		comma.NumberFormat.NumberDecimalSeparator = ",";
-		comma.NumberFormat.NumberGroupSeparator = ".";
-		CultureInfo.CurrentCulture = comma;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		InfoMusicTable table = InfoMusicTable.GetInstance;
 		table.InsertMusic("1,120,song01,1,1,0,1,OK,7498,First Step,Band,1001,2001,3001");
 		table.InsertMusic("2,127.5,song02,1,0,0,2,OK,7498,Second,Band,1002,2002,3002");

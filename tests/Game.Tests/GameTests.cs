@@ -183,10 +183,7 @@ public class GameTests
 	public void JudgementWindowsAreGameInfosForTheSongsDifficulty()
 	{
 		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
-		comma.NumberFormat.NumberDecimalSeparator = ",";
-		comma.NumberFormat.NumberGroupSeparator = ".";
-		CultureInfo.CurrentCulture = comma;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
