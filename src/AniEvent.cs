@@ -40,7 +40,7 @@ public class AniEvent : MonoBehaviour
 		g_bActive = false;
 	}
 
-	public void RestAniEvent()
+	public void ResetAniEvent()
 	{
 		g_iEventCount = 0;
 		g_fPlayEventTime = 0.0f;
@@ -53,7 +53,7 @@ public class AniEvent : MonoBehaviour
 
 	public void PlayAniEvent()
 	{
-		RestAniEvent();
+		ResetAniEvent();
 		CreateAniEventListbyMusic();
 		g_bActive = true;
 		c._CharacterManager.myCharacter.comp.Play_SpecialAni("19", 0.3f, false);

@@ -65,7 +65,7 @@ public class CamEvent : MonoBehaviour
 		g_ResetLookAt = false;
 	}
 
-	public void RestCamEvent()
+	public void ResetCamEvent()
 	{
 		g_iEventCount = 0;
 		g_fPlayEventTime = 0.0f;
@@ -94,7 +94,7 @@ public class CamEvent : MonoBehaviour
 
 	public void PlayCamEvent()
 	{
-		RestCamEvent();
+		ResetCamEvent();
 		CreateCamEventListbyMusic();
 		ScanCameraAnimation();
 		g_bActive = true;

@@ -265,13 +265,13 @@ public class Main_Game : MonoBehaviour
 
 		if (CGame.c_CamEvent)
 		{
-			CGame.c_CamEvent.RestCamEvent();
+			CGame.c_CamEvent.ResetCamEvent();
 		}
 		CGame.c_CamEvent = null;
 
 		if (CGame.c_AniEvent)
 		{
-			CGame.c_AniEvent.RestAniEvent();
+			CGame.c_AniEvent.ResetAniEvent();
 		}
 		CGame.c_AniEvent = null;
 
