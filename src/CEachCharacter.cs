@@ -885,13 +885,13 @@ public class CInfoTableCharAni
 	public	bool bLookAtEnable = true;
 
 	public	string strEffect1ResourceName = string.Empty;
-	public	float	fEffect1SpawnDealy = 0.0f;
+	public	float	fEffect1SpawnDelay = 0.0f;
 	public	EEffectPositionType eEffect1PositionType = EEffectPositionType.NONE;
 	public	float	fEffect1PositionY = 0.0f;
 	public	float	fEffect1DepthZ = 0.0f;
 
 	public	string strEffect2ResourceName = string.Empty;
-	public	float	fEffect2SpawnDealy = 0.0f;
+	public	float	fEffect2SpawnDelay = 0.0f;
 	public	EEffectPositionType eEffect2PositionType = EEffectPositionType.NONE;
 	public	float	fEffect2PositionY = 0.0f;
 	public	float	fEffect2DepthZ = 0.0f;

@@ -42,7 +42,7 @@ public class EachCharacter_Effect : MonoBehaviour {
         {
             ClassCharEffect effect = new ClassCharEffect();
             effect.strResourceName = p_CA.strEffect1ResourceName;
-            effect.fSpawnDelay = p_CA.fEffect1SpawnDealy;
+            effect.fSpawnDelay = p_CA.fEffect1SpawnDelay;
             effect.ePositionType = p_CA.eEffect1PositionType;
             effect.fPositionY = p_CA.fEffect1PositionY;
             effect.fDepth = p_CA.fEffect1DepthZ;
@@ -57,7 +57,7 @@ public class EachCharacter_Effect : MonoBehaviour {
         {
             ClassCharEffect effect = new ClassCharEffect();
             effect.strResourceName = p_CA.strEffect2ResourceName;
-            effect.fSpawnDelay = p_CA.fEffect2SpawnDealy;
+            effect.fSpawnDelay = p_CA.fEffect2SpawnDelay;
             effect.ePositionType = p_CA.eEffect2PositionType;
             effect.fPositionY = p_CA.fEffect2PositionY;
             effect.fDepth = p_CA.fEffect2DepthZ;

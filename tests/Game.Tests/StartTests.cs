@@ -64,7 +64,7 @@ public class StartTests
 			dynamic comp = ((dynamic)run.Get("c", "_CharacterManager")).myCharacter.comp;
 			dynamic clip = Activator.CreateInstance(run.Type("CInfoTableCharAni"));
 			clip.strEffect1ResourceName = "Effect/Spark";
-			clip.fEffect1SpawnDealy = 0.5f;
+			clip.fEffect1SpawnDelay = 0.5f;
 			clip.eEffect1PositionType = (dynamic)Enum.ToObject(run.Type("EEffectPositionType"), 0);
 			comp.Create_Effect(clip);
 			dynamic effect = comp.GetComponent("EachCharacter_Effect").listClassCharEffect[0].goEffectMe;
