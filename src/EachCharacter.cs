@@ -346,17 +346,17 @@ public class EachCharacter : MonoBehaviour {
 
         // One item can cover several slots. Each covered slot is cleared, refilled with this item
         // and rebuilt before the next slot is handled.
-        int[] itemiInfoPartsArray = CCharPartsInfo.CHARITEM_MULTIPARTS[(int)p_CInfoTableCharItem.eType];
+        int[] itemInfoPartsArray = CCharPartsInfo.CHARITEM_MULTIPARTS[(int)p_CInfoTableCharItem.eType];
 
-        for (int int_array_count = 0; int_array_count < itemiInfoPartsArray.Length; int_array_count++) {
-            CInfoTableCharItem Exchange_item = _compEachCharacter_Creator.Delete_Parts((ECharItemParts)itemiInfoPartsArray[int_array_count]);
+        for (int int_array_count = 0; int_array_count < itemInfoPartsArray.Length; int_array_count++) {
+            CInfoTableCharItem Exchange_item = _compEachCharacter_Creator.Delete_Parts((ECharItemParts)itemInfoPartsArray[int_array_count]);
             // Only slots that held something report a replaced item. Empty slots add nothing to
             // the result.
             if (Exchange_item != null)
                 list_changed_item.Add(Exchange_item);
 
-            _compEachCharacter_Creator.InsertPartsInfo((ECharItemParts)itemiInfoPartsArray[int_array_count], p_CInfoTableCharItem);
-            _compEachCharacter_Creator.CreateParts((ECharItemParts)itemiInfoPartsArray[int_array_count]);
+            _compEachCharacter_Creator.InsertPartsInfo((ECharItemParts)itemInfoPartsArray[int_array_count], p_CInfoTableCharItem);
+            _compEachCharacter_Creator.CreateParts((ECharItemParts)itemInfoPartsArray[int_array_count]);
         }
 
         // Rearrangement runs once, after all covered slots are rebuilt, and not once per slot.
