@@ -382,11 +382,11 @@ public class EachCharacter_Creator : MonoBehaviour
                 {
                     if (_listCCharItem[i].go.GetComponent<EachParts>())
                     {
-                        EachParts _comp = _listCCharItem[i].go.GetComponent<EachParts>();
+                        EachParts compParts = _listCCharItem[i].go.GetComponent<EachParts>();
 
-                        int nHaircolor = _comp.haircolorMatID;
-                        int nUpun = _comp.upunMatID;
-                        int nLoun = _comp.lounMatID;
+                        int nHaircolor = compParts.haircolorMatID;
+                        int nUpun = compParts.upunMatID;
+                        int nLoun = compParts.lounMatID;
 
 						if (nHaircolor > -1)
 						{
@@ -488,9 +488,9 @@ public class EachCharacter_Creator : MonoBehaviour
             // and hide the first.
             if (_listCCharItem[i].go.GetComponent<EachParts_Compress>())
             {
-                EachParts_Compress _comp = _listCCharItem[i].go.GetComponent<EachParts_Compress>();
+                EachParts_Compress compCompress = _listCCharItem[i].go.GetComponent<EachParts_Compress>();
 
-                int[] nArrCompress = _comp.compressPartsID;
+                int[] nArrCompress = compCompress.compressPartsID;
 
                 // 조립될 파츠 처리
                 if (nArrCompress.Length > 0)
