@@ -64,9 +64,9 @@ public class EachCharacter_Face : MonoBehaviour
         _compArrSkull[1].gameObject.active = false; // 이빨 감추기
 	}
 	
-    public void Pause_Face(bool b_PP)
+    public void Pause_Face(bool p_bPause)
     {
-        bUpdateFacePause = b_PP;
+        bUpdateFacePause = p_bPause;
     }
 
 	private void Update()
