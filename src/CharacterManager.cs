@@ -36,7 +36,7 @@ public class CharacterManager : MonoBehaviour {
 	/// two items that share a slot. After 100 slot collisions it gives up and returns the partial
 	/// list.
 	/// </summary>
-	public List<CProductTable> Make_Random_listCInfoTableCharItem(ECharGender p_Gender)
+	public List<CProductTable> Make_Random_listCProductTableCharItem(ECharGender p_Gender)
 	{
 		Dictionary<int,bool> checkEssentialParts = new Dictionary<int, bool>();
 		{
@@ -52,7 +52,7 @@ public class CharacterManager : MonoBehaviour {
 		for(int i=0; i<checkInvenInfoType.Length; ++i ){
 			checkInvenInfoType[i] = false;
 		}
-		List<CProductTable> 	listCInfoTableCharItem = new List<CProductTable>();
+		List<CProductTable> 	listCProductTableCharItem = new List<CProductTable>();
 		int tryCount = 0;
 		do{
 			// Sampling is with replacement. Items of the other gender are skipped without counting
@@ -81,7 +81,7 @@ public class CharacterManager : MonoBehaviour {
 				continue;
 			}
 			else{
-				listCInfoTableCharItem.Add( CCharTables.dicCProductTableCharItem.ElementAt(nLoopIndex).Value );
+				listCProductTableCharItem.Add( CCharTables.dicCProductTableCharItem.ElementAt(nLoopIndex).Value );
 				for( i=0; i<parts.Length;++i) {
 					if( checkEssentialParts.ContainsKey(parts[i]) ) {
 						checkEssentialParts[parts[i]] = true;
@@ -99,7 +99,7 @@ public class CharacterManager : MonoBehaviour {
 			}//fully valid
 			break;
 		}while( true );
-		return listCInfoTableCharItem;
+		return listCProductTableCharItem;
 	}
 	
 	//CEachCharacter에 해당하는 개체를 맵에 추가함. CEachCharacter<-CInfo + (CMyInven + Self GameObject)
@@ -183,7 +183,7 @@ public class CharacterManager : MonoBehaviour {
 		string id = (_nNextCharacterId++).ToString();
 		CEachCharacter ecc = CreateCharacterUserData(id,p_eGender);
 		{
-			List<CProductTable> ctlpt = Make_Random_listCInfoTableCharItem( p_eGender );
+			List<CProductTable> ctlpt = Make_Random_listCProductTableCharItem( p_eGender );
 			foreach( CProductTable cit in ctlpt)
 			{
 				int[] arrPartIndex = CCharPartsInfo.CHARITEM_MULTIPARTS[(int)CCharTables.dicCInfoTableCharItem[cit.nInfoId].eType];
