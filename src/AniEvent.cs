@@ -125,7 +125,7 @@ public class AniEvent : MonoBehaviour
 		}
 		else
 		{
-			strAnim = ((int)Enum.Parse(typeof(eBundleAniType), (string)("DANCE_" + str))).ToString(); 				
+			strAnim = ((int)Enum.Parse(typeof(eBundleAniType), "DANCE_" + str)).ToString(); 				
 		}
 
 		c._CharacterManager.myCharacter.comp.Set_AniSpeed(strAnim, fSpeed);

@@ -261,7 +261,7 @@ public class CamEvent : MonoBehaviour
 		}
 		
 		// FOV is applied on every event, even when no animation plays.
-		g_pCamera.fieldOfView = (float) iFov;
+		g_pCamera.fieldOfView = iFov;
 	}
 
 	public void CreateCamEventListbyMusic()

@@ -140,13 +140,13 @@ public class EachCharacter_Creator : MonoBehaviour
     // 파츠가 비었을때 기본파츠를 채워준다.
     public void Fill_EssentialParts()
     {
-        for(int i=0;i<(int)CCharPartsInfo.ESSENTIAL_PARTS.Length; i++)
+        for(int i=0;i<CCharPartsInfo.ESSENTIAL_PARTS.Length; i++)
         {
             // The slot gets an empty CCharItem before the switch, so even a slot no case matches
             // is no longer null afterwards.
-            if (_listCCharItem[(int)CCharPartsInfo.ESSENTIAL_PARTS[i]] == null)
+            if (_listCCharItem[CCharPartsInfo.ESSENTIAL_PARTS[i]] == null)
             {
-                _listCCharItem[(int)CCharPartsInfo.ESSENTIAL_PARTS[i]] = new CCharItem();
+                _listCCharItem[CCharPartsInfo.ESSENTIAL_PARTS[i]] = new CCharItem();
 
                 if (_comp.eGender == ECharGender.MALE)
                 {
