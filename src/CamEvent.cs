@@ -352,10 +352,9 @@ public class CamEvent : MonoBehaviour
 		bool bScan = false;
         g_objLookAt = null;
 
-        foreach (CCamEventData eventData in g_arrEventList)
+        foreach (CCamEventData data in g_arrEventList)
         {
 			bScan = false;
-			CCamEventData data = eventData;
 			
 			if(data != null)
 			{

@@ -207,7 +207,7 @@ public class CharacterManager : MonoBehaviour {
 				}
 				// Items go in unequipped, so Change_Parts is not run before a model exists. All
 				// are marked equipped just before the model is built.
-				CMyCharItem cit1 = Put_Product_To_listInvenCMyCharItem(ecc, cit, false);
+				Put_Product_To_listInvenCMyCharItem(ecc, cit, false);
 			}
 			foreach(CMyCharItem cit in ecc.listInvenCMyCharItem)
 			{

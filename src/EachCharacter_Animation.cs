@@ -539,9 +539,7 @@ public class EachCharacter_Animation : MonoBehaviour
 	}
 	public float Pause_SpecialAni()
 	{
-		float fReturn = 0.0f;
-		fReturn = Pause_Resume_SpecialAni(0.0f);
-		return fReturn;
+		return Pause_Resume_SpecialAni(0.0f);
 	}
 	public void Resume_SpecialAni(float p_fAniSpeed)
 	{
