@@ -57,8 +57,8 @@ public class EachCharacter_Animation : MonoBehaviour
 	private bool _bTopAniPause = false;
 	
 	//System_Layer_Ani
-	private CInfoTableCharAni[] _arrCInfoTableCharSystemAni = new CInfoTableCharAni[7];
-	private CInfoTableCharAni[] _arrCInfoTableCharBasicAni = new CInfoTableCharAni[1];
+	private CInfoTableCharAni[] _arrCInfoTableCharSystemAni = new CInfoTableCharAni[(int)ECharSystemAniType.LENGTH];
+	private CInfoTableCharAni[] _arrCInfoTableCharBasicAni = new CInfoTableCharAni[(int)ECharAniState.BASIC_ANI_LENGTH];
 	private Dictionary<string, CInfoTableCharAni> _dicCInfoTableCharSpecialAni = new Dictionary<string, CInfoTableCharAni>();
 	
 	
@@ -237,7 +237,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.wrapMode = WrapMode.ClampForever;
 			// The slot order 0..6 must match the ECharAnimationName values this class uses to
 			// index the array (LEFT_80, RIGHT_80, UP_60, DOWN_40, BREATH, SIGN_YES, SIGN_NO).
-			_arrCInfoTableCharSystemAni[0] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.LEFT_80] = ca;
 			
 			ca = new CInfoTableCharAni();
 			ca.strName = "TargetTracking_right80";
@@ -247,7 +247,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 1;
 			ca.wrapMode = WrapMode.ClampForever;
-			_arrCInfoTableCharSystemAni[1] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.RIGHT_80] = ca;
 			
 			ca = new CInfoTableCharAni();
 			ca.strName = "TargetTracking_up60";
@@ -257,7 +257,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 1;
 			ca.wrapMode = WrapMode.ClampForever;
-			_arrCInfoTableCharSystemAni[2] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.UP_60] = ca;
 			
 			ca = new CInfoTableCharAni();
 			ca.strName = "TargetTracking_down40";
@@ -267,7 +267,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 1;
 			ca.wrapMode = WrapMode.ClampForever;
-			_arrCInfoTableCharSystemAni[3] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.DOWN_40] = ca;
 			
 
 			
@@ -279,7 +279,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 2;
 			ca.wrapMode = WrapMode.Loop;
-			_arrCInfoTableCharSystemAni[4] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.BREATH] = ca;
 			
 			
 			//sign yes.
@@ -291,7 +291,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 3;
 			ca.wrapMode = WrapMode.Once;
-			_arrCInfoTableCharSystemAni[5] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_YES] = ca;
 			
 			//sign no.
 			ca = new CInfoTableCharAni();
@@ -302,7 +302,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 3;
 			ca.wrapMode = WrapMode.Once;
-			_arrCInfoTableCharSystemAni[6] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_NO] = ca;
 			
 			// idle Anim
 			int nRandomIndex = Random.Range(1, 5);
@@ -314,7 +314,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 0;
 			ca.wrapMode = WrapMode.Loop;
-			_arrCInfoTableCharBasicAni[0] = ca;
+			_arrCInfoTableCharBasicAni[(int)ECharAniState.IDLE] = ca;
 		}
 		else if(_comp.eGender == ECharGender.FEMALE)
 		{
@@ -326,7 +326,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 1;
 			ca.wrapMode = WrapMode.ClampForever;
-			_arrCInfoTableCharSystemAni[0] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.LEFT_80] = ca;
 			
 			ca = new CInfoTableCharAni();
 			ca.strName = "TargetTracking_right80";
@@ -336,7 +336,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 1;
 			ca.wrapMode = WrapMode.ClampForever;
-			_arrCInfoTableCharSystemAni[1] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.RIGHT_80] = ca;
 			
 			ca = new CInfoTableCharAni();
 			ca.strName = "TargetTracking_up60";
@@ -346,7 +346,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 1;
 			ca.wrapMode = WrapMode.ClampForever;
-			_arrCInfoTableCharSystemAni[2] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.UP_60] = ca;
 			
 			ca = new CInfoTableCharAni();
 			ca.strName = "TargetTracking_down40";
@@ -356,7 +356,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.MALE;
 			ca.nLayer = 1;
 			ca.wrapMode = WrapMode.ClampForever;
-			_arrCInfoTableCharSystemAni[3] = ca;			
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.DOWN_40] = ca;			
 			
 			ca = new CInfoTableCharAni();
 			ca.strName = "f_breathing";
@@ -366,7 +366,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.FEMALE;
 			ca.nLayer = 2;
 			ca.wrapMode = WrapMode.Loop;
-			_arrCInfoTableCharSystemAni[4] = ca;			
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.BREATH] = ca;			
 			
 			
 			//sign yes.
@@ -378,7 +378,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.FEMALE;
 			ca.nLayer = 3;
 			ca.wrapMode = WrapMode.Once;
-			_arrCInfoTableCharSystemAni[5] = ca;
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_YES] = ca;
 			
 			//sign no.
 			ca = new CInfoTableCharAni();
@@ -389,7 +389,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.FEMALE;
 			ca.nLayer = 3;
 			ca.wrapMode = WrapMode.Once;
-			_arrCInfoTableCharSystemAni[6] = ca;				
+			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_NO] = ca;				
 			
 			// idle Anim
 			int nRandomIndex;
@@ -403,7 +403,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			ca.eGender = ECharGender.FEMALE;
 			ca.nLayer = 0;
 			ca.wrapMode = WrapMode.Loop;
-			_arrCInfoTableCharBasicAni[0] = ca;
+			_arrCInfoTableCharBasicAni[(int)ECharAniState.IDLE] = ca;
 		}
 		else
 		{
