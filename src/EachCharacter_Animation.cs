@@ -233,7 +233,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			// The slot order 0..6 must match the ECharAnimationName values this class uses to
 			// index the array (LEFT_80, RIGHT_80, UP_60, DOWN_40, BREATH, SIGN_YES, SIGN_NO).
@@ -245,7 +245,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.RIGHT_80] = ca;
 			
@@ -255,7 +255,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.UP_60] = ca;
 			
@@ -265,7 +265,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.DOWN_40] = ca;
 			
@@ -277,7 +277,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 2;
+			ca.nLayer = (int)ECharAniLayer.BREATH;
 			ca.wrapMode = WrapMode.Loop;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.BREATH] = ca;
 			
@@ -289,7 +289,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 3;
+			ca.nLayer = (int)ECharAniLayer.SIGN;
 			ca.wrapMode = WrapMode.Once;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_YES] = ca;
 			
@@ -300,7 +300,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 3;
+			ca.nLayer = (int)ECharAniLayer.SIGN;
 			ca.wrapMode = WrapMode.Once;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_NO] = ca;
 			
@@ -312,7 +312,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 0;
+			ca.nLayer = (int)ECharAniLayer.BASIC;
 			ca.wrapMode = WrapMode.Loop;
 			_arrCInfoTableCharBasicAni[(int)ECharAniState.IDLE] = ca;
 		}
@@ -324,7 +324,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.LEFT_80] = ca;
 			
@@ -334,7 +334,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.RIGHT_80] = ca;
 			
@@ -344,7 +344,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.UP_60] = ca;
 			
@@ -354,7 +354,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.MALE;
-			ca.nLayer = 1;
+			ca.nLayer = (int)ECharAniLayer.LOOKAT;
 			ca.wrapMode = WrapMode.ClampForever;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.DOWN_40] = ca;			
 			
@@ -364,7 +364,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.FEMALE;
-			ca.nLayer = 2;
+			ca.nLayer = (int)ECharAniLayer.BREATH;
 			ca.wrapMode = WrapMode.Loop;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.BREATH] = ca;			
 			
@@ -376,7 +376,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.FEMALE;
-			ca.nLayer = 3;
+			ca.nLayer = (int)ECharAniLayer.SIGN;
 			ca.wrapMode = WrapMode.Once;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_YES] = ca;
 			
@@ -387,7 +387,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.FEMALE;
-			ca.nLayer = 3;
+			ca.nLayer = (int)ECharAniLayer.SIGN;
 			ca.wrapMode = WrapMode.Once;
 			_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_NO] = ca;				
 			
@@ -401,7 +401,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			goCurrentChar = (GameObject)Resources.Load(ca.strResourcePath);
 			ca.aniClip = goCurrentChar.animation.clip;
 			ca.eGender = ECharGender.FEMALE;
-			ca.nLayer = 0;
+			ca.nLayer = (int)ECharAniLayer.BASIC;
 			ca.wrapMode = WrapMode.Loop;
 			_arrCInfoTableCharBasicAni[(int)ECharAniState.IDLE] = ca;
 		}
