@@ -48,7 +48,7 @@ public class CharacterManager : MonoBehaviour {
 		
 		// There are 20 slots, so every index in CCharPartsInfo tables must stay below 20. The
 		// largest there now is 18.
-		bool[] checkInvenInfoType = new bool[20]; 
+		bool[] checkInvenInfoType = new bool[(int)ECharItemParts.SIZE]; 
 		for(int i=0; i<checkInvenInfoType.Length; ++i ){
 			checkInvenInfoType[i] = false;
 		}
