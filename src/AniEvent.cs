@@ -56,7 +56,7 @@ public class AniEvent : MonoBehaviour
 		ResetAniEvent();
 		CreateAniEventListbyMusic();
 		g_bActive = true;
-		c._CharacterManager.myCharacter.comp.Play_SpecialAni("19", 0.3f, false);
+		c._CharacterManager.myCharacter.comp.Play_SpecialAni("19", CCharINI.fFadeLength, false);
 	}
 
 	void Update()

@@ -342,7 +342,7 @@ public class CEachCharacter
 
 		p_classMyCharItem.Equiped = true;
 
-		comp.Play_SpecialAni(19.ToString(), 0.3f, true, true);
+		comp.Play_SpecialAni(19.ToString(), CCharINI.fFadeLength, true, true);
 	}
 
 	/// <summary>
@@ -475,7 +475,7 @@ public class CEachCharacter
 		myCharItem.OpenDate = DateTime.Now;
 		listInvenCMyCharItem.Add( myCharItem );
 
-		comp.Play_SpecialAni(19.ToString(), 0.3f, true, true);
+		comp.Play_SpecialAni(19.ToString(), CCharINI.fFadeLength, true, true);
 
 		return true;
 	}

@@ -214,7 +214,7 @@ public class EachCharacter_Animation : MonoBehaviour
 		
 		// Order matters: the clips must be built and attached before the first play, and the play
 		// must set _CurrentCInfoTableCharAni before anything calls Stop_TopLayerAni.
-		Play_AniState(ECharAniState.IDLE, 0.3f, true);
+		Play_AniState(ECharAniState.IDLE, CCharINI.fFadeLength, true);
 		
 		// A null target with 0 hold turns head movement off on the first Update.
 		LookAtTarget(null, 0.0f);
@@ -650,7 +650,7 @@ public class EachCharacter_Animation : MonoBehaviour
 			// Example: clip length 2.0 at speed 1 gives 1.7 s. Ending 0.3 s early starts the 0.3 s
 			// crossfade back to IDLE in Update_SpecialAni before the clip finishes. Unlike the
 			// overload below, an unknown name throws here.
-			_fSpecialLayerAni_Length = (_dicCInfoTableCharSpecialAni[p_strName].aniClip.length / _listCCharItem[(int)ECharItemParts.BODY].go.animation[p_strName].speed) - 0.3f;
+			_fSpecialLayerAni_Length = (_dicCInfoTableCharSpecialAni[p_strName].aniClip.length / _listCCharItem[(int)ECharItemParts.BODY].go.animation[p_strName].speed) - CCharINI.fFadeLength;
 		}
 		Play_SpecialAni(p_strName, p_fFadeLength, p_bStopBeforePlay);
 	}
@@ -696,7 +696,7 @@ public class EachCharacter_Animation : MonoBehaviour
 		
 		if(p_CInfoTableCharAni.bBreath == true)
 		{
-			_listCCharItem[(int)ECharItemParts.BODY].go.animation.CrossFade(_arrCInfoTableCharSystemAni[(int)ECharAnimationName.BREATH].strName, 0.3f);
+			_listCCharItem[(int)ECharItemParts.BODY].go.animation.CrossFade(_arrCInfoTableCharSystemAni[(int)ECharAnimationName.BREATH].strName, CCharINI.fFadeLength);
 			
 			_listCCharItem[(int)ECharItemParts.BODY].go.animation[_arrCInfoTableCharSystemAni[(int)ECharAnimationName.BREATH].strName].enabled = true;
 		}
@@ -741,7 +741,7 @@ public class EachCharacter_Animation : MonoBehaviour
 	{
 		if(p_bOnOff)
 		{
-			_listCCharItem[(int)ECharItemParts.BODY].go.animation.CrossFade(_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_YES].strName, 0.3f);
+			_listCCharItem[(int)ECharItemParts.BODY].go.animation.CrossFade(_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_YES].strName, CCharINI.fFadeLength);
 		}
 		else
 		{
@@ -759,7 +759,7 @@ public class EachCharacter_Animation : MonoBehaviour
 	{
 		if(p_bOnOff)
 		{
-			_listCCharItem[(int)ECharItemParts.BODY].go.animation.CrossFade(_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_NO].strName, 0.3f);
+			_listCCharItem[(int)ECharItemParts.BODY].go.animation.CrossFade(_arrCInfoTableCharSystemAni[(int)ECharAnimationName.SIGN_NO].strName, CCharINI.fFadeLength);
 		}
 		else
 		{
@@ -865,7 +865,7 @@ public class EachCharacter_Animation : MonoBehaviour
 		
 		if(_fSpecialLayerAni_Timer > _fSpecialLayerAni_Length)
 		{
-			Play_AniState(ECharAniState.IDLE, 0.3f, false);
+			Play_AniState(ECharAniState.IDLE, CCharINI.fFadeLength, false);
 			_bIsPlaySpecialAniTimer = false;
 		}
 	}
