@@ -194,7 +194,7 @@ public class ClassCharEffect
 				if(v3MeOldPosition == Vector3.zero && compMe && goEffectMe)
 				{
 					goEffectMe.transform.position = new Vector3(compMe.Bone_fst.position.x - fDepth,
-					                                            0.01f + fPositionY,
+					                                            CCharINI.ZERO_Y + fPositionY,
 					                                            compMe.Bone_fst.position.z + fDepth);
 					                                            
 					v3MeOldPosition = goEffectMe.transform.position;
@@ -205,7 +205,7 @@ public class ClassCharEffect
 				if(v3YouOldPosition == Vector3.zero && compYou && goEffectYou)
 				{
 					goEffectYou.transform.position = new Vector3(compYou.Bone_fst.position.x - fDepth,
-					                                              0.01f + fPositionY,
+					                                              CCharINI.ZERO_Y + fPositionY,
 					                                              compYou.Bone_fst.position.z + fDepth);
 					                                              
 					v3YouOldPosition = goEffectYou.transform.position;
@@ -216,7 +216,7 @@ public class ClassCharEffect
 				if(v3MeOldPosition == Vector3.zero && compMe && goEffectMe)
 				{
 					goEffectMe.transform.position = new Vector3(compMe.Bone_fst.position.x - fDepth,
-					                                           0.01f + fPositionY,
+					                                           CCharINI.ZERO_Y + fPositionY,
 					                                           compMe.Bone_fst.position.z + fDepth);
 					                                           
 					v3MeOldPosition = goEffectMe.transform.position;
@@ -225,7 +225,7 @@ public class ClassCharEffect
 				if(v3YouOldPosition == Vector3.zero && compYou && goEffectYou)
 				{
 					goEffectYou.transform.position = new Vector3(compYou.Bone_fst.position.x - fDepth,
-					                                            0.01f + fPositionY,
+					                                            CCharINI.ZERO_Y + fPositionY,
 					                                            compYou.Bone_fst.position.z + fDepth);
                     v3YouOldPosition = goEffectYou.transform.position;
 				}
@@ -239,13 +239,13 @@ public class ClassCharEffect
 					if(compYou)
 					{
 						goEffectMe.transform.position = new Vector3((compMe.Bone_fst.position.x + compYou.Bone_fst.position.x) * 0.5f - fDepth,
-						                                           0.01f + fPositionY,
+						                                           CCharINI.ZERO_Y + fPositionY,
 						                                           (compMe.Bone_fst.position.z + compYou.Bone_fst.position.z) * 0.5f + fDepth);
 					}
 					else
 					{
 						goEffectMe.transform.position = new Vector3(compMe.Bone_fst.position.x - fDepth,
-						                                            0.01f + fPositionY,
+						                                            CCharINI.ZERO_Y + fPositionY,
 						                                            compMe.Bone_fst.position.z + fDepth);
 					}
 					
@@ -257,7 +257,7 @@ public class ClassCharEffect
 				if(compMe && goEffectMe)
 				{
 					goEffectMe.transform.position = new Vector3(compMe.Bone_fst.position.x - fDepth,
-					                                           0.01f + fPositionY,
+					                                           CCharINI.ZERO_Y + fPositionY,
 					                                           compMe.Bone_fst.position.z + fDepth);
 				}
 				break;
@@ -266,7 +266,7 @@ public class ClassCharEffect
 				if(compYou && goEffectYou)
 				{
 					goEffectYou.transform.position = new Vector3(compYou.Bone_fst.position.x - fDepth,
-					                                            0.01f + fPositionY,
+					                                            CCharINI.ZERO_Y + fPositionY,
 					                                            compYou.Bone_fst.position.z + fDepth);
 				}
 				break;
@@ -275,14 +275,14 @@ public class ClassCharEffect
 				if(compMe && goEffectMe)
 				{
 					goEffectMe.transform.position = new Vector3(compMe.Bone_fst.position.x - fDepth,
-					                                           0.01f + fPositionY,
+					                                           CCharINI.ZERO_Y + fPositionY,
 					                                           compMe.Bone_fst.position.z + fDepth);
 				}
 
 				if(compYou && goEffectYou)
 				{
 					goEffectYou.transform.position = new Vector3(compYou.Bone_fst.position.x - fDepth,
-					                                            0.01f + fPositionY,
+					                                            CCharINI.ZERO_Y + fPositionY,
 					                                            compYou.Bone_fst.position.z + fDepth);
 				}
 				break;
@@ -293,13 +293,13 @@ public class ClassCharEffect
 					if(compYou)
 					{
 						goEffectMe.transform.position = new Vector3((compMe.Bone_fst.position.x + compYou.Bone_fst.position.x) * 0.5f - fDepth,
-						                                            0.01f + fPositionY,
+						                                            CCharINI.ZERO_Y + fPositionY,
 						                                            (compMe.Bone_fst.position.z + compYou.Bone_fst.position.z) * 0.5f + fDepth);
 					}
 					else
 					{
 						goEffectMe.transform.position = new Vector3(compMe.Bone_fst.position.x - fDepth,
-						                                            0.01f + fPositionY,
+						                                            CCharINI.ZERO_Y + fPositionY,
 						                                            compMe.Bone_fst.position.z + fDepth);
 					}
 				}

@@ -150,7 +150,7 @@ public class EachCharacter : MonoBehaviour {
 
         // The y value sits 0.01 above the ground plus the shoe offset. For example, a ground
         // height of 0 and an offset of 0.05 give 0.06. x and z come from the stored position.
-        transform.position = new Vector3(GetCEachCharacter.v3Position.x, 0.01f + fGroundHeight + _cEachCharacter.fShoesOffset, GetCEachCharacter.v3Position.z);
+        transform.position = new Vector3(GetCEachCharacter.v3Position.x, CCharINI.ZERO_Y + fGroundHeight + _cEachCharacter.fShoesOffset, GetCEachCharacter.v3Position.z);
         transform.rotation = GetCEachCharacter.qRotation;
         eCharState = ECharState.NORMAL;
     }
@@ -498,7 +498,7 @@ public class EachCharacter : MonoBehaviour {
     public void Set_CharPosition(float p_PosX, float p_PosZ) {
         // The height comes from this instance's fGroundHeight and shoe offset. It is offset by
         // the same 0.01 as in Init.
-        transform.position = new Vector3(p_PosX, 0.01f + fGroundHeight + _cEachCharacter.fShoesOffset, p_PosZ);
+        transform.position = new Vector3(p_PosX, CCharINI.ZERO_Y + fGroundHeight + _cEachCharacter.fShoesOffset, p_PosZ);
     }
 
     public void Set_CharRotation(float p_RotY) {

@@ -271,7 +271,7 @@ public class EachCharacter_Creator : MonoBehaviour
 
         // 땅에서 1센치 위에 배치
         gameObject.transform.position = new Vector3(gameObject.transform.position.x, 
-                                                    0.01f + _comp.fGroundHeight + _comp.GetCEachCharacter.fShoesOffset,
+                                                    CCharINI.ZERO_Y + _comp.fGroundHeight + _comp.GetCEachCharacter.fShoesOffset,
                                                     gameObject.transform.position.z);  
     }
 
