@@ -2,48 +2,48 @@ using System.Collections.Generic;
 
 public class CCharPartsInfo {
 	// EPartsType
-	public static readonly int[] back = new int[] {12};
-	public static readonly int[] boots = new int[] {8};
-	public static readonly int[] bootslong = new int[] {8};
-	public static readonly int[] bracelet = new int[] {16};
-	public static readonly int[] earring = new int[] {18};
-	public static readonly int[] faceacc = new int[] {13};
-	public static readonly int[] gloves = new int[] {7};
-	public static readonly int[] hair = new int[] {4};
-	public static readonly int[] hat = new int[] {10};
-	public static readonly int[] hbaghand = new int[] {11};
-	public static readonly int[] hbaglong = new int[] {11};
-	public static readonly int[] jacket = new int[] {9};
-	public static readonly int[] jackethat = new int[] {9};
-	public static readonly int[] jacketlong = new int[] {9};
-	public static readonly int[] maska = new int[] {13};
-	public static readonly int[] maskb = new int[] {13};
-	public static readonly int[] maskc = new int[] {13};
+	public static readonly int[] back = new int[] {(int)ECharItemParts.BACK};
+	public static readonly int[] boots = new int[] {(int)ECharItemParts.SHOES};
+	public static readonly int[] bootslong = new int[] {(int)ECharItemParts.SHOES};
+	public static readonly int[] bracelet = new int[] {(int)ECharItemParts.BRACELET};
+	public static readonly int[] earring = new int[] {(int)ECharItemParts.EARRING};
+	public static readonly int[] faceacc = new int[] {(int)ECharItemParts.FACEACC};
+	public static readonly int[] gloves = new int[] {(int)ECharItemParts.GLOVES};
+	public static readonly int[] hair = new int[] {(int)ECharItemParts.HAIR};
+	public static readonly int[] hat = new int[] {(int)ECharItemParts.HAT};
+	public static readonly int[] hbaghand = new int[] {(int)ECharItemParts.HANDITEM};
+	public static readonly int[] hbaglong = new int[] {(int)ECharItemParts.HANDITEM};
+	public static readonly int[] jacket = new int[] {(int)ECharItemParts.OUTER};
+	public static readonly int[] jackethat = new int[] {(int)ECharItemParts.OUTER};
+	public static readonly int[] jacketlong = new int[] {(int)ECharItemParts.OUTER};
+	public static readonly int[] maska = new int[] {(int)ECharItemParts.FACEACC};
+	public static readonly int[] maskb = new int[] {(int)ECharItemParts.FACEACC};
+	public static readonly int[] maskc = new int[] {(int)ECharItemParts.FACEACC};
 	/// <summary>
 	/// maskd also takes the hair slot {4}, so it excludes any hair item and fills the essential
 	/// hair slot.
 	/// </summary>
-	public static readonly int[] maskd = new int[] {4, 13 };
-	public static readonly int[] necklace = new int[] {15};
-	public static readonly int[] onepiece = new int[] {5,6};
-	public static readonly int[] onepieceall = new int[] {9,5,6,8};
-	public static readonly int[] onepieceswim = new int[] {5,6};
-	public static readonly int[] onepiecewide = new int[] {5,6};
-	public static readonly int[] pants = new int[] {6};
-	public static readonly int[] pantshot = new int[] {6};
-	public static readonly int[] pantsknee = new int[] {6};
-	public static readonly int[] pantswim = new int[] {6};
-	public static readonly int[] ring = new int[] {17};
-	public static readonly int[] shirt = new int[] {5};
-	public static readonly int[] shirtswim = new int[] {5};
-	public static readonly int[] shoes = new int[] {8};
-	public static readonly int[] skirt = new int[] {6};
-	public static readonly int[] skirtwide = new int[] {6};
+	public static readonly int[] maskd = new int[] {(int)ECharItemParts.HAIR, (int)ECharItemParts.FACEACC };
+	public static readonly int[] necklace = new int[] {(int)ECharItemParts.NECKLACE};
+	public static readonly int[] onepiece = new int[] {(int)ECharItemParts.UPPER,(int)ECharItemParts.LOWER};
+	public static readonly int[] onepieceall = new int[] {(int)ECharItemParts.OUTER,(int)ECharItemParts.UPPER,(int)ECharItemParts.LOWER,(int)ECharItemParts.SHOES};
+	public static readonly int[] onepieceswim = new int[] {(int)ECharItemParts.UPPER,(int)ECharItemParts.LOWER};
+	public static readonly int[] onepiecewide = new int[] {(int)ECharItemParts.UPPER,(int)ECharItemParts.LOWER};
+	public static readonly int[] pants = new int[] {(int)ECharItemParts.LOWER};
+	public static readonly int[] pantshot = new int[] {(int)ECharItemParts.LOWER};
+	public static readonly int[] pantsknee = new int[] {(int)ECharItemParts.LOWER};
+	public static readonly int[] pantswim = new int[] {(int)ECharItemParts.LOWER};
+	public static readonly int[] ring = new int[] {(int)ECharItemParts.RING};
+	public static readonly int[] shirt = new int[] {(int)ECharItemParts.UPPER};
+	public static readonly int[] shirtswim = new int[] {(int)ECharItemParts.UPPER};
+	public static readonly int[] shoes = new int[] {(int)ECharItemParts.SHOES};
+	public static readonly int[] skirt = new int[] {(int)ECharItemParts.LOWER};
+	public static readonly int[] skirtwide = new int[] {(int)ECharItemParts.LOWER};
 	
-	public static readonly int[] face = new int[] {0};
-	public static readonly int[] haircolor = new int[] {1};
-	public static readonly int[] upun = new int[] {2};
-	public static readonly int[] loun = new int[] {3};
+	public static readonly int[] face = new int[] {(int)ECharItemParts.FACE};
+	public static readonly int[] haircolor = new int[] {(int)ECharItemParts.HAIRCOLOR};
+	public static readonly int[] upun = new int[] {(int)ECharItemParts.UPUN};
+	public static readonly int[] loun = new int[] {(int)ECharItemParts.LOUN};
 
 	/// <summary>
 	/// This list is indexed by an item's (int)eType, so its order must match that enum exactly.
