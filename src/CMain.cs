@@ -7,9 +7,9 @@ using System.Collections.Generic;
 public static class CMain
 {
     public static EScene			g_CurScene					= EScene.eDefaultScene;
-    public static EScene			g_OdlScene					= EScene.eDefaultScene;
-    public static EScene			g_OdlSceneShop				= EScene.eDefaultScene;
-	public static EScene			g_OdlSceneMyPage			= EScene.eDefaultScene;
+    public static EScene			g_OldScene					= EScene.eDefaultScene;
+    public static EScene			g_OldSceneShop				= EScene.eDefaultScene;
+	public static EScene			g_OldSceneMyPage			= EScene.eDefaultScene;
     /// <summary>
     /// Only this declaration creates the list, and ResetData does not clear it.
     /// </summary>

@@ -82,7 +82,7 @@ public class GameWaitScene_EventReceiver : MonoBehaviour
 			if (IntegrateClass.nLevel != -1) return;
 			ClickEffect();
 			INI.nDefaultMenuMyPage = 1;
-			CMain.g_OdlSceneMyPage = EScene.eGameWaitScene;
+			CMain.g_OldSceneMyPage = EScene.eGameWaitScene;
 			CMain.c_SceneManager.ChangeScene(EScene.eMyPageScene);
 		}
 		else if(name == "ButtonLock")

@@ -70,7 +70,7 @@ public class MenuScene_EventReceiver : MonoBehaviour
 			}
 			INI.nDefaultMenuMyPage = 0;
 			// The menu is recorded as the scene MyPage returns to.
-			CMain.g_OdlSceneMyPage = EScene.eMainMenuScene;
+			CMain.g_OldSceneMyPage = EScene.eMainMenuScene;
 			CMain.c_SceneManager.ChangeScene(EScene.eMyPageScene);
 		}
 		else if (base.name == "Shop Button")

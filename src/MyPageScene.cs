@@ -24,7 +24,7 @@ public class MyPageScene : MonoBehaviour
 	{
 		if (CMain.c_SceneManager)
 		{
-			CMain.c_SceneManager.AndroidBackButton(CMain.g_OdlSceneMyPage);
+			CMain.c_SceneManager.AndroidBackButton(CMain.g_OldSceneMyPage);
 		}
 	}
 

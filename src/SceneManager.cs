@@ -154,7 +154,7 @@ public class SceneManager : MonoBehaviour
 	void Start ()
 	{
 		CMain.g_CurScene = INI.StartScene;
-		CMain.g_OdlScene = INI.StartScene;
+		CMain.g_OldScene = INI.StartScene;
 		
 		g_nProgressBar = 0;
 		g_nLoadState = LOADSTATE.LOADSTART;
@@ -725,7 +725,7 @@ public class SceneManager : MonoBehaviour
 		Resources.UnloadUnusedAssets();
 		GC.Collect();
 
-		CMain.g_OdlScene = CMain.g_CurScene;
+		CMain.g_OldScene = CMain.g_CurScene;
 		
 		CMain.g_CurScene = Scene;
 		

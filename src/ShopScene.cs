@@ -86,21 +86,21 @@ public class ShopScene : MonoBehaviour
 	{
 		// Returning from a game goes to the lobby. A same-scene, start or main menu origin goes to
 		// the main menu, and anything else goes back to where it came from.
-		if (CMain.g_OdlScene == CMain.g_CurScene)
+		if (CMain.g_OldScene == CMain.g_CurScene)
 		{
 			CMain.c_SceneManager.ChangeScene(EScene.eMainMenuScene);
 		}
-		else if (CMain.g_OdlScene == EScene.eStart || CMain.g_OdlScene == EScene.eMainMenuScene)
+		else if (CMain.g_OldScene == EScene.eStart || CMain.g_OldScene == EScene.eMainMenuScene)
 		{
 			CMain.c_SceneManager.ChangeScene(EScene.eMainMenuScene);
 		}
-		else if (CMain.g_OdlScene == EScene.eGameScene)
+		else if (CMain.g_OldScene == EScene.eGameScene)
 		{
 			CMain.c_SceneManager.ChangeScene(EScene.eLobbyScene);
 		}
 		else
 		{
-			CMain.c_SceneManager.ChangeScene(CMain.g_OdlScene);
+			CMain.c_SceneManager.ChangeScene(CMain.g_OldScene);
 		}
 	}
 

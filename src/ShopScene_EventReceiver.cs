@@ -79,7 +79,7 @@ public class ShopScene_EventReceiver : MonoBehaviour
 		else if (this.name == "ButtonGameItem") // 임시보관함으로 바로 넘어가기.
         {
 			INI.nDefaultMenuMyPage = 2;
-			CMain.g_OdlSceneShop = CMain.g_OdlScene; // 진입전 SCENE 손쉽게 돌아가기 위해.
+			CMain.g_OldSceneShop = CMain.g_OldScene; // 진입전 SCENE 손쉽게 돌아가기 위해.
 			CMain.c_SceneManager.ChangeScene(EScene.eMyPageScene);
         }
         else if (this.name == "ButtonShop")
