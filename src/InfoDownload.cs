@@ -15,8 +15,8 @@ public class InfoDownload
     public AudioClip g_pAudio;
 
     public bool g_bDidInit = false;
-    public string g_sDefaulrEventAni = string.Empty;
-    public string g_sDefaulrEventCam = string.Empty;
+    public string g_sDefaultEventAni = string.Empty;
+    public string g_sDefaultEventCam = string.Empty;
 
     private InfoDownload()
     {

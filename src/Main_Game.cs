@@ -286,21 +286,21 @@ public class Main_Game : MonoBehaviour
 		TemporaryTextAsset = Resources.Load("NoteEventTxt/" + IntegrateClass.szMusicTitle + "_AniEvent") as TextAsset;
 		if (TemporaryTextAsset)
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventAni = TemporaryTextAsset.text;
+			InfoDownload.GetInstance.g_sDefaultEventAni = TemporaryTextAsset.text;
 		}
 		else
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventAni = string.Empty;
+			InfoDownload.GetInstance.g_sDefaultEventAni = string.Empty;
 		}
 
 		TemporaryTextAsset = Resources.Load("NoteEventTxt/" + IntegrateClass.szMusicTitle + "_CamEvent") as TextAsset;
 		if (TemporaryTextAsset)
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventCam = TemporaryTextAsset.text;
+			InfoDownload.GetInstance.g_sDefaultEventCam = TemporaryTextAsset.text;
 		}
 		else
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventCam = string.Empty;
+			InfoDownload.GetInstance.g_sDefaultEventCam = string.Empty;
 		}
 	}
 

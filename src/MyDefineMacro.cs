@@ -142,7 +142,7 @@ public class AniEvent : MonoBehaviour
 		string strEventTable = string.Empty;
 		if (INI.DeveloperMode)
 		{
-			strEventTable = InfoDownload.GetInstance.g_sDefaulrEventAni;
+			strEventTable = InfoDownload.GetInstance.g_sDefaultEventAni;
 		}
 
 		if(strEventTable == string.Empty)
@@ -487,7 +487,7 @@ public class CamEvent : MonoBehaviour
 		string strEventTable = string.Empty;
 		if (INI.DeveloperMode)
 		{
-			strEventTable = InfoDownload.GetInstance.g_sDefaulrEventCam;
+			strEventTable = InfoDownload.GetInstance.g_sDefaultEventCam;
 		}
 
 		if(strEventTable == string.Empty)
