@@ -15,7 +15,7 @@ public class DownloadFile : MonoBehaviour
 {
     /// <summary>
     /// One queued request. sCallFunction names a method that SendMessage calls on this GameObject,
-    /// with sInfomation as its argument, once the file is ready.
+    /// with sInformation as its argument, once the file is ready.
     /// </summary>
     public class SInfoDown
     {
@@ -24,7 +24,7 @@ public class DownloadFile : MonoBehaviour
         public string sFileName;
         public string sCallFunction;
         public EDownloadType eType;
-        public string sInfomation;
+        public string sInformation;
 
     }
     //---------------------------------------------------------------------------
@@ -190,7 +190,7 @@ public class DownloadFile : MonoBehaviour
                     {
                         // The callbacks (DownloadMusicTexture, DownloadFriendTexture, NewsTexture)
                         // read g_www, so this has to run before g_www is disposed below.
-                        SendMessage(pInfo.sCallFunction, pInfo.sInfomation);	// 메시지 보내기
+                        SendMessage(pInfo.sCallFunction, pInfo.sInformation);	// 메시지 보내기
                     }
 
                     // Removed only after a response was received; the error path above keeps the
@@ -686,7 +686,7 @@ public class DownloadFile : MonoBehaviour
         pNewInfo.sFileName = sFile;			// 파일이름 적용하기
         pNewInfo.sCallFunction = sFunction;		// 함수 명 적용하기
         pNewInfo.eType = eType;				// 다운로드 타입 적용하기
-        pNewInfo.sInfomation = sInfo;			// 정보 적용하기
+        pNewInfo.sInformation = sInfo;			// 정보 적용하기
         g_DownloadList.Add(pNewInfo);				// 목록 추가하기
     }
     //----------------------------------------------------------------------
