@@ -32,7 +32,7 @@ public class SceneManager : MonoBehaviour
 	
 	
 	public int g_nProgressBar;
-	public static bool isNeedWatingForNetworkUpdate = false;
+	public static bool isNeedWaitingForNetworkUpdate = false;
 	
 	public enum EBundleSpecialDance
 	{
@@ -674,7 +674,7 @@ public class SceneManager : MonoBehaviour
 		{
 			Save_MyItem(false);		
 		}
-			isNeedWatingForNetworkUpdate = false;
+			isNeedWaitingForNetworkUpdate = false;
 	}
 	
 	// 캐쉬 구매
@@ -706,7 +706,7 @@ public class SceneManager : MonoBehaviour
 		{
 			Save_MyItem(false);		
 		}
-			isNeedWatingForNetworkUpdate = false;
+			isNeedWaitingForNetworkUpdate = false;
 	}
 
 	public void SetBackgroundMusic()
