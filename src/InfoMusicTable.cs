@@ -340,13 +340,13 @@ public class InfoMusicTable
             {
                 nCompareID = nBrowserID;
 
-                SInfoBrowser _sInfoBroswer = new SInfoBrowser();
-                _sInfoBroswer.nBrowserID = nBrowserID;
-                _sInfoBroswer.nMusicID = nMusicID;
-                _sInfoBroswer.nBaseID = nBaseId++;
-                _sInfoBroswer.sButtonText = strData[2];
+                SInfoBrowser _sInfoBrowser = new SInfoBrowser();
+                _sInfoBrowser.nBrowserID = nBrowserID;
+                _sInfoBrowser.nMusicID = nMusicID;
+                _sInfoBrowser.nBaseID = nBaseId++;
+                _sInfoBrowser.sButtonText = strData[2];
 
-                g_listBrowserInfo.Add(_sInfoBroswer);
+                g_listBrowserInfo.Add(_sInfoBrowser);
             }
 
             SetMusicID(nMusicID, nBrowserID, nOrderNO);
