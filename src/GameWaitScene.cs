@@ -457,7 +457,7 @@ public class GameWaitScene : MonoBehaviour
                 {
                     ThumbImageInfo thumbImageInfo = new ThumbImageInfo();
                     thumbImageInfo.strResourceName = listData.sImageUrl;
-                    thumbImageInfo.uitexureThumb = textureThumbnail;
+                    thumbImageInfo.uitextureThumb = textureThumbnail;
 
                     listThumb.Add(thumbImageInfo);
                     DownManager.Add(EDownManagerType.TEXTURE2D_FORCEDOWN, thumbImageInfo.strResourceName, true , gameObject, "DOWNLOADED");
@@ -543,7 +543,7 @@ public class GameWaitScene : MonoBehaviour
                     {
                         ThumbImageInfo thumbImageInfo = new ThumbImageInfo();
                         thumbImageInfo.strResourceName = listData.sImageUrl;
-                        thumbImageInfo.uitexureThumb = textureThumbnail;
+                        thumbImageInfo.uitextureThumb = textureThumbnail;
 
                         listThumb.Add(thumbImageInfo);
                         DownManager.Add(EDownManagerType.TEXTURE2D_FORCEDOWN, thumbImageInfo.strResourceName, true, gameObject, "DOWNLOADED");
@@ -603,8 +603,8 @@ public class GameWaitScene : MonoBehaviour
             // gets the texture. Entries with a null or empty path are skipped.
             if (item.ResourcePath.Equals(strTempName))
             {
-                listThumb[i].uitexureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
-                listThumb[i].uitexureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
+                listThumb[i].uitextureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
+                listThumb[i].uitextureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
             }
         }
     }

@@ -354,8 +354,8 @@ public class LobbyScene : MonoBehaviour
 			// new material.
 			if(item.FileName.Equals( strName ))
 			{
-				itemTemp.uitexureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
-				itemTemp.uitexureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
+				itemTemp.uitextureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
+				itemTemp.uitextureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
 			}
 		}
 	}
@@ -487,7 +487,7 @@ public class LobbyScene : MonoBehaviour
 			if( texThumbnail )
 			{
 				ThumbImageInfo InfoThumb = new ThumbImageInfo();
-				InfoThumb.uitexureThumb = texThumbnail;
+				InfoThumb.uitextureThumb = texThumbnail;
 				InfoThumb.strResourceName = im.Bundle;
 				listThumb.Add(InfoThumb);
 			}

@@ -94,7 +94,7 @@ public class MyPageScene : MonoBehaviour
 
 			ThumbImageInfo info = new ThumbImageInfo();
 			info.strResourceName = rank.sImageUrl;
-			info.uitexureThumb = goRankInfo.transform.FindChild("TextureThumbnail").GetComponent<UITexture>();
+			info.uitextureThumb = goRankInfo.transform.FindChild("TextureThumbnail").GetComponent<UITexture>();
 			listThumb.Add(info);
 			DownManager.Add(EDownManagerType.TEXTURE2D_FORCEDOWN, info.strResourceName, true, gameObject, "DOWNLOADED");
 
@@ -117,8 +117,8 @@ public class MyPageScene : MonoBehaviour
 		{
 			if (string.IsNullOrEmpty(info.strResourceName) == false && item.ResourcePath.Equals(info.strResourceName))
 			{
-				info.uitexureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
-				info.uitexureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
+				info.uitextureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
+				info.uitextureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
 			}
 		}
 	}

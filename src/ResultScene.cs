@@ -630,7 +630,7 @@ public class ResultScene : MonoBehaviour
                 {                   
                     ThumbImageInfo info = new ThumbImageInfo();
                     info.strResourceName = itemData.sImageUrl;
-                    info.uitexureThumb   = l_TextureThumbnail;
+                    info.uitextureThumb   = l_TextureThumbnail;
                     listThumb.Add(info);
                     DownManager.Add(EDownManagerType.TEXTURE2D_FORCEDOWN, info.strResourceName, true, gameObject, "DOWNLOADED");
                 }
@@ -667,8 +667,8 @@ public class ResultScene : MonoBehaviour
 
             if (item.ResourcePath.Equals(strResourse))
             {
-                listThumb[i].uitexureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
-                listThumb[i].uitexureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
+                listThumb[i].uitextureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
+                listThumb[i].uitextureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
             }
         }
     }

@@ -127,8 +127,8 @@ public class ShopScene : MonoBehaviour
 			{
 				// The HardClip shader lets the texture clip inside the scrolling panel. A new
 				// material is created for each assignment.
-				info.uitexureThumb.material = new Material (Shader.Find ("Unlit/Transparent Colored (HardClip)"));
-				info.uitexureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
+				info.uitextureThumb.material = new Material (Shader.Find ("Unlit/Transparent Colored (HardClip)"));
+				info.uitextureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
 			}
 		}
 	}
@@ -513,7 +513,7 @@ public class ShopScene : MonoBehaviour
 				if (null != texThumbnail)
 				{
 					ThumbImageInfo info = new ThumbImageInfo();
-					info.uitexureThumb = texThumbnail;
+					info.uitextureThumb = texThumbnail;
 					info.strResourceName = mus.Bundle;
 					listThumb.Add(info);
 				}

@@ -3,7 +3,7 @@
 /// </summary>
 public class ThumbImageInfo
 {
-	public UITexture	uitexureThumb;
+	public UITexture	uitextureThumb;
 	public string		strResourceName		= string.Empty;
 	public bool			bLoad;
 }
