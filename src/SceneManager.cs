@@ -391,25 +391,25 @@ public class SceneManager : MonoBehaviour
 		}
 		
 		bundleScript.goAni[23].animation.clip.name = 23.ToString ();
-		CInfoTableCharAni CharAni2 = new CInfoTableCharAni(bundleScript.goAni[23].animation.clip, false, false);
-		CharAni2.bLookAtEnable = false;
-		CharAni2.eFaceEmotion = EFaceEmotion.ANGRYFIX;
-		CharAni2.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni2 );
+		CInfoTableCharAni CharAni23 = new CInfoTableCharAni(bundleScript.goAni[23].animation.clip, false, false);
+		CharAni23.bLookAtEnable = false;
+		CharAni23.eFaceEmotion = EFaceEmotion.ANGRYFIX;
+		CharAni23.wrapMode = WrapMode.Loop;
+		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni23 );
 		
 		bundleScript.goAni[19].animation.clip.name = 19.ToString ();
-		CInfoTableCharAni CharAni18 = new CInfoTableCharAni(bundleScript.goAni[19].animation.clip, false, false);
-		CharAni18.bLookAtEnable = false;
-		CharAni18.eFaceEmotion = EFaceEmotion.SMILEFIX;
-		CharAni18.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni18 );
-		
-		bundleScript.goAni[18].animation.clip.name = 18.ToString ();
-		CInfoTableCharAni CharAni19 = new CInfoTableCharAni(bundleScript.goAni[18].animation.clip, false, false);
-		CharAni19.bLookAtEnable = true;
-		CharAni19.eFaceEmotion = EFaceEmotion.SMILE;
+		CInfoTableCharAni CharAni19 = new CInfoTableCharAni(bundleScript.goAni[19].animation.clip, false, false);
+		CharAni19.bLookAtEnable = false;
+		CharAni19.eFaceEmotion = EFaceEmotion.SMILEFIX;
 		CharAni19.wrapMode = WrapMode.Loop;
 		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni19 );
+		
+		bundleScript.goAni[18].animation.clip.name = 18.ToString ();
+		CInfoTableCharAni CharAni18 = new CInfoTableCharAni(bundleScript.goAni[18].animation.clip, false, false);
+		CharAni18.bLookAtEnable = true;
+		CharAni18.eFaceEmotion = EFaceEmotion.SMILE;
+		CharAni18.wrapMode = WrapMode.Loop;
+		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni18 );
 		
 		bundleScript.goAni[20].animation.clip.name = 20.ToString ();
 		CInfoTableCharAni CharAni20 = new CInfoTableCharAni(bundleScript.goAni[20].animation.clip, false, false);
