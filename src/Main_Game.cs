@@ -31,7 +31,7 @@ public class Main_Game : MonoBehaviour
 		CGame.objMainGame = this;
 
 		g_bActive = false;
-		g_objCamera = GameObject.FindWithTag("MainCamera") as GameObject;
+		g_objCamera = GameObject.FindWithTag("MainCamera");
 		if (g_objCamera)
 			CGame.g_pCurrCamera = g_objCamera.GetComponent<Camera>();
 		g_bEndGame = false;
