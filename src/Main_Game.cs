@@ -229,7 +229,7 @@ public class Main_Game : MonoBehaviour
 	void DelayPlaySound()
 	{
 		CGame.objGameScene.SetGameState(EGameStep.ePLAYGAME);
-		CGame.c_SoundManager.PlayBGM();;
+		CGame.c_SoundManager.PlayBGM();
 
 		c._CharacterManager.myCharacter.comp.Play_SpecialAni("20", 0.3f, false);
 	}
