@@ -142,7 +142,7 @@ public class AniEvent : MonoBehaviour
 		string strEventTable = string.Empty;
 		if (INI.DeveloperMode)
 		{
-			strEventTable = InfoDownload.GetInstance.g_sDefaulrEventAni;
+			strEventTable = InfoDownload.GetInstance.g_sDefaultEventAni;
 		}
 
 		if(strEventTable == string.Empty)

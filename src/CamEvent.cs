@@ -269,7 +269,7 @@ public class CamEvent : MonoBehaviour
 		string strEventTable = string.Empty;
 		if (INI.DeveloperMode)
 		{
-			strEventTable = InfoDownload.GetInstance.g_sDefaulrEventCam;
+			strEventTable = InfoDownload.GetInstance.g_sDefaultEventCam;
 		}
 
 		if(strEventTable == string.Empty)
