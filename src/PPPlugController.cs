@@ -37,7 +37,7 @@ public class PPPlugController{
 	
 		// Be sure to call this method before using any functions on the object.
 		public static bool initializeBribevelPlus(string gameObject, int appId, string appKey, string appSecret, 
-			bool isStandalone, int apiServer, Country country, ScreenOrientation screenOrientation, LogLevel logLeven, PG pg, string gcmSenderId)
+			bool isStandalone, int apiServer, Country country, ScreenOrientation screenOrientation, LogLevel logLevel, PG pg, string gcmSenderId)
 		{
 		
 			if(ppFacade != null)
@@ -54,7 +54,7 @@ public class PPPlugController{
 			{
 				ppFacade = new AndroidJavaObject("com.pmangplus.unity3d.PPFacade", new object[0]);
 				result = ppFacade.Call<bool> ("initializeBribevelPlus", _mainActivityinstance, gameObject, appId, appKey, appSecret, isStandalone,  
-					apiServer, country.ToString(), screenOrientation.ToString(), logLeven.ToString(), pg.ToString(), gcmSenderId); 
+					apiServer, country.ToString(), screenOrientation.ToString(), logLevel.ToString(), pg.ToString(), gcmSenderId); 
 			}							
 			else
 			{
