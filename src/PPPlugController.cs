@@ -17,7 +17,7 @@ public class PPPlugController{
 	private static AndroidJavaObject ppFacade = null;
 	
 	
-	private static String trasactionId()
+	private static String transactionId()
 	{	
 		System.Random _random= new System.Random((int)System.DateTime.Now.Ticks);
 		
