@@ -26,8 +26,8 @@ public class PPPlugController{
 
 		for(int i=0;i<20;i++)
 		{
-			char treu_a=Convert.ToChar(Convert.ToInt32(Math.Floor( 26 * _random.NextDouble() + 65)));
-			transactionId+= treu_a;
+			char letter=Convert.ToChar(Convert.ToInt32(Math.Floor( 26 * _random.NextDouble() + 65)));
+			transactionId+= letter;
 		}	
 		return transactionId;
 	}
