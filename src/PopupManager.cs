@@ -557,8 +557,8 @@ public class PopupManager : MonoBehaviour
             }
             else if (_listPopupItem[0].Content.texImage != null && trTemp.gameObject.name.Contains(STR_OBJNAME_TEXTURE))
             {
-                UITexture UILabelTemp = trTemp.gameObject.GetComponentInChildren<UITexture>();
-                UILabelTemp.material.mainTexture = _listPopupItem[0].Content.texImage;
+                UITexture UITextureTemp = trTemp.gameObject.GetComponentInChildren<UITexture>();
+                UITextureTemp.material.mainTexture = _listPopupItem[0].Content.texImage;
             }
             else
             {
