@@ -568,10 +568,10 @@ public class PopupManager : MonoBehaviour
         
         // Repositioned after the text is set, because its OnEnable ran during
         // SetActiveRecursively, before the message changed.
-        PopupManager_IconPosition arrImage = _goUIPanel_Opened.GetComponentInChildren<PopupManager_IconPosition>();
-        if (arrImage != null)
+        PopupManager_IconPosition cIconPosition = _goUIPanel_Opened.GetComponentInChildren<PopupManager_IconPosition>();
+        if (cIconPosition != null)
         {
-            arrImage.Calc_Position();            
+            cIconPosition.Calc_Position();            
         }       
         
         // PlayForward TweenPosition
