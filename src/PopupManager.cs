@@ -756,8 +756,8 @@ public class PopupManager : MonoBehaviour
         goPopupMessage.transform.parent = _goSysMsgAnchor.transform;
         goPopupMessage.transform.localPosition = _goSysMsgMother.transform.localPosition;
         goPopupMessage.transform.localScale = _goSysMsgMother.transform.localScale;
-        PopupManager_SystemMessage goSysMsg = goPopupMessage.GetComponent<PopupManager_SystemMessage>();
-        goSysMsg.Init(p_strMessage, p_fSeconds);
+        PopupManager_SystemMessage cSysMsg = goPopupMessage.GetComponent<PopupManager_SystemMessage>();
+        cSysMsg.Init(p_strMessage, p_fSeconds);
 
         // Only one message at a time. Destroying the older one also cancels its pending Invoke
         // calls, so only the newest message's timer calls Callback_SystemMessage.
