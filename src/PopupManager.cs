@@ -467,17 +467,17 @@ public class PopupManager : MonoBehaviour
 			);
 		
 		//가장 우선순위가 높은 놈을 처리한다
-		CPopupManagerItem p_ClassPopupManagerItem = _listPopupItem[0];
-        switch (p_ClassPopupManagerItem.eType)
+		CPopupManagerItem cPopupManagerItem = _listPopupItem[0];
+        switch (cPopupManagerItem.eType)
         {
             case EPopupManagerSkinType.NORMAL:
-                    _goUIPanel_Opened = _goArrUIPanel_NORMAL[(int)p_ClassPopupManagerItem.eStyle];
+                    _goUIPanel_Opened = _goArrUIPanel_NORMAL[(int)cPopupManagerItem.eStyle];
                     break;
             case EPopupManagerSkinType.WARNING:
-                    _goUIPanel_Opened = _goArrUIPanel_WARNING[(int)p_ClassPopupManagerItem.eStyle];
+                    _goUIPanel_Opened = _goArrUIPanel_WARNING[(int)cPopupManagerItem.eStyle];
                     break;
             case EPopupManagerSkinType.BEAUTIFUL:
-                    _goUIPanel_Opened = _goArrUIPanel_BEAUTIFUL[(int)p_ClassPopupManagerItem.eStyle];
+                    _goUIPanel_Opened = _goArrUIPanel_BEAUTIFUL[(int)cPopupManagerItem.eStyle];
                     break;
         }
 
