@@ -542,8 +542,8 @@ public class PopupManager : MonoBehaviour
 
         // Children are matched by name containment. The else-if chain gives each child at most one
         // of button text or image.
-        Transform[] arrButtons = _goUIPanel_Opened.GetComponentsInChildren<Transform>();
-        foreach (Transform trTemp in arrButtons)
+        Transform[] arrTransforms = _goUIPanel_Opened.GetComponentsInChildren<Transform>();
+        foreach (Transform trTemp in arrTransforms)
         {
             if (_listPopupItem[0].ButtonFirst != null && _listPopupItem[0].ButtonFirst.bUse && trTemp.gameObject.name.Contains(STR_OBJNAME_BUTTON_FIRST))
             {
