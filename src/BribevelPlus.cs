@@ -188,7 +188,7 @@ public class BribevelPlus : MonoBehaviour
 		                                                   , "YOUR_APP_KEY"
 		                                                   , "YOUR_APP_SECRET"
 		                                                   , true
-		                                                   , 2
+		                                                   , (int)ApiServer.REAL
 		                                                   , Country.GLOBAL
 		                                                   , ScreenOrientation.LANDSCAPE
 		                                                   , LogLevel.ERROR
@@ -203,7 +203,7 @@ public class BribevelPlus : MonoBehaviour
 		                                                   , "YOUR_APP_KEY"
 		                                                   , "YOUR_APP_SECRET"
 		                                                   , true
-		                                                   , 1
+		                                                   , (int)ApiServer.QA
 		                                                   , Country.GLOBAL
 		                                                   , ScreenOrientation.LANDSCAPE
 		                                                   , LogLevel.DEBUG
