@@ -31,7 +31,7 @@ public class Main_Game : MonoBehaviour
 		CGame.objMainGame = this;
 
 		g_bActive = false;
-		g_objCamera = GameObject.FindWithTag("MainCamera") as GameObject;
+		g_objCamera = GameObject.FindWithTag("MainCamera");
 		if (g_objCamera)
 			CGame.g_pCurrCamera = g_objCamera.GetComponent<Camera>();
 		g_bEndGame = false;
@@ -229,7 +229,7 @@ public class Main_Game : MonoBehaviour
 	void DelayPlaySound()
 	{
 		CGame.objGameScene.SetGameState(EGameStep.ePLAYGAME);
-		CGame.c_SoundManager.PlayBGM();;
+		CGame.c_SoundManager.PlayBGM();
 
 		c._CharacterManager.myCharacter.comp.Play_SpecialAni("20", 0.3f, false);
 	}
@@ -286,21 +286,21 @@ public class Main_Game : MonoBehaviour
 		TemporaryTextAsset = Resources.Load("NoteEventTxt/" + IntegrateClass.szMusicTitle + "_AniEvent") as TextAsset;
 		if (TemporaryTextAsset)
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventAni = TemporaryTextAsset.text;
+			InfoDownload.GetInstance.g_sDefaultEventAni = TemporaryTextAsset.text;
 		}
 		else
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventAni = string.Empty;
+			InfoDownload.GetInstance.g_sDefaultEventAni = string.Empty;
 		}
 
 		TemporaryTextAsset = Resources.Load("NoteEventTxt/" + IntegrateClass.szMusicTitle + "_CamEvent") as TextAsset;
 		if (TemporaryTextAsset)
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventCam = TemporaryTextAsset.text;
+			InfoDownload.GetInstance.g_sDefaultEventCam = TemporaryTextAsset.text;
 		}
 		else
 		{
-			InfoDownload.GetInstance.g_sDefaulrEventCam = string.Empty;
+			InfoDownload.GetInstance.g_sDefaultEventCam = string.Empty;
 		}
 	}
 

@@ -32,7 +32,7 @@ public class SceneManager : MonoBehaviour
 	
 	
 	public int g_nProgressBar;
-	public static bool isNeedWatingForNetworkUpdate = false;
+	public static bool isNeedWaitingForNetworkUpdate = false;
 	
 	public enum EBundleSpecialDance
 	{
@@ -154,7 +154,7 @@ public class SceneManager : MonoBehaviour
 	void Start ()
 	{
 		CMain.g_CurScene = INI.StartScene;
-		CMain.g_OdlScene = INI.StartScene;
+		CMain.g_OldScene = INI.StartScene;
 		
 		g_nProgressBar = 0;
 		g_nLoadState = LOADSTATE.LOADSTART;
@@ -391,25 +391,25 @@ public class SceneManager : MonoBehaviour
 		}
 		
 		bundleScript.goAni[23].animation.clip.name = 23.ToString ();
-		CInfoTableCharAni CharAni2 = new CInfoTableCharAni(bundleScript.goAni[23].animation.clip, false, false);
-		CharAni2.bLookAtEnable = false;
-		CharAni2.eFaceEmotion = EFaceEmotion.ANGRYFIX;
-		CharAni2.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni2 );
+		CInfoTableCharAni CharAni23 = new CInfoTableCharAni(bundleScript.goAni[23].animation.clip, false, false);
+		CharAni23.bLookAtEnable = false;
+		CharAni23.eFaceEmotion = EFaceEmotion.ANGRYFIX;
+		CharAni23.wrapMode = WrapMode.Loop;
+		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni23 );
 		
 		bundleScript.goAni[19].animation.clip.name = 19.ToString ();
-		CInfoTableCharAni CharAni18 = new CInfoTableCharAni(bundleScript.goAni[19].animation.clip, false, false);
-		CharAni18.bLookAtEnable = false;
-		CharAni18.eFaceEmotion = EFaceEmotion.SMILEFIX;
-		CharAni18.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni18 );
-		
-		bundleScript.goAni[18].animation.clip.name = 18.ToString ();
-		CInfoTableCharAni CharAni19 = new CInfoTableCharAni(bundleScript.goAni[18].animation.clip, false, false);
-		CharAni19.bLookAtEnable = true;
-		CharAni19.eFaceEmotion = EFaceEmotion.SMILE;
+		CInfoTableCharAni CharAni19 = new CInfoTableCharAni(bundleScript.goAni[19].animation.clip, false, false);
+		CharAni19.bLookAtEnable = false;
+		CharAni19.eFaceEmotion = EFaceEmotion.SMILEFIX;
 		CharAni19.wrapMode = WrapMode.Loop;
 		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni19 );
+		
+		bundleScript.goAni[18].animation.clip.name = 18.ToString ();
+		CInfoTableCharAni CharAni18 = new CInfoTableCharAni(bundleScript.goAni[18].animation.clip, false, false);
+		CharAni18.bLookAtEnable = true;
+		CharAni18.eFaceEmotion = EFaceEmotion.SMILE;
+		CharAni18.wrapMode = WrapMode.Loop;
+		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni18 );
 		
 		bundleScript.goAni[20].animation.clip.name = 20.ToString ();
 		CInfoTableCharAni CharAni20 = new CInfoTableCharAni(bundleScript.goAni[20].animation.clip, false, false);
@@ -674,7 +674,7 @@ public class SceneManager : MonoBehaviour
 		{
 			Save_MyItem(false);		
 		}
-			isNeedWatingForNetworkUpdate = false;
+			isNeedWaitingForNetworkUpdate = false;
 	}
 	
 	// 캐쉬 구매
@@ -706,7 +706,7 @@ public class SceneManager : MonoBehaviour
 		{
 			Save_MyItem(false);		
 		}
-			isNeedWatingForNetworkUpdate = false;
+			isNeedWaitingForNetworkUpdate = false;
 	}
 
 	public void SetBackgroundMusic()
@@ -725,7 +725,7 @@ public class SceneManager : MonoBehaviour
 		Resources.UnloadUnusedAssets();
 		GC.Collect();
 
-		CMain.g_OdlScene = CMain.g_CurScene;
+		CMain.g_OldScene = CMain.g_CurScene;
 		
 		CMain.g_CurScene = Scene;
 		
