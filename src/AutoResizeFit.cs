@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class AutoResizeFit : MonoBehaviour
 {
-	private float	fOrginalSizeX;
-	private float	fOrginalSizeY;
+	private float	fOriginalSizeX;
+	private float	fOriginalSizeY;
 
 	public float	BaseSizeX = 960.0f;
 	public float	BaseSizeY = 640.0f;
@@ -11,8 +11,8 @@ public class AutoResizeFit : MonoBehaviour
 	private void Awake()
 	{
 		// Scales are computed once from the Awake-time scale; there is no resize afterwards.
-		fOrginalSizeX = transform.localScale.x;
-		fOrginalSizeY = transform.localScale.y;
+		fOriginalSizeX = transform.localScale.x;
+		fOriginalSizeY = transform.localScale.y;
 		
 		ResizeScale();	
 	}
@@ -26,11 +26,11 @@ public class AutoResizeFit : MonoBehaviour
 		// Scale (1, 1) becomes y 0.75 at 4:3 and x ≈ 1.78 at 16:9.
 		if(fMyScaleRatio < (BaseSizeX / BaseSizeY))
 		{
-			transform.localScale = new Vector3(fOrginalSizeX, (fOrginalSizeX / fMyScaleRatio), transform.localScale.z);
+			transform.localScale = new Vector3(fOriginalSizeX, (fOriginalSizeX / fMyScaleRatio), transform.localScale.z);
 		}
 		else
 		{
-			transform.localScale = new Vector3((fOrginalSizeY * fMyScaleRatio), fOrginalSizeY, transform.localScale.z);
+			transform.localScale = new Vector3((fOriginalSizeY * fMyScaleRatio), fOriginalSizeY, transform.localScale.z);
 		}
 	}
 }
