@@ -29,7 +29,7 @@ public class GUI_Style_Menu : MonoBehaviour
 	public Texture[] tex_RankTop3;
 	public Texture[] tex_Tutorial_Game;
 
-	public Texture tex_IconFoward;
+	public Texture tex_IconForward;
 	public Texture tex_IconBack;
 	public Texture tex_Menu2;
 	public Texture tex_Menu2_Left;
@@ -73,7 +73,7 @@ public class GUI_Style_Menu : MonoBehaviour
 
 	// Gnote Desk loading image
  	public Texture tex_Loading = null;
-	public Texture[] tex_ArratLoadingCircle;
+	public Texture[] tex_ArrayLoadingCircle;
 	
 	// 폭탄 노트
 	public Texture tex_Bomb1 = null;
