@@ -81,10 +81,10 @@ public class GameWaitScene : MonoBehaviour
         goButtonGameStart.SetActiveRecursively(false);
         InfoPlayer.g_bMusicAssetBundle = false;
 
-        // Must run before SetMusicInfomation and SetLastResult. It is what assigns
+        // Must run before SetMusicInformation and SetLastResult. It is what assigns
         // selectedMusicData, which both of them read.
         DownLoadAssetBundle(true);
-        SetMusicInfomation();
+        SetMusicInformation();
         SetLastResult();
     }
 
@@ -201,7 +201,7 @@ public class GameWaitScene : MonoBehaviour
         }
     }
 
-    public void SetMusicInfomation()
+    public void SetMusicInformation()
     {
         UILabel labelName = panelMusic.transform.FindChild("Label_MusicName").GetComponent<UILabel>();
         if (labelName)
