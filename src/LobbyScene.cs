@@ -860,10 +860,10 @@ public class LobbyScene : MonoBehaviour
 					bNewMusic = true;
 				}
 				
-				UILabel uiLabelArtst = panelPurchaseMusic.gameObject.transform.FindChild("Label_Artist").GetComponent<UILabel>();
-				if( uiLabelArtst )
+				UILabel uiLabelArtist = panelPurchaseMusic.gameObject.transform.FindChild("Label_Artist").GetComponent<UILabel>();
+				if( uiLabelArtist )
 				{
-					uiLabelArtst.text = curInfoMusic[i].Musician;
+					uiLabelArtist.text = curInfoMusic[i].Musician;
 				}
 
 				UILabel uiLabelItemName = panelPurchaseMusic.gameObject.transform.FindChild("Label_ItemName").GetComponent<UILabel>();
