@@ -659,13 +659,13 @@ public class ResultScene : MonoBehaviour
     {
         for (int i = 0; i < listThumb.Count; i++)
         {
-            string strResourse = listThumb[i].strResourceName;
-            if (string.IsNullOrEmpty(strResourse))
+            string strResource = listThumb[i].strResourceName;
+            if (string.IsNullOrEmpty(strResource))
             {
                 continue;
             }
 
-            if (item.ResourcePath.Equals(strResourse))
+            if (item.ResourcePath.Equals(strResource))
             {
                 listThumb[i].uitexureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
                 listThumb[i].uitexureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
