@@ -67,7 +67,7 @@ public class TutorialScene : MonoBehaviour
 
 	private TweenPosition csTweenTXT_BG;
 
-	private UILabel csUILabeTXT;
+	private UILabel csUILabelTXT;
 
 	private NGUI_TypewriterEffect csEffectTXT;
 
@@ -140,7 +140,7 @@ public class TutorialScene : MonoBehaviour
 		csMC_F = goMC_F.GetComponent<UITexture>();
 		
 		csTweenTXT_BG = goTXT_BG.GetComponent<TweenPosition>();
-		csUILabeTXT = goTXT.GetComponent<UILabel>();
+		csUILabelTXT = goTXT.GetComponent<UILabel>();
 
 		csScale = goRing.GetComponent<TweenScale>();
 		csScaleBoom = goBoom.GetComponent<TweenScale>();
@@ -300,7 +300,7 @@ public class TutorialScene : MonoBehaviour
 	private void In_TXT1()
 	{
 		// Each line adds a fresh typewriter component to the cleared label.
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -309,7 +309,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT2()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -318,7 +318,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT3()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -330,7 +330,7 @@ public class TutorialScene : MonoBehaviour
 
 	private void In_TXT4()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -342,7 +342,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT5()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -354,7 +354,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT6()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -366,7 +366,7 @@ public class TutorialScene : MonoBehaviour
 
 	private void In_TXT7()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
