@@ -253,18 +253,18 @@ public class TutorialScene : MonoBehaviour
 			TutorialBonus = INI.FemaleTutorialBonus;
 		}
 		CProductTable product = CCharTables.dicCProductTableCharItem[TutorialBonus];
-		Texture2D dt = Resources.Load(product.info.strResourcePath + product.info.strResourceName + "_Thumb") as Texture2D;
+		Texture2D thumb = Resources.Load(product.info.strResourcePath + product.info.strResourceName + "_Thumb") as Texture2D;
 		// The gift is granted only when the inventory is empty. The thumbnail is loaded either way
 		// because both popups show it.
 		if(c._CharacterManager.myCharacter.listInvenCMyCharItem.Count == 0)
 		{
 			c._CharacterManager.myCharacter.Try_Parts(product);
 			CMain.c_SceneManager.Create_TriedParts_onDB();
-			PopupManager.Add(EPopupManagerSkinType.BEAUTIFUL, new CPopupManagerContent("튜토리얼 완료 선물", product.info.strName + " 획득!", dt), new CPopupManagerButton("확인"));
+			PopupManager.Add(EPopupManagerSkinType.BEAUTIFUL, new CPopupManagerContent("튜토리얼 완료 선물", product.info.strName + " 획득!", thumb), new CPopupManagerButton("확인"));
 		}
 		else
 		{
-			PopupManager.Add(EPopupManagerSkinType.NORMAL, new CPopupManagerContent("선물 지급 실패", "인벤토리에 아무 것도 없을 때에만 이 선물을 받을 수 있습니다.", dt), new CPopupManagerButton("확인"));
+			PopupManager.Add(EPopupManagerSkinType.NORMAL, new CPopupManagerContent("선물 지급 실패", "인벤토리에 아무 것도 없을 때에만 이 선물을 받을 수 있습니다.", thumb), new CPopupManagerButton("확인"));
 		}
 		// Step10 runs only once the popup is dismissed, so the method name must stay "Step10".
 		PopupManager.Play(this.gameObject, "Step10");
