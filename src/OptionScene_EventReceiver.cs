@@ -37,15 +37,15 @@ public class OptionScene_EventReceiver : MonoBehaviour
 		if (base.name == "Button_QnA")
 		{
 			ClickEffect();
-			string text = BribevelPlusManager.g_BribevelPlus.BribevelPlus_getModelName();
-			string text2 = InfoPlayer.g_sEmail;
-			string text3 = InfoPlayer.g_iMyMusicPoint.ToString();
-			string text4 = InfoPlayer.g_iMyStarPoint.ToString();
-			string text5 = InfoPlayer.g_iMyLevel.ToString();
+			string modelName = BribevelPlusManager.g_BribevelPlus.BribevelPlus_getModelName();
+			string email = InfoPlayer.g_sEmail;
+			string musicPoint = InfoPlayer.g_iMyMusicPoint.ToString();
+			string starPoint = InfoPlayer.g_iMyStarPoint.ToString();
+			string level = InfoPlayer.g_iMyLevel.ToString();
 			// The support page query carries the device model, account email, music and star
 			// points, level and app version.
-			string text6 = "?type=qualaNex&version=" + INI.DeviceVer + "_" + INI.DeviceBundleVer + "&break=N&device_nm=" + WWW.EscapeURL(text) + "&pm_email=" + WWW.EscapeURL(text2) + "&tapPoint=" + text3 + "_" + text4 + "&level=" + text5 + "&game_version=" + INI.APPVer + "&class_type=29";
-			Application.OpenURL(INI.URL_NeoCS + text6);
+			string query = "?type=qualaNex&version=" + INI.DeviceVer + "_" + INI.DeviceBundleVer + "&break=N&device_nm=" + WWW.EscapeURL(modelName) + "&pm_email=" + WWW.EscapeURL(email) + "&tapPoint=" + musicPoint + "_" + starPoint + "&level=" + level + "&game_version=" + INI.APPVer + "&class_type=29";
+			Application.OpenURL(INI.URL_NeoCS + query);
 		}
 		else if (base.name == "Button_OK")
 		{
