@@ -40,7 +40,7 @@ public class MenuScene : MonoBehaviour
 			return;
 		}
 		GameObject gameObject = new GameObject("SceneManager");
-		if ((UnityEngine.Object)gameObject)
+		if (gameObject)
 		{
 			CMain.c_SceneManager = gameObject.AddComponent<SceneManager>();
 			CMain.c_DownloadFile = gameObject.AddComponent<DownloadFile>();
@@ -80,7 +80,7 @@ public class MenuScene : MonoBehaviour
 		_UIRoot_AutoResize.ResizeScale();
 		// The progress text updates only while loading, which means before a character exists and
 		// after the SceneManager is set.
-		if ((bool)CMain.c_SceneManager && !CMain.g_bDidCreateCharacter)
+		if (CMain.c_SceneManager && !CMain.g_bDidCreateCharacter)
 		{
 			SetProgress();
 		}
@@ -123,7 +123,7 @@ public class MenuScene : MonoBehaviour
 
 	private void SetProgress()
 	{
-		if ((bool)_uiLabelLoading)
+		if (_uiLabelLoading)
 		{
 			_uiLabelLoading.text = "LOADING... " + CMain.c_SceneManager.g_nProgressBar.ToString() + "%";
 		}
@@ -131,27 +131,27 @@ public class MenuScene : MonoBehaviour
 
 	public void SetShowButton(bool p_bShow)
 	{
-		if ((bool)_uiImageBtn_Game)
+		if (_uiImageBtn_Game)
 		{
 			_uiImageBtn_Game.gameObject.SetActiveRecursively(p_bShow);
 		}
-		if ((bool)_uiImageBtn_MyPage)
+		if (_uiImageBtn_MyPage)
 		{
 			_uiImageBtn_MyPage.gameObject.SetActiveRecursively(p_bShow);
 		}
-		if ((bool)_uiImageBtn_Shop)
+		if (_uiImageBtn_Shop)
 		{
 			_uiImageBtn_Shop.gameObject.SetActiveRecursively(p_bShow);
 		}
-		if ((bool)_uiImageBtn_News)
+		if (_uiImageBtn_News)
 		{
 			_uiImageBtn_News.gameObject.SetActiveRecursively(p_bShow);
 		}
-		if ((bool)_uiImageBtn_BribeVel)
+		if (_uiImageBtn_BribeVel)
 		{
 			_uiImageBtn_BribeVel.gameObject.SetActiveRecursively(p_bShow);
 		}
-		if ((bool)_uiImageBtn_Ranking)
+		if (_uiImageBtn_Ranking)
 		{
 			_uiImageBtn_Ranking.gameObject.SetActiveRecursively(p_bShow);
 		}
@@ -159,7 +159,7 @@ public class MenuScene : MonoBehaviour
 
 	public void SetShowText(bool p_bShow)
 	{
-		if ((bool)_uiLabelLoading)
+		if (_uiLabelLoading)
 		{
 			_uiLabelLoading.gameObject.SetActiveRecursively(p_bShow);
 		}

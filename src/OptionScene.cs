@@ -32,7 +32,7 @@ public class OptionScene : MonoBehaviour
 
 	private void Update()
 	{
-		if ((bool)CMain.c_SceneManager)
+		if (CMain.c_SceneManager)
 		{
 			CMain.c_SceneManager.AndroidBackButton(EScene.eMainMenuScene);
 		}
