@@ -39,12 +39,12 @@ public class MenuScene : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = new GameObject("SceneManager");
-		if (gameObject)
+		GameObject goSceneManager = new GameObject("SceneManager");
+		if (goSceneManager)
 		{
-			CMain.c_SceneManager = gameObject.AddComponent<SceneManager>();
-			CMain.c_DownloadFile = gameObject.AddComponent<DownloadFile>();
-			BribevelPlusManager bribevelPlusManager = gameObject.AddComponent<BribevelPlusManager>();
+			CMain.c_SceneManager = goSceneManager.AddComponent<SceneManager>();
+			CMain.c_DownloadFile = goSceneManager.AddComponent<DownloadFile>();
+			BribevelPlusManager bribevelPlusManager = goSceneManager.AddComponent<BribevelPlusManager>();
 		}
 	}
 
