@@ -44,7 +44,7 @@ public class MenuScene : MonoBehaviour
 		{
 			CMain.c_SceneManager = goSceneManager.AddComponent<SceneManager>();
 			CMain.c_DownloadFile = goSceneManager.AddComponent<DownloadFile>();
-			BribevelPlusManager bribevelPlusManager = goSceneManager.AddComponent<BribevelPlusManager>();
+			goSceneManager.AddComponent<BribevelPlusManager>();
 		}
 	}
 

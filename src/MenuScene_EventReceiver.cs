@@ -94,8 +94,7 @@ public class MenuScene_EventReceiver : MonoBehaviour
 				return;
 			}
 			// False means no banner was shown, so a notice popup is shown instead.
-			bool flag = BribevelPlusManager.g_BribevelPlus.BribevelPlus_openPromotionBanner(string.Empty);
-			if (!flag)
+			if (!BribevelPlusManager.g_BribevelPlus.BribevelPlus_openPromotionBanner(string.Empty))
 			{
 				PopupManager.Add(EPopupManagerSkinType.NORMAL, new CPopupManagerContent("NEWS", "NEWS가 없습니다."), new CPopupManagerButton("확인"));
 				PopupManager.Play();
