@@ -101,7 +101,7 @@ public class LobbyScene : MonoBehaviour
 				{
 					trSubButtons.transform.position = vecSubButtonPosTable[nCount];
 					
-					UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>() as UILabel;
+					UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>();
 					if(uiSubLabel)
 					{
 						uiSubLabel.text = InfoMusicTable.GetInstance.g_listBrowserInfo[nCount].sButtonText;
@@ -193,7 +193,7 @@ public class LobbyScene : MonoBehaviour
 		if(IntegrateClass.eSortType == ESortType.NONE)
 		{
 			GameObject goTest = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
-            UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
+            UICheckbox aw = goTest.GetComponent<UICheckbox>();
 			aw.isChecked = true;
 			
 			SortMusicList(InfoMusicTable.GetInstance.g_listRecommend);
@@ -205,7 +205,7 @@ public class LobbyScene : MonoBehaviour
 			case ESortType.FREEPASS:
 				{
 					GameObject goTest = panelTopMenu.transform.FindChild("ButtonFreepass").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
+					UICheckbox aw = goTest.GetComponent<UICheckbox>();
 					aw.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listFreePass);
@@ -214,7 +214,7 @@ public class LobbyScene : MonoBehaviour
 			case ESortType.NEWSONG:
 				{
 					GameObject goTest = panelTopMenu.transform.FindChild("ButtonNewSong").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
+					UICheckbox aw = goTest.GetComponent<UICheckbox>();
 					aw.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listNewSong);
@@ -223,7 +223,7 @@ public class LobbyScene : MonoBehaviour
 			case ESortType.RECOMMEND:
 				{
 					GameObject goTest = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
-				    UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
+				    UICheckbox aw = goTest.GetComponent<UICheckbox>();
 					aw.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listRecommend);
@@ -232,7 +232,7 @@ public class LobbyScene : MonoBehaviour
 			case ESortType.POPULARITY:
 				{
 					GameObject goTest = panelTopMenu.transform.FindChild("ButtonPopular").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
+					UICheckbox aw = goTest.GetComponent<UICheckbox>();
 					aw.isChecked = true;
 					
 					SortMusicList( InfoMusicTable.GetInstance.g_listPopularity );
@@ -242,7 +242,7 @@ public class LobbyScene : MonoBehaviour
 				{
 					TestButtonCheckedMySong( IntegrateClass.eSortTypeMySongType );
 					GameObject goTest = panelTopMenu.transform.FindChild("ButtonMySong").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
+					UICheckbox aw = goTest.GetComponent<UICheckbox>();
 					aw.isChecked = true;
 					
 					SortMusicListMySong();							
@@ -252,7 +252,7 @@ public class LobbyScene : MonoBehaviour
 			case ESortType.SEARCH_BROWSER:
 				{
 					GameObject goTest = panelTopMenu.transform.FindChild("ButtonSearch").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
+					UICheckbox aw = goTest.GetComponent<UICheckbox>();
 					aw.isChecked = true;
 					
 					// eSortTypeSearchIndex must be a valid index into g_listBrowserInfo.
@@ -398,7 +398,7 @@ public class LobbyScene : MonoBehaviour
 			go.transform.parent = gridMusic.transform;
 			go.transform.localScale = Vector3.one;
 			
-			UIButton buttonPurchase = go.transform.FindChild("ButtonPurchase").GetComponent<UIButton>() as UIButton;
+			UIButton buttonPurchase = go.transform.FindChild("ButtonPurchase").GetComponent<UIButton>();
 			if(buttonPurchase)
 			{
 				bool bMySong = false;
@@ -427,14 +427,14 @@ public class LobbyScene : MonoBehaviour
 					isFree = true;
 				}
 
-				UISprite spriteFree = go.transform.FindChild("SpriteFree").GetComponent<UISprite>() as UISprite;
+				UISprite spriteFree = go.transform.FindChild("SpriteFree").GetComponent<UISprite>();
 				if(spriteFree)
 				{
 					if(isFree)
 					{
 						buttonPurchase.gameObject.SetActiveRecursively(false);
-						((UISlicedSprite)go.transform.FindChild("SlicedSprite_MusicPoint").GetComponent<UISlicedSprite>()).gameObject.active = false;
-						((UILabel)go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>()).gameObject.active = false;
+						go.transform.FindChild("SlicedSprite_MusicPoint").GetComponent<UISlicedSprite>().gameObject.active = false;
+						go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>().gameObject.active = false;
 						
 						if(bMySong)
 						{
@@ -450,19 +450,19 @@ public class LobbyScene : MonoBehaviour
 				}
 			}
 			
-			UISprite spriteEventFree = go.transform.FindChild("SpriteEventFree").GetComponent<UISprite>() as UISprite;
+			UISprite spriteEventFree = go.transform.FindChild("SpriteEventFree").GetComponent<UISprite>();
 			if(spriteEventFree)
 				spriteEventFree.gameObject.SetActiveRecursively(false);
 			
 			im.bLoadImage = false;
 			
-			UILabel labelMusician = go.transform.FindChild("LabelMusician").GetComponent<UILabel>() as UILabel; 
+			UILabel labelMusician = go.transform.FindChild("LabelMusician").GetComponent<UILabel>(); 
 			if(labelMusician)
 			{
 				labelMusician.text = im.Musician;
 			}
 			
-			UILabel labelTitle = go.transform.FindChild("LabelTitle").GetComponent<UILabel>() as UILabel; 
+			UILabel labelTitle = go.transform.FindChild("LabelTitle").GetComponent<UILabel>(); 
 			if(labelTitle)
 			{
 				labelTitle.text = im.Title;
@@ -497,7 +497,7 @@ public class LobbyScene : MonoBehaviour
 			dragContents.draggablePanel = panelMusicList;
 
 			// music point!
-			UILabel labelMusicPoint = go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>() as UILabel;
+			UILabel labelMusicPoint = go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>();
 			if(labelMusicPoint)
 			{
 				// The row price follows bSale, while the sale tag below follows bSale_NonCom.
@@ -739,7 +739,7 @@ public class LobbyScene : MonoBehaviour
 			Transform trSubButtons = goLobbySubButtons.transform.GetChild(nCount);
 			if(trSubButtons.name.Contains("SearchButton_"))
 			{
-				UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>() as UILabel;
+				UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>();
 				if(uiSubLabel)
 				{
 			 		if( trSubButtons.name == "SearchButton_"+nType)
