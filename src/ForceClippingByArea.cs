@@ -15,17 +15,17 @@ public class ForceClippingByArea : MonoBehaviour
 	
 	void Awake()
 	{
-		(GetComponent<BoxCollider>() as Collider).enabled = false;
+		GetComponent<BoxCollider>().enabled = false;
 	}
 	
 	void OnListScrollEnable()
 	{
-		(GetComponent<BoxCollider>() as Collider).enabled = true;
+		GetComponent<BoxCollider>().enabled = true;
 	}
 	
 	void OnListScrollDisable()
 	{
-		(GetComponent<BoxCollider>() as Collider).enabled = false;
+		GetComponent<BoxCollider>().enabled = false;
 	}
 	
 	// Use this for initialization
@@ -43,7 +43,7 @@ public class ForceClippingByArea : MonoBehaviour
 		{
 			if (!isViewFlag)
 			{
-				(GetComponent<BoxCollider>() as Collider).enabled = true;
+				GetComponent<BoxCollider>().enabled = true;
 				
 				foreach (GameObject temp in childList)
 				{
@@ -61,7 +61,7 @@ public class ForceClippingByArea : MonoBehaviour
 		{
 			if (isViewFlag)
 			{
-				(GetComponent<BoxCollider>() as Collider).enabled = false;
+				GetComponent<BoxCollider>().enabled = false;
 				
 				// Starts at 1, so child 0 is never hidden. Children that are already inactive are
 				// not recorded.

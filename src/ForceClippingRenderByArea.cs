@@ -17,17 +17,17 @@ public class ForceClippingRenderByArea : MonoBehaviour
 	/// </summary>
 	void Awake()
 	{
-		(GetComponent<BoxCollider>() as Collider).enabled = false;
+		GetComponent<BoxCollider>().enabled = false;
 	}
 	
 	void OnListScrollEnable()
 	{
-		(GetComponent<BoxCollider>() as Collider).enabled = true;
+		GetComponent<BoxCollider>().enabled = true;
 	}
 	
 	void OnListScrollDisable()
 	{
-		(GetComponent<BoxCollider>() as Collider).enabled = false;
+		GetComponent<BoxCollider>().enabled = false;
 	}
 	
 	// Use this for initialization
@@ -43,7 +43,7 @@ public class ForceClippingRenderByArea : MonoBehaviour
 		{
 			if (!isViewFlag)
 			{				
-				(GetComponent<BoxCollider>() as Collider).enabled = true;
+				GetComponent<BoxCollider>().enabled = true;
 				
 				// Re-enables only the MonoBehaviours that hiding turned off; ones disabled before stay off.
 				for (int i = 0; i < transform.childCount; i++)
@@ -65,7 +65,7 @@ public class ForceClippingRenderByArea : MonoBehaviour
 		{
 			if (isViewFlag)
 			{
-				(GetComponent<BoxCollider>() as Collider).enabled = false;
+				GetComponent<BoxCollider>().enabled = false;
 				
 				for (int i = 0; i < transform.childCount; i++)
 				{
