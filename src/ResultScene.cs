@@ -119,7 +119,7 @@ public class ResultScene : MonoBehaviour
         }
         if (g_sliderGiftExp)
         {
-            g_sliderGiftExp.sliderValue = (float)((float)IntegrateClass.iPlayerGiftPoint / (float)l_nNeedGiftPoint);            
+            g_sliderGiftExp.sliderValue = (float)IntegrateClass.iPlayerGiftPoint / (float)l_nNeedGiftPoint;            
         }
 
         if (_label_MyLevel)
@@ -129,7 +129,7 @@ public class ResultScene : MonoBehaviour
         int l_nNeedExp = ClassGameBalance.iTableExp[IntegrateClass.iPlayerLevel - 1];
         if (g_sliderMyLevel)
         {
-            g_sliderMyLevel.sliderValue = (float)((float)IntegrateClass.iPlayerExp / (float)l_nNeedExp);
+            g_sliderMyLevel.sliderValue = (float)IntegrateClass.iPlayerExp / (float)l_nNeedExp;
         }
         if (_label_MyLevelNext)
         {
