@@ -29,7 +29,7 @@ public class AutoPosition : MonoBehaviour
 	{
 		float fMyScaleRatio;
 		
-		fMyScaleRatio = ((float)Screen.width*1f) / ((float)Screen.height*1f);
+		fMyScaleRatio = (float)Screen.width / (float)Screen.height;
 		
 		// On a narrower screen, the visible height grows, so only y shifts. At 4:3 (ratio 1.333 <
 		// 1.5), 960 / 1.333 = 720, and TOP moves up (720 - 640) / 2 = 40.

@@ -20,7 +20,7 @@ public class AutoResizeFit : MonoBehaviour
 	private void ResizeScale()
 	{
 		float fMyScaleRatio;
-		fMyScaleRatio = ((float)Screen.width*1f) / ((float)Screen.height*1f);
+		fMyScaleRatio = (float)Screen.width / (float)Screen.height;
 		
 		// Narrower screens stretch y to origX / ratio; wider ones stretch x to origY × ratio.
 		// Scale (1, 1) becomes y 0.75 at 4:3 and x ≈ 1.78 at 16:9.

@@ -23,7 +23,7 @@ public class UIRoot_AutoResize : MonoBehaviour
     {
         float fMyScaleRatio;
 
-        fMyScaleRatio = ((float)Screen.width * 1f) / ((float)Screen.height * 1f);
+        fMyScaleRatio = (float)Screen.width / (float)Screen.height;
 
         // On narrower screens, manualHeight works out to BaseSizeX × height / width, truncated. At
         // 4:3 that is 960 × 0.75 = 720; wider screens keep 640.
