@@ -192,9 +192,9 @@ public class LobbyScene : MonoBehaviour
 		// With no saved sort type, the recommended list is shown.
 		if(IntegrateClass.eSortType == ESortType.NONE)
 		{
-			GameObject goTest = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
-            UICheckbox aw = goTest.GetComponent<UICheckbox>();
-			aw.isChecked = true;
+			GameObject goButton = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
+            UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+			checkbox.isChecked = true;
 			
 			SortMusicList(InfoMusicTable.GetInstance.g_listRecommend);
 		}
@@ -204,36 +204,36 @@ public class LobbyScene : MonoBehaviour
 			{
 			case ESortType.FREEPASS:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonFreepass").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>();
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonFreepass").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listFreePass);
 				}
 				break;
 			case ESortType.NEWSONG:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonNewSong").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>();
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonNewSong").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listNewSong);
 				}
 				break;
 			case ESortType.RECOMMEND:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
-				    UICheckbox aw = goTest.GetComponent<UICheckbox>();
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
+				    UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listRecommend);
 				}
 				break;
 			case ESortType.POPULARITY:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonPopular").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>();
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonPopular").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList( InfoMusicTable.GetInstance.g_listPopularity );
 				}
@@ -241,9 +241,9 @@ public class LobbyScene : MonoBehaviour
 			case ESortType.MYSONG:
 				{
 					TestButtonCheckedMySong( IntegrateClass.eSortTypeMySongType );
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonMySong").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>();
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonMySong").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicListMySong();							
 
@@ -251,9 +251,9 @@ public class LobbyScene : MonoBehaviour
 				break;
 			case ESortType.SEARCH_BROWSER:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonSearch").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>();
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonSearch").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					// eSortTypeSearchIndex must be a valid index into g_listBrowserInfo.
 					int nCurBrowserID = InfoMusicTable.GetInstance.g_listBrowserInfo[IntegrateClass.eSortTypeSearchIndex].nBrowserID;					
