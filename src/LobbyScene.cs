@@ -280,15 +280,15 @@ public class LobbyScene : MonoBehaviour
 					}
 					
 					List<SInfoMusic> listResult = new List<SInfoMusic>();
-					LobbyScene.TitleCompare TitleDesc = new LobbyScene.TitleCompare();
-					listFreeMusic.Sort(TitleDesc);
+					LobbyScene.TitleCompare TitleAsc = new LobbyScene.TitleCompare();
+					listFreeMusic.Sort(TitleAsc);
 					foreach(SInfoMusic item in listFreeMusic)
 					{	
 						listResult.Add( item );
 					}
 					
-					LobbyScene.TitleCompare TitleDesc1 = new LobbyScene.TitleCompare();
-					listBuyMusic.Sort(TitleDesc1);
+					LobbyScene.TitleCompare TitleAsc1 = new LobbyScene.TitleCompare();
+					listBuyMusic.Sort(TitleAsc1);
 					foreach(SInfoMusic item in listBuyMusic)
 					{
 						listResult.Add( item );
