@@ -240,7 +240,7 @@ public class LobbyScene : MonoBehaviour
 				break;
 			case ESortType.MYSONG:
 				{
-					TestButtonCheckedMySong( IntegrateClass.eSortTypeMySongType );
+					SetButtonCheckedMySong( IntegrateClass.eSortTypeMySongType );
 					GameObject goButton = panelTopMenu.transform.FindChild("ButtonMySong").gameObject;
 					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
 					checkbox.isChecked = true;
@@ -701,7 +701,7 @@ public class LobbyScene : MonoBehaviour
 		}
 	}
 	
-	public void TestButtonCheckedMySong( ESortType type )
+	public void SetButtonCheckedMySong( ESortType type )
 	{
 		Color clrNormal = new Color( 0.01f, 0.92f, 1f );
 		Color clrBright = new Color( 1f, 0.705f, 0f );

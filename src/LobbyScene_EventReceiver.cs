@@ -355,7 +355,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 					IntegrateClass.eSortType = ESortType.MYSONG;
 					IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_DIFFICULTY;
 					
-					_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+					_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 					
 					_lobbyScene.SortMusicListMySong();
 				}
@@ -370,7 +370,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_DIFFICULTY;
 
 
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
@@ -386,7 +386,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortType = ESortType.MYSONG;
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_MUSICTITLE;
 				
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
@@ -402,7 +402,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortType = ESortType.MYSONG;
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_ARTIST;
 				
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
@@ -419,7 +419,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortType = ESortType.MYSONG;
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_RECENTLY;
 				
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
