@@ -87,7 +87,7 @@ public class LobbyScene : MonoBehaviour
 				Transform trSubButtons = goLobbySubButtons.transform.FindChild(strPath);
 				if(trSubButtons)
 				{					
-					// Buttons are renamed to their browser ID. SortMusicList2 finds the
+					// Buttons are renamed to their browser ID. SetButtonCheckedSearch finds the
 					// highlighted button by this name.
 					trSubButtons.name = "SearchButton_" + InfoMusicTable.GetInstance.g_listBrowserInfo[nCount].nBrowserID;
 				}
@@ -257,7 +257,7 @@ public class LobbyScene : MonoBehaviour
 					
 					// eSortTypeSearchIndex must be a valid index into g_listBrowserInfo.
 					int nCurBrowserID = InfoMusicTable.GetInstance.g_listBrowserInfo[IntegrateClass.eSortTypeSearchIndex].nBrowserID;					
-					SortMusicList2( nCurBrowserID );
+					SetButtonCheckedSearch( nCurBrowserID );
 					
 					// Free-pass songs come first, then the rest, and each group is sorted
 					// ascending by title.
@@ -723,7 +723,7 @@ public class LobbyScene : MonoBehaviour
 			goMySong_Recently.transform.FindChild("Label").GetComponent<UILabel>().color = clrBright;
 	}
 	
-	public void SortMusicList2( int nType )
+	public void SetButtonCheckedSearch( int nBrowserID )
 	{
 		// Without a chosen sub-button group there is nothing to highlight. This method only
 		// recolors labels.
@@ -742,7 +742,7 @@ public class LobbyScene : MonoBehaviour
 				UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>();
 				if(uiSubLabel)
 				{
-			 		if( trSubButtons.name == "SearchButton_"+nType)
+			 		if( trSubButtons.name == "SearchButton_"+nBrowserID)
 						uiSubLabel.color = clrBright;
 					else
 						uiSubLabel.color = clrNormal;

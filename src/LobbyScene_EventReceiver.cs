@@ -233,7 +233,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 					IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 					IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
 
-					_lobbyScene.SortMusicList2(iSortTypeIndex);
+					_lobbyScene.SetButtonCheckedSearch(iSortTypeIndex);
 
 					// Stores the nBaseID of the first entry with this browser ID. If none matches,
 					// the previous value is kept.
@@ -445,7 +445,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 					IntegrateClass.eSortTypeSearchIndex		= 0;
 					int iBrowserID = InfoMusicTable.GetInstance.g_listBrowserInfo[IntegrateClass.eSortTypeSearchIndex].nBrowserID;
 					
-					_lobbyScene.SortMusicList2(iBrowserID);
+					_lobbyScene.SetButtonCheckedSearch(iBrowserID);
 
 					// 무료패스 + 제목순
 					System.Collections.Generic.List<SInfoMusic> pSortMusicFreePass = new System.Collections.Generic.List<SInfoMusic>();	// 무료패스
