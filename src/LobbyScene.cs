@@ -119,8 +119,8 @@ public class LobbyScene : MonoBehaviour
 			for(nCount=0; nCount < 6; ++nCount)
 			{
 				int nNum = nCount+3;
-				GameObject goExDestroy = goSearch.transform.FindChild("SubButtons"+nNum).gameObject;					
-				goExDestroy.SetActiveRecursively(false);
+				GameObject goSubButtonGroup = goSearch.transform.FindChild("SubButtons"+nNum).gameObject;					
+				goSubButtonGroup.SetActiveRecursively(false);
 			}
 		}
 	}
