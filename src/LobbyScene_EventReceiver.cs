@@ -233,7 +233,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 					IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 					IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
 
-					_lobbyScene.SortMusicList2(iSortTypeIndex);
+					_lobbyScene.SetButtonCheckedSearch(iSortTypeIndex);
 
 					// Stores the nBaseID of the first entry with this browser ID. If none matches,
 					// the previous value is kept.
@@ -355,7 +355,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 					IntegrateClass.eSortType = ESortType.MYSONG;
 					IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_DIFFICULTY;
 					
-					_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+					_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 					
 					_lobbyScene.SortMusicListMySong();
 				}
@@ -370,7 +370,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_DIFFICULTY;
 
 
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
@@ -386,7 +386,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortType = ESortType.MYSONG;
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_MUSICTITLE;
 				
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
@@ -402,7 +402,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortType = ESortType.MYSONG;
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_ARTIST;
 				
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
@@ -419,7 +419,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 				IntegrateClass.eSortType = ESortType.MYSONG;
 				IntegrateClass.eSortTypeMySongType = ESortType.MYSONG_RECENTLY;
 				
-				_lobbyScene.TestButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
+				_lobbyScene.SetButtonCheckedMySong(IntegrateClass.eSortTypeMySongType);
 				
 				IntegrateClass.fMySelectScrollPosition	= IntegrateClass.fMyDefaultScrollPosition;
 				IntegrateClass.fMySelectScrollClipping	= IntegrateClass.fMyDefaultScrollClipping;
@@ -445,7 +445,7 @@ public class LobbyScene_EventReceiver : MonoBehaviour
 					IntegrateClass.eSortTypeSearchIndex		= 0;
 					int iBrowserID = InfoMusicTable.GetInstance.g_listBrowserInfo[IntegrateClass.eSortTypeSearchIndex].nBrowserID;
 					
-					_lobbyScene.SortMusicList2(iBrowserID);
+					_lobbyScene.SetButtonCheckedSearch(iBrowserID);
 
 					// 무료패스 + 제목순
 					System.Collections.Generic.List<SInfoMusic> pSortMusicFreePass = new System.Collections.Generic.List<SInfoMusic>();	// 무료패스

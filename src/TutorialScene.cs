@@ -67,7 +67,7 @@ public class TutorialScene : MonoBehaviour
 
 	private TweenPosition csTweenTXT_BG;
 
-	private UILabel csUILabeTXT;
+	private UILabel csUILabelTXT;
 
 	private NGUI_TypewriterEffect csEffectTXT;
 
@@ -140,7 +140,7 @@ public class TutorialScene : MonoBehaviour
 		csMC_F = goMC_F.GetComponent<UITexture>();
 		
 		csTweenTXT_BG = goTXT_BG.GetComponent<TweenPosition>();
-		csUILabeTXT = goTXT.GetComponent<UILabel>();
+		csUILabelTXT = goTXT.GetComponent<UILabel>();
 
 		csScale = goRing.GetComponent<TweenScale>();
 		csScaleBoom = goBoom.GetComponent<TweenScale>();
@@ -253,18 +253,18 @@ public class TutorialScene : MonoBehaviour
 			TutorialBonus = INI.FemaleTutorialBonus;
 		}
 		CProductTable product = CCharTables.dicCProductTableCharItem[TutorialBonus];
-		Texture2D dt = Resources.Load(product.info.strResourcePath + product.info.strResourceName + "_Thumb") as Texture2D;
+		Texture2D thumb = Resources.Load(product.info.strResourcePath + product.info.strResourceName + "_Thumb") as Texture2D;
 		// The gift is granted only when the inventory is empty. The thumbnail is loaded either way
 		// because both popups show it.
 		if(c._CharacterManager.myCharacter.listInvenCMyCharItem.Count == 0)
 		{
 			c._CharacterManager.myCharacter.Try_Parts(product);
 			CMain.c_SceneManager.Create_TriedParts_onDB();
-			PopupManager.Add(EPopupManagerSkinType.BEAUTIFUL, new CPopupManagerContent("튜토리얼 완료 선물", product.info.strName + " 획득!", dt), new CPopupManagerButton("확인"));
+			PopupManager.Add(EPopupManagerSkinType.BEAUTIFUL, new CPopupManagerContent("튜토리얼 완료 선물", product.info.strName + " 획득!", thumb), new CPopupManagerButton("확인"));
 		}
 		else
 		{
-			PopupManager.Add(EPopupManagerSkinType.NORMAL, new CPopupManagerContent("선물 지급 실패", "인벤토리에 아무 것도 없을 때에만 이 선물을 받을 수 있습니다.", dt), new CPopupManagerButton("확인"));
+			PopupManager.Add(EPopupManagerSkinType.NORMAL, new CPopupManagerContent("선물 지급 실패", "인벤토리에 아무 것도 없을 때에만 이 선물을 받을 수 있습니다.", thumb), new CPopupManagerButton("확인"));
 		}
 		// Step10 runs only once the popup is dismissed, so the method name must stay "Step10".
 		PopupManager.Play(this.gameObject, "Step10");
@@ -300,7 +300,7 @@ public class TutorialScene : MonoBehaviour
 	private void In_TXT1()
 	{
 		// Each line adds a fresh typewriter component to the cleared label.
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -309,7 +309,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT2()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -318,7 +318,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT3()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -330,7 +330,7 @@ public class TutorialScene : MonoBehaviour
 
 	private void In_TXT4()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -342,7 +342,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT5()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -354,7 +354,7 @@ public class TutorialScene : MonoBehaviour
 	
 	private void In_TXT6()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
@@ -366,7 +366,7 @@ public class TutorialScene : MonoBehaviour
 
 	private void In_TXT7()
 	{
-		csUILabeTXT.text = string.Empty;
+		csUILabelTXT.text = string.Empty;
 		
 		NGUI_TypewriterEffect csEffectTXT = goTXT.AddComponent<NGUI_TypewriterEffect>();
 		csEffectTXT.charsPerSecond = _nTxtSpeed;
