@@ -87,7 +87,7 @@ public class LobbyScene : MonoBehaviour
 				Transform trSubButtons = goLobbySubButtons.transform.FindChild(strPath);
 				if(trSubButtons)
 				{					
-					// Buttons are renamed to their browser ID. SortMusicList2 finds the
+					// Buttons are renamed to their browser ID. SetButtonCheckedSearch finds the
 					// highlighted button by this name.
 					trSubButtons.name = "SearchButton_" + InfoMusicTable.GetInstance.g_listBrowserInfo[nCount].nBrowserID;
 				}
@@ -101,7 +101,7 @@ public class LobbyScene : MonoBehaviour
 				{
 					trSubButtons.transform.position = vecSubButtonPosTable[nCount];
 					
-					UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>() as UILabel;
+					UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>();
 					if(uiSubLabel)
 					{
 						uiSubLabel.text = InfoMusicTable.GetInstance.g_listBrowserInfo[nCount].sButtonText;
@@ -119,8 +119,8 @@ public class LobbyScene : MonoBehaviour
 			for(nCount=0; nCount < 6; ++nCount)
 			{
 				int nNum = nCount+3;
-				GameObject goExDestroy = goSearch.transform.FindChild("SubButtons"+nNum).gameObject;					
-				goExDestroy.SetActiveRecursively(false);
+				GameObject goSubButtonGroup = goSearch.transform.FindChild("SubButtons"+nNum).gameObject;					
+				goSubButtonGroup.SetActiveRecursively(false);
 			}
 		}
 	}
@@ -192,9 +192,9 @@ public class LobbyScene : MonoBehaviour
 		// With no saved sort type, the recommended list is shown.
 		if(IntegrateClass.eSortType == ESortType.NONE)
 		{
-			GameObject goTest = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
-            UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
-			aw.isChecked = true;
+			GameObject goButton = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
+            UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+			checkbox.isChecked = true;
 			
 			SortMusicList(InfoMusicTable.GetInstance.g_listRecommend);
 		}
@@ -204,46 +204,46 @@ public class LobbyScene : MonoBehaviour
 			{
 			case ESortType.FREEPASS:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonFreepass").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonFreepass").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listFreePass);
 				}
 				break;
 			case ESortType.NEWSONG:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonNewSong").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonNewSong").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listNewSong);
 				}
 				break;
 			case ESortType.RECOMMEND:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
-				    UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonRecommend").gameObject;
+				    UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList(InfoMusicTable.GetInstance.g_listRecommend);
 				}
 				break;
 			case ESortType.POPULARITY:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonPopular").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonPopular").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicList( InfoMusicTable.GetInstance.g_listPopularity );
 				}
 				break;
 			case ESortType.MYSONG:
 				{
-					TestButtonCheckedMySong( IntegrateClass.eSortTypeMySongType );
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonMySong").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
-					aw.isChecked = true;
+					SetButtonCheckedMySong( IntegrateClass.eSortTypeMySongType );
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonMySong").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					SortMusicListMySong();							
 
@@ -251,13 +251,13 @@ public class LobbyScene : MonoBehaviour
 				break;
 			case ESortType.SEARCH_BROWSER:
 				{
-					GameObject goTest = panelTopMenu.transform.FindChild("ButtonSearch").gameObject;
-					UICheckbox aw = goTest.GetComponent<UICheckbox>() as UICheckbox;
-					aw.isChecked = true;
+					GameObject goButton = panelTopMenu.transform.FindChild("ButtonSearch").gameObject;
+					UICheckbox checkbox = goButton.GetComponent<UICheckbox>();
+					checkbox.isChecked = true;
 					
 					// eSortTypeSearchIndex must be a valid index into g_listBrowserInfo.
 					int nCurBrowserID = InfoMusicTable.GetInstance.g_listBrowserInfo[IntegrateClass.eSortTypeSearchIndex].nBrowserID;					
-					SortMusicList2( nCurBrowserID );
+					SetButtonCheckedSearch( nCurBrowserID );
 					
 					// Free-pass songs come first, then the rest, and each group is sorted
 					// ascending by title.
@@ -280,15 +280,15 @@ public class LobbyScene : MonoBehaviour
 					}
 					
 					List<SInfoMusic> listResult = new List<SInfoMusic>();
-					LobbyScene.TitleCompare TitleDesc = new LobbyScene.TitleCompare();
-					listFreeMusic.Sort(TitleDesc);
+					LobbyScene.TitleCompare TitleAsc = new LobbyScene.TitleCompare();
+					listFreeMusic.Sort(TitleAsc);
 					foreach(SInfoMusic item in listFreeMusic)
 					{	
 						listResult.Add( item );
 					}
 					
-					LobbyScene.TitleCompare TitleDesc1 = new LobbyScene.TitleCompare();
-					listBuyMusic.Sort(TitleDesc1);
+					LobbyScene.TitleCompare TitleAsc1 = new LobbyScene.TitleCompare();
+					listBuyMusic.Sort(TitleAsc1);
 					foreach(SInfoMusic item in listBuyMusic)
 					{
 						listResult.Add( item );
@@ -398,7 +398,7 @@ public class LobbyScene : MonoBehaviour
 			go.transform.parent = gridMusic.transform;
 			go.transform.localScale = Vector3.one;
 			
-			UIButton buttonPurchase = go.transform.FindChild("ButtonPurchase").GetComponent<UIButton>() as UIButton;
+			UIButton buttonPurchase = go.transform.FindChild("ButtonPurchase").GetComponent<UIButton>();
 			if(buttonPurchase)
 			{
 				bool bMySong = false;
@@ -427,14 +427,14 @@ public class LobbyScene : MonoBehaviour
 					isFree = true;
 				}
 
-				UISprite spriteFree = go.transform.FindChild("SpriteFree").GetComponent<UISprite>() as UISprite;
+				UISprite spriteFree = go.transform.FindChild("SpriteFree").GetComponent<UISprite>();
 				if(spriteFree)
 				{
 					if(isFree)
 					{
 						buttonPurchase.gameObject.SetActiveRecursively(false);
-						((UISlicedSprite)go.transform.FindChild("SlicedSprite_MusicPoint").GetComponent<UISlicedSprite>()).gameObject.active = false;
-						((UILabel)go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>()).gameObject.active = false;
+						go.transform.FindChild("SlicedSprite_MusicPoint").GetComponent<UISlicedSprite>().gameObject.active = false;
+						go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>().gameObject.active = false;
 						
 						if(bMySong)
 						{
@@ -450,19 +450,19 @@ public class LobbyScene : MonoBehaviour
 				}
 			}
 			
-			UISprite spriteEventFree = go.transform.FindChild("SpriteEventFree").GetComponent<UISprite>() as UISprite;
+			UISprite spriteEventFree = go.transform.FindChild("SpriteEventFree").GetComponent<UISprite>();
 			if(spriteEventFree)
 				spriteEventFree.gameObject.SetActiveRecursively(false);
 			
 			im.bLoadImage = false;
 			
-			UILabel labelMusician = go.transform.FindChild("LabelMusician").GetComponent<UILabel>() as UILabel; 
+			UILabel labelMusician = go.transform.FindChild("LabelMusician").GetComponent<UILabel>(); 
 			if(labelMusician)
 			{
 				labelMusician.text = im.Musician;
 			}
 			
-			UILabel labelTitle = go.transform.FindChild("LabelTitle").GetComponent<UILabel>() as UILabel; 
+			UILabel labelTitle = go.transform.FindChild("LabelTitle").GetComponent<UILabel>(); 
 			if(labelTitle)
 			{
 				labelTitle.text = im.Title;
@@ -497,7 +497,7 @@ public class LobbyScene : MonoBehaviour
 			dragContents.draggablePanel = panelMusicList;
 
 			// music point!
-			UILabel labelMusicPoint = go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>() as UILabel;
+			UILabel labelMusicPoint = go.transform.FindChild("LabelMusicPoint").GetComponent<UILabel>();
 			if(labelMusicPoint)
 			{
 				// The row price follows bSale, while the sale tag below follows bSale_NonCom.
@@ -701,7 +701,7 @@ public class LobbyScene : MonoBehaviour
 		}
 	}
 	
-	public void TestButtonCheckedMySong( ESortType type )
+	public void SetButtonCheckedMySong( ESortType type )
 	{
 		Color clrNormal = new Color( 0.01f, 0.92f, 1f );
 		Color clrBright = new Color( 1f, 0.705f, 0f );
@@ -723,7 +723,7 @@ public class LobbyScene : MonoBehaviour
 			goMySong_Recently.transform.FindChild("Label").GetComponent<UILabel>().color = clrBright;
 	}
 	
-	public void SortMusicList2( int nType )
+	public void SetButtonCheckedSearch( int nBrowserID )
 	{
 		// Without a chosen sub-button group there is nothing to highlight. This method only
 		// recolors labels.
@@ -739,10 +739,10 @@ public class LobbyScene : MonoBehaviour
 			Transform trSubButtons = goLobbySubButtons.transform.GetChild(nCount);
 			if(trSubButtons.name.Contains("SearchButton_"))
 			{
-				UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>() as UILabel;
+				UILabel uiSubLabel = trSubButtons.transform.FindChild("Label").GetComponent<UILabel>();
 				if(uiSubLabel)
 				{
-			 		if( trSubButtons.name == "SearchButton_"+nType)
+			 		if( trSubButtons.name == "SearchButton_"+nBrowserID)
 						uiSubLabel.color = clrBright;
 					else
 						uiSubLabel.color = clrNormal;
@@ -860,10 +860,10 @@ public class LobbyScene : MonoBehaviour
 					bNewMusic = true;
 				}
 				
-				UILabel uiLabelArtst = panelPurchaseMusic.gameObject.transform.FindChild("Label_Artist").GetComponent<UILabel>();
-				if( uiLabelArtst )
+				UILabel uiLabelArtist = panelPurchaseMusic.gameObject.transform.FindChild("Label_Artist").GetComponent<UILabel>();
+				if( uiLabelArtist )
 				{
-					uiLabelArtst.text = curInfoMusic[i].Musician;
+					uiLabelArtist.text = curInfoMusic[i].Musician;
 				}
 
 				UILabel uiLabelItemName = panelPurchaseMusic.gameObject.transform.FindChild("Label_ItemName").GetComponent<UILabel>();

@@ -119,7 +119,7 @@ public class ResultScene : MonoBehaviour
         }
         if (g_sliderGiftExp)
         {
-            g_sliderGiftExp.sliderValue = (float)((float)IntegrateClass.iPlayerGiftPoint / (float)l_nNeedGiftPoint);            
+            g_sliderGiftExp.sliderValue = (float)IntegrateClass.iPlayerGiftPoint / (float)l_nNeedGiftPoint;            
         }
 
         if (_label_MyLevel)
@@ -129,7 +129,7 @@ public class ResultScene : MonoBehaviour
         int l_nNeedExp = ClassGameBalance.iTableExp[IntegrateClass.iPlayerLevel - 1];
         if (g_sliderMyLevel)
         {
-            g_sliderMyLevel.sliderValue = (float)((float)IntegrateClass.iPlayerExp / (float)l_nNeedExp);
+            g_sliderMyLevel.sliderValue = (float)IntegrateClass.iPlayerExp / (float)l_nNeedExp;
         }
         if (_label_MyLevelNext)
         {
@@ -659,13 +659,13 @@ public class ResultScene : MonoBehaviour
     {
         for (int i = 0; i < listThumb.Count; i++)
         {
-            string strResourse = listThumb[i].strResourceName;
-            if (string.IsNullOrEmpty(strResourse))
+            string strResource = listThumb[i].strResourceName;
+            if (string.IsNullOrEmpty(strResource))
             {
                 continue;
             }
 
-            if (item.ResourcePath.Equals(strResourse))
+            if (item.ResourcePath.Equals(strResource))
             {
                 listThumb[i].uitextureThumb.material = new Material(Shader.Find("Unlit/Transparent Colored"));
                 listThumb[i].uitextureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
