@@ -29,13 +29,13 @@ public class ScriptNoteInfo
     [XmlAttributeAttribute("LinkeNoteIndex")]
     public int nLinkNoteIndex = -1;
     [XmlAttributeAttribute("StartPositionX")]
-    public float fStartPosX = GloalVariable.vResetCoord.x;
+    public float fStartPosX = GlobalVariable.vResetCoord.x;
     [XmlAttributeAttribute("StartPositionY")]
-    public float fStartPosY = GloalVariable.vResetCoord.y;
+    public float fStartPosY = GlobalVariable.vResetCoord.y;
     [XmlAttributeAttribute("EndPositionX")]
-    public float fEndPosX = GloalVariable.vResetCoord.x;
+    public float fEndPosX = GlobalVariable.vResetCoord.x;
     [XmlAttributeAttribute("EndPositionY")]
-    public float fEndPosY = GloalVariable.vResetCoord.y;
+    public float fEndPosY = GlobalVariable.vResetCoord.y;
 
     public Vector2 GetStartPos() { return new Vector2(fStartPosX, fStartPosY); }
     public Vector2 GetEndPos() { return new Vector2(fEndPosX, fEndPosY); }
@@ -45,7 +45,7 @@ public class ScriptNoteInfo
     /// </summary>
     public bool IsCoord()
     {
-        if (fStartPosX == GloalVariable.vResetCoord.x && fStartPosY == GloalVariable.vResetCoord.y)
+        if (fStartPosX == GlobalVariable.vResetCoord.x && fStartPosY == GlobalVariable.vResetCoord.y)
             return false;
 
         return true;
@@ -54,10 +54,10 @@ public class ScriptNoteInfo
     public void Clear()
     {
         nNoteType = 0;
-        fStartPosX = GloalVariable.vResetCoord.x;
-        fStartPosY = GloalVariable.vResetCoord.y;
-        fEndPosX = GloalVariable.vResetCoord.x;
-        fEndPosY = GloalVariable.vResetCoord.y;
+        fStartPosX = GlobalVariable.vResetCoord.x;
+        fStartPosY = GlobalVariable.vResetCoord.y;
+        fEndPosX = GlobalVariable.vResetCoord.x;
+        fEndPosY = GlobalVariable.vResetCoord.y;
         nIndex = -1;
         nStartLineIndex = -1;
         nEndLineIndex = -1;

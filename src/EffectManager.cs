@@ -571,7 +571,7 @@ public class MoveLine
 		if(null != btnMoveLine )
 		{
 			// Hidden lines are parked at the shared reset coordinate.
-			btnMoveLine.transform.position = GloalVariable.vResetCoord;
+			btnMoveLine.transform.position = GlobalVariable.vResetCoord;
 		}
 	}
 

@@ -58,7 +58,7 @@ public class GamePlay : MonoBehaviour {
 			aMoveLine[i].btnMoveLine.gameObject.name = "MoveLineV_" + i.ToString();
 			aMoveLine[i].eMoveType	= EMoveLineType.LtoR;
 			aMoveLine[i].btnMoveLine.gameObject.active = false;
-			aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+			aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 		}
 
 		// 이동 위치값을 계산해 둔다.
@@ -303,7 +303,7 @@ public class GamePlay : MonoBehaviour {
 				vRtoL == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				// A state of -1 marks the slot as free, and ResetMoveLine only reuses slots in
 				// that state.
@@ -313,7 +313,7 @@ public class GamePlay : MonoBehaviour {
 				vLtoR == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				aMoveLine[i].nState	= -1;
 			}
@@ -321,7 +321,7 @@ public class GamePlay : MonoBehaviour {
 				vBtoT == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				aMoveLine[i].nState	= -1;
 			}
@@ -329,7 +329,7 @@ public class GamePlay : MonoBehaviour {
 				vTtoB == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				aMoveLine[i].nState	= -1;
 			}

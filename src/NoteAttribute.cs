@@ -10,7 +10,7 @@ public class NoteAttribute : MonoBehaviour
 	public ScriptNoteInfo noteInfo = new ScriptNoteInfo();
 	public float fFadeInTime = 0.5f;
 	public float fFadeOutTime = 0.1f;
-	private Vector3 vRemovePos = GloalVariable.vResetCoord;
+	private Vector3 vRemovePos = GlobalVariable.vResetCoord;
 	private Vector3 vBaseScale = new Vector3( 1f, 1f, 1f );
 	private Vector3 vScaleStart = new Vector3( 3f, 3f, 3f );
 	private Vector3 vScaleEnd = new Vector3( 1f, 1f, 1f );
@@ -465,7 +465,7 @@ public class NoteAttribute : MonoBehaviour
 		{
 			Vector3 vPre = NoteManager.GetInstance.GetPreNotePos( noteInfo.nIndex );
 			// prev value
-			if( vPre.x != GloalVariable.vResetCoord.x && vPre.y != GloalVariable.vResetCoord.y )
+			if( vPre.x != GlobalVariable.vResetCoord.x && vPre.y != GlobalVariable.vResetCoord.y )
 			{
 				vPre.x *= fRatioX;
 				vPre.y *= fRatioY;
@@ -480,7 +480,7 @@ public class NoteAttribute : MonoBehaviour
 				return;
 			}
 			
-			if( vPre.x != GloalVariable.vResetCoord.x && vPre.y != GloalVariable.vResetCoord.y )
+			if( vPre.x != GlobalVariable.vResetCoord.x && vPre.y != GlobalVariable.vResetCoord.y )
 			{
 				// Local alpha, distinct from the note's own fAlpha field.
 				float fAlpha = 0.5f;
@@ -503,7 +503,7 @@ public class NoteAttribute : MonoBehaviour
 			fStartGuideTime = ((float)noteInfo.nGuideBeatIndex / (float)IntegrateClass.nReadyBeatCount ) * IntegrateClass.GetTimePerBeat();
 			// next value
 			int nGuideIndex = NoteManager.GetInstance.GetGuideIndex( noteInfo.nGuideBeatIndex );
-			vGuideDirectLine = GloalVariable.vResetCoord;
+			vGuideDirectLine = GlobalVariable.vResetCoord;
 			if( nGuideIndex > 0 )
 			{
 				vGuideDirectLine = NoteManager.GetInstance.GetPreGuidePos( nGuideIndex - 1 );
@@ -526,7 +526,7 @@ public class NoteAttribute : MonoBehaviour
 					vGuideDirectLine = NoteManager.GetInstance.GetLinkNote( noteInfo.nLinkNoteIndex );
 				}
 				
-				if( vGuideDirectLine.x != GloalVariable.vResetCoord.x && vGuideDirectLine.y != GloalVariable.vResetCoord.y )
+				if( vGuideDirectLine.x != GlobalVariable.vResetCoord.x && vGuideDirectLine.y != GlobalVariable.vResetCoord.y )
 				{
 					float fAlpha = 0.5f;
 					if( RuntimePlatform.IPhonePlayer != Application.platform &&
@@ -637,7 +637,7 @@ public class NoteAttribute : MonoBehaviour
 					vGuideDirectLine = NoteManager.GetInstance.GetLinkNote( noteInfo.nLinkNoteIndex );
 				}
 				
-				if( vGuideDirectLine.x != GloalVariable.vResetCoord.x && vGuideDirectLine.y != GloalVariable.vResetCoord.y )
+				if( vGuideDirectLine.x != GlobalVariable.vResetCoord.x && vGuideDirectLine.y != GlobalVariable.vResetCoord.y )
 				{
 					float fAlpha = 0.5f;
 					if( RuntimePlatform.IPhonePlayer != Application.platform &&
@@ -1376,8 +1376,8 @@ public class NoteAttribute : MonoBehaviour
 			return false;
 		}
 		
-		if( transform.position.x == GloalVariable.vResetCoord.x ||
-			transform.position.y == GloalVariable.vResetCoord.y )
+		if( transform.position.x == GlobalVariable.vResetCoord.x ||
+			transform.position.y == GlobalVariable.vResetCoord.y )
 		{
 			return false;
 		}

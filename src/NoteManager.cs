@@ -232,7 +232,7 @@ public class NoteManager : MonoBehaviour {
 				return listGuide[i].GetStartPos();
 		}
 		
-		return QualaNex.GloalVariable.vResetCoord;
+		return QualaNex.GlobalVariable.vResetCoord;
 	}
 
 	public Vector3 GetLinkNote(int nIndex)
@@ -244,7 +244,7 @@ public class NoteManager : MonoBehaviour {
 			}
 		}
 		
-		return QualaNex.GloalVariable.vResetCoord;
+		return QualaNex.GlobalVariable.vResetCoord;
 	}
 
 	/// <summary>
@@ -273,7 +273,7 @@ public class NoteManager : MonoBehaviour {
 			}
 		}
 		
-		return QualaNex.GloalVariable.vResetCoord;
+		return QualaNex.GlobalVariable.vResetCoord;
 	}
 	
 	public int GetPatternCount()

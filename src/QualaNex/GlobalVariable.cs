@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace QualaNex
 {
-	public class GloalVariable
+	public class GlobalVariable
 	{
 		public static Vector3 vResetCoord = new Vector3(-1000, -1000, 0);
 		public const int nMaxMoveLineCount = 4;
