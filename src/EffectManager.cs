@@ -108,7 +108,7 @@ public class EffectManager
             currSprite.transform.localScale = vMaxScale;
 
             // In hard mode the grade is drawn at three quarters size, 48x12 before screen scaling.
-            if (IntegrateClass.difficultyMode == DifficulyMode.Hard)
+            if (IntegrateClass.difficultyMode == DifficultyMode.Hard)
                 currSprite.SetSize(64f * IntegrateClass.GetRatio().x * 0.75f, 16f * IntegrateClass.GetRatio().y * 0.75f);
             else
                 currSprite.SetSize(64f * IntegrateClass.GetRatio().x, 16f * IntegrateClass.GetRatio().y);

@@ -323,7 +323,7 @@ public class GameScene : MonoBehaviour {
 
 		InitResult();
 
-		IntegrateClass.difficultyMode = DifficulyMode.Easy;
+		IntegrateClass.difficultyMode = DifficultyMode.Easy;
 		SetLevelText();
 	}
 
@@ -841,19 +841,19 @@ public class GameScene : MonoBehaviour {
 
 	public void CheckLevel()
 	{
-		DifficulyMode level;
+		DifficultyMode level;
 
 		if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 6)
 		{
-			level = DifficulyMode.Hard;
+			level = DifficultyMode.Hard;
 		}
 		else if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 3)
 		{
-			level = DifficulyMode.Normal;
+			level = DifficultyMode.Normal;
 		}
 		else
 		{
-			level = DifficulyMode.Easy;
+			level = DifficultyMode.Easy;
         }
 
         if (IntegrateClass.difficultyMode != level)

@@ -46,7 +46,7 @@ public class IntegrateClass
 	public static int nReplayCount = 3;
 	public static bool bFeverMode = false;
 	public static bool bDevelopeMode = false;
-	public static DifficulyMode difficultyMode = DifficulyMode.Normal;
+	public static DifficultyMode difficultyMode = DifficultyMode.Normal;
 	public static ESortType eSortTypeMySongType = ESortType.NONE;
 	public static int eSortTypeSearchIndex = 0;
 	public static ESortType eSortTypeSearch = ESortType.NONE;

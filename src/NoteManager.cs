@@ -484,24 +484,24 @@ public class NoteManager : MonoBehaviour {
 		// The difficulty comes from nLevel minus one, and the value read from difficultyMode is
 		// overwritten. Sectors are matched by their nSector number, not by list position. The
 		// result is null when no sector matches or the level maps to no mode.
-		DifficulyMode mode = IntegrateClass.difficultyMode;
-		mode = (DifficulyMode)(IntegrateClass.nLevel - 1);
+		DifficultyMode mode = IntegrateClass.difficultyMode;
+		mode = (DifficultyMode)(IntegrateClass.nLevel - 1);
 		
-		if(DifficulyMode.Easy == mode){
+		if(DifficultyMode.Easy == mode){
 			for (int i = 0; i < listBeatSectorEasy.Count; i++) {
 				if(nIndex == listBeatSectorEasy[i].nSector){
 					return listBeatSectorEasy[i];
 				}
 			}
 		}
-		else if(DifficulyMode.Normal == mode){
+		else if(DifficultyMode.Normal == mode){
 			for (int i = 0; i < listBeatSectorNormal.Count; i++) {
 				if(nIndex == listBeatSectorNormal[i].nSector){
 					return listBeatSectorNormal[i];
 				}
 			}
 		}
-		else if(DifficulyMode.Hard == mode){
+		else if(DifficultyMode.Hard == mode){
 			for (int i = 0; i < listBeatSectorHard.Count; i++) {
 				if(nIndex == listBeatSectorHard[i].nSector){
 					return listBeatSectorHard[i];
@@ -513,10 +513,10 @@ public class NoteManager : MonoBehaviour {
 	
 	private BeatSector GetPrevBeatSector(int nIndex)
 	{
-		DifficulyMode mode = IntegrateClass.difficultyMode;
-		mode = (DifficulyMode)(IntegrateClass.nLevel - 1);
+		DifficultyMode mode = IntegrateClass.difficultyMode;
+		mode = (DifficultyMode)(IntegrateClass.nLevel - 1);
 		
-		if(DifficulyMode.Easy == mode){
+		if(DifficultyMode.Easy == mode){
 			for (int i = 0; i < listBeatSectorEasy.Count; i++) {
 				if(nIndex == listBeatSectorEasy[i].nSector){
 					if((i-1) < 0)
@@ -526,7 +526,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Normal == mode){
+		else if(DifficultyMode.Normal == mode){
 			for (int i = 0; i < listBeatSectorNormal.Count; i++) {
 				if(nIndex == listBeatSectorNormal[i].nSector){
 					if((i-1) < 0)
@@ -536,7 +536,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Hard == mode){
+		else if(DifficultyMode.Hard == mode){
 			for (int i = 0; i < listBeatSectorHard.Count; i++) {
 				if(nIndex == listBeatSectorHard[i].nSector){
 					if((i-1) < 0)
@@ -551,10 +551,10 @@ public class NoteManager : MonoBehaviour {
 	
 	private BeatSector GetNextBeatSector(int nIndex)
 	{
-		DifficulyMode mode = IntegrateClass.difficultyMode;
-		mode = (DifficulyMode)(IntegrateClass.nLevel - 1);
+		DifficultyMode mode = IntegrateClass.difficultyMode;
+		mode = (DifficultyMode)(IntegrateClass.nLevel - 1);
 		
-		if(DifficulyMode.Easy == mode){
+		if(DifficultyMode.Easy == mode){
 			for (int i = 0; i < listBeatSectorEasy.Count; i++) {
 				if(nIndex == listBeatSectorEasy[i].nSector){
 					if((i+1) >= listBeatSectorEasy.Count)
@@ -564,7 +564,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Normal == mode){
+		else if(DifficultyMode.Normal == mode){
 			for (int i = 0; i < listBeatSectorNormal.Count; i++) {
 				if(nIndex == listBeatSectorNormal[i].nSector){
 					if((i+1) >= listBeatSectorNormal.Count)
@@ -574,7 +574,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Hard == mode){
+		else if(DifficultyMode.Hard == mode){
 			for (int i = 0; i < listBeatSectorHard.Count; i++) {
 				if(nIndex == listBeatSectorHard[i].nSector){
 					if((i+1) >= listBeatSectorHard.Count)

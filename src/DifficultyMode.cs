@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Explicit values 0 to 2, with Easy 0 as the default.
 /// </summary>
-public enum DifficulyMode
+public enum DifficultyMode
 {
   Easy		= 0,
   Normal	= 1,
