@@ -81,10 +81,10 @@ public class GamePlay : MonoBehaviour {
 			GameObject cameraOutput = GameObject.Find("ToolCamera");
 			renderCam = cameraOutput.GetComponent(typeof(Camera)) as Camera;
 			renderCam.orthographicSize = Screen.height * 0.5f;
-			IntegrateClass.rednerCam = renderCam;
+			IntegrateClass.renderCam = renderCam;
 			
 			// The 480x320 RGB565 target is created only on desktop.
-			IntegrateClass.rednerCam.targetTexture = IntegrateClass.renderTex = new RenderTexture(480, 320, 24, RenderTextureFormat.RGB565);	
+			IntegrateClass.renderCam.targetTexture = IntegrateClass.renderTex = new RenderTexture(480, 320, 24, RenderTextureFormat.RGB565);	
 	
 		}
 		else

@@ -138,7 +138,7 @@ public class IntegrateClass
 		return new Vector2(vResolution.x / 480, vResolution.y / 320);
 	}
 
-	public static Camera rednerCam = null;
+	public static Camera renderCam = null;
 	public static RenderTexture renderTex = null;
 	
 	public static void ReadXMLData()
