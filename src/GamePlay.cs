@@ -179,11 +179,11 @@ public class GamePlay : MonoBehaviour {
 			int nNextNextSectorBeatIndex;
 			
 			// 페이드 인 이펙트를 주는 부분.
-			int nCheckFadeInIndex = NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + 2);
+			int nCheckFadeInIndex = NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + 2);
 			// Notes are prepared two sectors ahead, and only when that sector exists.
 			if( nCheckFadeInIndex > 0 )
 			{
-				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
+				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				nNextSectorBeatIndex		= NoteManager.GetInstance.GetNextSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				
 				// A next index of 0 means there is no following sector, so a fixed 4 beats is used
@@ -211,10 +211,10 @@ public class GamePlay : MonoBehaviour {
 				NoteManager.GetInstance.ReadyNote(nCurBeatSector + 2);
 			}
 			
-			int nCheckNextIndex = NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
+			int nCheckNextIndex = NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 			if( nCheckNextIndex > 0 )
 			{
-				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
+				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				nNextSectorBeatIndex		= NoteManager.GetInstance.GetNextSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				nNextNextSectorBeatIndex	= NoteManager.GetInstance.GetNextSectorBeatIndex(nNextSectorBeatIndex);
 				
@@ -238,13 +238,13 @@ public class GamePlay : MonoBehaviour {
 				}
 			}
 			
-			int nChkSector = NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + 1);
+			int nChkSector = NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + 1);
 			if( nChkSector > 0 )
 			{
 				NoteManager.GetInstance.SetAlpha(nCurBeatSector + 1, baseMoveLine);
 			}
 			
-			nCurSectorBeatIndex	= NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector);			
+			nCurSectorBeatIndex	= NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector);			
 			if( nCurSectorBeatIndex > 0 )
 			{
 				nNextSectorBeatIndex		= NoteManager.GetInstance.GetNextSectorBeatIndex(nCurBeatSector);

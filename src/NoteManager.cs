@@ -416,7 +416,7 @@ public class NoteManager : MonoBehaviour {
 		return listBeatSector[nIndex].nSector;		
 	}
 	
-	public int GetCutSectorBeatIndex(int nCurBeat)
+	public int GetCurSectorBeatIndex(int nCurBeat)
 	{
 		if(-1 == nCurBeat){
 			return 0;
