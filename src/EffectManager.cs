@@ -23,17 +23,17 @@ public class EffectManager
 
     public EffectInfo[] aEffect = new EffectInfo[32];
 	
-	private GameObject	objectGruop;
+	private GameObject	objectGroup;
 	
 	private Vector3 vMaxScale = new Vector3(4f,4f,-1f);
 	private Vector3 vMinScale = new Vector3(1f,1f,-1f);
 
 	public void Init()
 	{
-		if( null == objectGruop)
+		if( null == objectGroup)
 		{
-			objectGruop = new GameObject();
-			objectGruop.name = "EffectGroup";
+			objectGroup = new GameObject();
+			objectGroup.name = "EffectGroup";
 		}
 		
 		// Only the first 15 of the 32 slots are filled. The rest stay null, and every loop over
@@ -56,7 +56,7 @@ public class EffectManager
 				
 				GetInstance.aEffect[i].spriteEffect = pSprite;
                 GetInstance.aEffect[i].spriteEffect.gameObject.active = false;
-                GetInstance.aEffect[i].spriteEffect.gameObject.transform.parent = objectGruop.transform;
+                GetInstance.aEffect[i].spriteEffect.gameObject.transform.parent = objectGroup.transform;
 
                 // Sizes are authored for a 480x320 screen and scaled per axis, so at 960x640 a
                 // 64x16 sprite becomes 128x32. The text's character size follows the vertical
@@ -67,7 +67,7 @@ public class EffectManager
                 GetInstance.aEffect[i].textEffect = pSpriteText;
                 GetInstance.aEffect[i].textEffect.characterSize *= IntegrateClass.vResolution.y / 320f;
                 GetInstance.aEffect[i].textEffect.gameObject.active = false;
-                GetInstance.aEffect[i].textEffect.gameObject.transform.parent = objectGruop.transform;
+                GetInstance.aEffect[i].textEffect.gameObject.transform.parent = objectGroup.transform;
 			}
 		}
 		
@@ -75,11 +75,11 @@ public class EffectManager
 	
 	public void OnDestroy()
 	{
-		if (null != objectGruop)
+		if (null != objectGroup)
 		{
 			// Destroying the group also destroys every pooled sprite and text parented to it.
-			GameObject.DestroyObject(objectGruop);
-			objectGruop = null;
+			GameObject.DestroyObject(objectGroup);
+			objectGroup = null;
 		}
 	}
 	
