@@ -241,7 +241,7 @@ public class GameScene : MonoBehaviour {
                 btnFever[i].gameObject.transform.GetComponent<BoxCollider>().size = new Vector3(60, 60, 0);
                 btnFever[i].gameObject.active = true;
 
-                ApplyStarPointToFuntional();
+                ApplyStarPointToFunctional();
             }
         }
 
@@ -295,7 +295,7 @@ public class GameScene : MonoBehaviour {
                 spriteLevel.transform.localPosition = vOffset;
             }
 
-            ApplyStarPointToFuntional();
+            ApplyStarPointToFunctional();
         }
 
         if (null != textComboCount)
@@ -354,7 +354,7 @@ public class GameScene : MonoBehaviour {
 		}
 	}
 
-    private void ApplyStarPointToFuntional()
+    private void ApplyStarPointToFunctional()
     {
         if (IntegrateClass.iPlayerStarPoint >= ClassGameBalance.StarPointPerStarEnergyCount)
         {
@@ -442,7 +442,7 @@ public class GameScene : MonoBehaviour {
                 fAccumFeverCoolTime = 0.0f;
 
                 btnFever[0].gameObject.active = true;
-                ApplyStarPointToFuntional();
+                ApplyStarPointToFunctional();
                 EffectManager.GetInstance.CreateEffectBoom3(btnFever[0].transform.position, Vector3.zero);
                 EffectManager.GetInstance.CreateEffectBoom3(btnFever[0].transform.position, Vector3.zero);
                 EffectManager.GetInstance.CreateEffectBoom3(btnFever[0].transform.position, Vector3.zero);
@@ -606,7 +606,7 @@ public class GameScene : MonoBehaviour {
 
                     EffectManager.GetInstance.CreateEffectBoom3(ptr.hitInfo.collider.transform.position, Vector3.zero);
 
-                    ApplyStarPointToFuntional();
+                    ApplyStarPointToFunctional();
                 }
                 else
                 {
