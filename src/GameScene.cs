@@ -18,7 +18,7 @@ public class GameScene : MonoBehaviour {
     private CMyCharItem cMyCharItem_AutoPerfect = null;
     public EZUIButton btnPerfect;
     public EZUIButton btnEnergyUp;
-    private SpriteText textStartPoint;
+    private SpriteText textStarPoint;
     private PackedSprite spriteLevel;
     private Vector3 vSpriteLevel;
 
@@ -277,10 +277,10 @@ public class GameScene : MonoBehaviour {
             Transform tf = btnEnergyUp.gameObject.transform.FindChild("spriteStarPoint");
             if (null != tf)
             {
-                textStartPoint = tf.FindChild("textStarPoint").GetComponent(typeof(SpriteText)) as SpriteText;
-                if (null != textStartPoint)
+                textStarPoint = tf.FindChild("textStarPoint").GetComponent(typeof(SpriteText)) as SpriteText;
+                if (null != textStarPoint)
                 {
-                    textStartPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
+                    textStarPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
                 }
             }
 
@@ -599,9 +599,9 @@ public class GameScene : MonoBehaviour {
                     {
                         progressLevel.Value = (float)nCurStarEnergy / (float)(ClassGameBalance.nMaxLevelCount * ClassGameBalance.nMaxStarEnergyPerCount);
                     }
-                    if (null != textStartPoint)
+                    if (null != textStarPoint)
                     {
-                        textStartPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
+                        textStarPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
                     }
 
                     EffectManager.GetInstance.CreateEffectBoom3(ptr.hitInfo.collider.transform.position, Vector3.zero);
@@ -626,9 +626,9 @@ public class GameScene : MonoBehaviour {
                 {
                     IntegrateClass.iPlayerStarPoint -= ClassGameBalance.StarPointPerFeverCount;
                     IntegrateClass.iUseStarPoint += ClassGameBalance.StarPointPerFeverCount;
-                    if (null != textStartPoint)
+                    if (null != textStarPoint)
                     {
-                        textStartPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
+                        textStarPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
                     }
 
                     CMain.c_SceneManager.PlayEffectSound("Fever");
