@@ -6,7 +6,7 @@ public class GameScene : MonoBehaviour {
 	public EZUIButton[] btnFever = new EZUIButton[4];
 	private int nMyLeftFeverCount = 1;
 	public SpriteText textFeverTime;
-    private bool nIsFeverCoolTime = false;
+    private bool bIsFeverCoolTime = false;
     private bool bDidUseAutoPerfect = false;
     private float fAutoPerfectTime = 0.0f;
 	public float fItemCoolTime = 20.0f;
@@ -369,7 +369,7 @@ public class GameScene : MonoBehaviour {
 
         if (IntegrateClass.iPlayerStarPoint >= ClassGameBalance.StarPointPerFeverCount)
         {
-            if (nIsFeverCoolTime == true)
+            if (bIsFeverCoolTime == true)
             {
                 btnFever[0].SetControlState(EZUIButton.CONTROL_STATE.DISABLED);
                 NotEnoughStar2.gameObject.active = false;
@@ -432,13 +432,13 @@ public class GameScene : MonoBehaviour {
             }
         }
 
-        if (nIsFeverCoolTime == true)
+        if (bIsFeverCoolTime == true)
         {
             fAccumFeverCoolTime += Time.deltaTime;
             float fCoolTime = fItemCoolTime - fAccumFeverCoolTime;
             if (fCoolTime <= 0.0f)
             {
-                nIsFeverCoolTime = false;
+                bIsFeverCoolTime = false;
                 fAccumFeverCoolTime = 0.0f;
 
                 btnFever[0].gameObject.active = true;
@@ -637,7 +637,7 @@ public class GameScene : MonoBehaviour {
                     fAccumFeverTime = 0.0f;
                     fAccumFeverCoolTime = 0.0f;
                     btnFever[0].SetControlState(EZUIButton.CONTROL_STATE.DISABLED);
-                    nIsFeverCoolTime = true;
+                    bIsFeverCoolTime = true;
                     EffectManager.GetInstance.CreateEffectBoom3(ptr.hitInfo.collider.transform.position, Vector3.zero);
                 }
                 else
