@@ -201,7 +201,7 @@ public class GamePlay : MonoBehaviour {
 					{
 						// On mobile, auto difficulty is always the opposite of developer mode
 						// before the level is checked.
-						IntegrateClass.bAutoDifficulty = !IntegrateClass.bDevelopeMode;
+						IntegrateClass.bAutoDifficulty = !IntegrateClass.bDevelopMode;
 					}
 						
 					CGame.objGameScene.CheckLevel();

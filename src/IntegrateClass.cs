@@ -45,7 +45,7 @@ public class IntegrateClass
 	public static bool bAutoPlay = false;
 	public static int nReplayCount = 3;
 	public static bool bFeverMode = false;
-	public static bool bDevelopeMode = false;
+	public static bool bDevelopMode = false;
 	public static DifficultyMode difficultyMode = DifficultyMode.Normal;
 	public static ESortType eSortTypeMySongType = ESortType.NONE;
 	public static int eSortTypeSearchIndex = 0;

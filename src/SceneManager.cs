@@ -88,7 +88,7 @@ public class SceneManager : MonoBehaviour
 		InfoPlayer.Init();
 		InfoFriendsList.GetInstance.Init();
 		InfoTitleExpTable.GetInstance.Init();
-		IntegrateClass.bDevelopeMode = INI.DeveloperMode;
+		IntegrateClass.bDevelopMode = INI.DeveloperMode;
 	}
 	
 	void OnApplicationPause()
