@@ -10,7 +10,7 @@ public class GamePlay : MonoBehaviour {
 	public Camera renderCam;			// 툴용으로 사용되는 액티브 카메라
 	public Material mat;				// RenderTexture에 유니티 UI를 담을때 사용한다.
 	
-	public float 		fMoveSpeed   = 3f;	// LSC 작업 2102_바 이동속도 문제
+	public float 		fMoveTime   = 3f;	// LSC 작업 2102_바 이동속도 문제
 	
 	private int			nCurBeatSector;
 	private int			nOldBeatSector;
@@ -227,11 +227,11 @@ public class GamePlay : MonoBehaviour {
 				
 				if(IntegrateClass.nReadyBeatCount > 0)
 				{
-					// The name says speed, but this is the sweep duration in seconds, handed to
+					// This is the sweep duration in seconds, handed to
 					// the line's fMoveTime. It mixes the global count of beats to the next sector
 					// with the local nReadyBeatCount. For example, 8 beats, 0.5 s per beat and a
 					// local count of 2 give 8*0.5 + 0.5*(4*2/5) = 4.0 + 0.8 = 4.8 s.
-					fMoveSpeed		= ( IntegrateClass.nReadyBeatCount * IntegrateClass.GetTimePerBeat() ) + (IntegrateClass.GetTimePerBeat() * (4f * nReadyBeatCount / 5f));
+					fMoveTime		= ( IntegrateClass.nReadyBeatCount * IntegrateClass.GetTimePerBeat() ) + (IntegrateClass.GetTimePerBeat() * (4f * nReadyBeatCount / 5f));
 					
 					ResetMoveLine(nCurBeatSector + nReadyBeatCount);
 					StartMoveLine();				
@@ -422,7 +422,7 @@ public class GamePlay : MonoBehaviour {
 			// 시작위치로 이동시키고.
 			baseMoveLine.btnMoveLine.transform.position = vLineStart;
 		
-			baseMoveLine.fMoveTime	= fMoveSpeed;
+			baseMoveLine.fMoveTime	= fMoveTime;
 			baseMoveLine.fAccumTime	= 0.0f;
 		}
 	}
