@@ -734,7 +734,7 @@ public class NoteAttribute : MonoBehaviour
 		Reset();
 	}
 	
-	private void TestDelegate( EZAnimation anim )
+	private void MoveLineEffectEndDelegate( EZAnimation anim )
 	{
 		noteMoveLine.btnMoveLine.PlayAnim( 0 );
 		noteMoveLine.btnMoveLine.SetColor( Color.white );
@@ -1434,7 +1434,7 @@ public class NoteAttribute : MonoBehaviour
 						 Color.clear,
 						 new EZAnimation.Interpolator( EZAnimation.linear ),
 						 0.1f, 0.0f,
-						 null, TestDelegate );
+						 null, MoveLineEffectEndDelegate );
 	}
 	
 	private void CreateLinkLine( Vector3 vStart, Vector3 vEnd, float fAlpha )
