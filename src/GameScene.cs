@@ -663,7 +663,7 @@ public class GameScene : MonoBehaviour {
 		if (nScore > 0 && nScore <= 4)
         {
 			nScore = 4;
-			nScore = ClassGameBalance.NoteScore[(int)IntegrateClass.nDifficulty, nScore - 1];
+			nScore = ClassGameBalance.NoteScore[IntegrateClass.nDifficulty, nScore - 1];
 		}
 		else
         {
@@ -671,7 +671,7 @@ public class GameScene : MonoBehaviour {
 		}
 		nCalcCombo++;
 
-		nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.y);
+		nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.y);
 
 		if (nCalcCombo % 10 == 0)
 		{
@@ -722,7 +722,7 @@ public class GameScene : MonoBehaviour {
 
 		    if (nScore > 0 && nScore <= 4)
 		    {
-			    nScore = ClassGameBalance.NoteScore[(int)IntegrateClass.nDifficulty, nScore - 1];
+			    nScore = ClassGameBalance.NoteScore[IntegrateClass.nDifficulty, nScore - 1];
 		    }
 		    else
 		    {
@@ -739,15 +739,15 @@ public class GameScene : MonoBehaviour {
 
             if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 6)
 		    {
-                nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.z);
+                nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.z);
             }
 		    else if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 3)
 		    {
-			    nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.y);
+			    nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.y);
 		    }
 		    else
 		    {
-			    nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.x);
+			    nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.x);
 		    }
 					
 		    if (nCombo % 10 == 0)
@@ -1010,7 +1010,7 @@ public class GameScene : MonoBehaviour {
 			IntegrateClass.bComboMission = false;
 		}
 
-		float fScoreMax = NoteManager.GetInstance.nTotalNoteCount * (30.0f/IntegrateClass.GetAudioSource.clip.length) * 3.0f * ClassGameBalance.NoteScore[(int)IntegrateClass.nDifficulty,3];
+		float fScoreMax = NoteManager.GetInstance.nTotalNoteCount * (30.0f/IntegrateClass.GetAudioSource.clip.length) * 3.0f * ClassGameBalance.NoteScore[IntegrateClass.nDifficulty,3];
 		NoteManager.GetInstance.nTotalNoteCount = 0;
 		nCalcScore += (int)fScoreMax + NoteManager.GetInstance.nPerfectTotalPatternCount * ClassGameBalance.nScorePerOneMissionCombo;
 		float fRatio = (float)IntegrateClass.iScore / (float)nCalcScore;
@@ -1019,7 +1019,7 @@ public class GameScene : MonoBehaviour {
 		int gradeIndex = 0;
 		for (i = 0; i < 5; i++)
 		{
-			if (fRatio * 100.0f < ClassGameBalance.Grade[(int)IntegrateClass.nDifficulty,i])
+			if (fRatio * 100.0f < ClassGameBalance.Grade[IntegrateClass.nDifficulty,i])
 			{
 				gradeIndex = Mathf.Max(i - 1, 0);
 				break;
@@ -1039,10 +1039,10 @@ public class GameScene : MonoBehaviour {
 			CMain.c_SceneManager.PlayEffectSound("GameSuccess");
 		}
 
-        IntegrateClass.iAddExp = (int)(ClassGameBalance.Exp[(int)IntegrateClass.nDifficulty] * fRatio);
-        IntegrateClass.iAddStarPoint = (int)(ClassGameBalance.Exp[(int)IntegrateClass.nDifficulty] * fRatio);
-        IntegrateClass.iAddGiftPoint = (int)(ClassGameBalance.Exp[(int)IntegrateClass.nDifficulty] * fRatio);
-        IntegrateClass.iGrade = gradeIndex + (((int)IntegrateClass.nDifficulty)*5);
+        IntegrateClass.iAddExp = (int)(ClassGameBalance.Exp[IntegrateClass.nDifficulty] * fRatio);
+        IntegrateClass.iAddStarPoint = (int)(ClassGameBalance.Exp[IntegrateClass.nDifficulty] * fRatio);
+        IntegrateClass.iAddGiftPoint = (int)(ClassGameBalance.Exp[IntegrateClass.nDifficulty] * fRatio);
+        IntegrateClass.iGrade = gradeIndex + (IntegrateClass.nDifficulty*5);
 
         IntegrateClass.iPlayerLevel = InfoPlayer.g_iMyLevel;
         IntegrateClass.iPlayerGiftPoint = InfoPlayer.g_iMyGiftPoint;
