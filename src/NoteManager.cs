@@ -131,7 +131,7 @@ public class NoteManager : MonoBehaviour {
 
 						// The beat number sets the depth and wraps every 20 beats. For example,
 						// beat 47 gives z = 7.
-						noteAttr.transform.position = new Vector3(noteAttr.transform.position.x, noteAttr.transform.position.y, (float)nCurBeat % 20.0f);
+						noteAttr.transform.position = new Vector3(noteAttr.transform.position.x, noteAttr.transform.position.y, nCurBeat % 20.0f);
 						
 						listNotes.Add(noteAttr);
 					}
@@ -948,7 +948,7 @@ public class NoteManager : MonoBehaviour {
 			xw.WriteAttributeString("Content", listBeatSector[i].szSectorContent);
 			
 			for (int j = 0; j < listBeatSector[i].listNoteInfo.Count; j++) {
-				ScriptNoteInfo note = (ScriptNoteInfo)listBeatSector[i].listNoteInfo[j];
+				ScriptNoteInfo note = listBeatSector[i].listNoteInfo[j];
 				// Only notes with coordinates are written. The note type is stored in the Index
 				// attribute of NoteType.
 				if(note != null && note.IsCoord())
@@ -1035,7 +1035,7 @@ public class NoteManager : MonoBehaviour {
 				}
 				
 				if(textReader.GetAttribute("Content") != null){
-					beatSector.szSectorContent = ((string)textReader.GetAttribute("Content"));
+					beatSector.szSectorContent = textReader.GetAttribute("Content");
 					
 					listBeat.Add(beatSector);
 					nIndex++;
