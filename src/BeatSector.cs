@@ -97,7 +97,7 @@ public class BeatSector
 
     [XmlArray("SectorNotes")]
     [XmlArrayItem("NoteInfo")]
-    public ScriptNoteInfo[] aNoteInfo = new ScriptNoteInfo[32];
+    public ScriptNoteInfo[] aNoteInfo = new ScriptNoteInfo[GlobalVariable.nMaxNoteCount];
 
     /// <summary>
     /// This list is kept out of the XML, so only aNoteInfo is saved.

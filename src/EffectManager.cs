@@ -38,7 +38,7 @@ public class EffectManager
 		
 		// Only the first 15 of the 32 slots are filled. The rest stay null, and every loop over
 		// aEffect skips them.
-		for(int i = 0 ; i < 15; i ++ )
+		for(int i = 0 ; i < GlobalVariable.nMaxEffectCount; i ++ )
 		{
 			GameObject	effectGrade	= Object.Instantiate(Resources.Load("EffectPrefabs/GradeSprite")) as GameObject;
 			PackedSprite pSprite	= effectGrade.GetComponent(typeof(PackedSprite)) as PackedSprite;

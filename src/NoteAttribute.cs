@@ -34,7 +34,7 @@ public class NoteAttribute : MonoBehaviour
 	private Vector3 vSlideDir;
 	private int nLineRenderCount = 2;
 	private bool bNoteActive = false;
-	private Vector3 vGuideDirectLine = new Vector3(-1000.0f, -1000.0f, 0.0f);
+	private Vector3 vGuideDirectLine = GlobalVariable.vResetCoord;
 	private bool bGuideNoteScale = false;
 	private bool bStartGuide = false;
 	private float fStartGuideAccumTime = 0.0f;

@@ -31,8 +31,8 @@ public class NoteManager : MonoBehaviour {
 	
 #region - Field -
 	
-	public GameObject[] aGameNote = new GameObject[32];
-	private NoteAttribute[] aNoteAttr = new NoteAttribute[32];
+	public GameObject[] aGameNote = new GameObject[QualaNex.GlobalVariable.nMaxNoteCount];
+	private NoteAttribute[] aNoteAttr = new NoteAttribute[QualaNex.GlobalVariable.nMaxNoteCount];
 	
 	private List<BeatSector> listBeatSector;
 	private List<BeatSector> listBeatSectorNormal = new List<BeatSector>();
