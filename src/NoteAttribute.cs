@@ -145,7 +145,7 @@ public class NoteAttribute : MonoBehaviour
 				aGrade[0] = ENoteGrade.PERFECT;
 				TouchAllEffect();
 				
-				if( 1 == noteInfo.nNoteType )
+				if( ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType )
 				{
 					bTouchEffect = false;
 					bGradeEffect = false;
@@ -159,7 +159,7 @@ public class NoteAttribute : MonoBehaviour
 		// 안 눌러진 노트
 		if( fAccumTime > ( fGuideLifeTime + fDragMoveTime + IntegrateClass.vCollisionTime.z ) )
 		{
-			if( 1 == noteInfo.nNoteType )
+			if( ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType )
 			{
 				if( ENoteGrade.MISS == aGrade[0] || ENoteGrade.MISS == aGrade[1] || ENoteGrade.MISS == aGrade[2] )
 				{
@@ -180,7 +180,7 @@ public class NoteAttribute : MonoBehaviour
 					}
 				}
 			}
-			else if( 2 == noteInfo.nNoteType || 5 == noteInfo.nNoteType )
+			else if( ( int )ENoteType.SLIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )
 			{
 				if( ENoteGrade.MISS != aGrade[0] && ENoteGrade.NONE == aGrade[1] && ENoteGrade.PERFECT != aGrade[1] )
 				{
@@ -260,7 +260,7 @@ public class NoteAttribute : MonoBehaviour
 		// A type 5 note starting on the far half of the screen, relative to the move direction,
 		// begins invisible. The non-device and type 4/5 rules below override this, and the last
 		// assignment wins.
-		if( 5 == noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )
 		{
 		if( EMoveLineType.LtoR == eMoveType && vScreenStart.x > 0.0f )
 			{
@@ -293,7 +293,7 @@ public class NoteAttribute : MonoBehaviour
 			}
 		}
 		
-		if( 4 == noteInfo.nNoteType || 5 == noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )
 		{
 			fAlpha = 1.0f;
 		}
@@ -335,7 +335,7 @@ public class NoteAttribute : MonoBehaviour
 			}
 		}
 		
-		if( 1 == noteInfo.nNoteType )	// drag
+		if( ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType )	// drag
 		{
 			// The line renderer is reused while it exists. Its material is picked only when it is
 			// created, so fever changes go through SetFeverMode.
@@ -365,7 +365,7 @@ public class NoteAttribute : MonoBehaviour
 			// A drag note gets one extra second before its unpressed time-out.
 			fDragMoveTime = 1.0f;
 		}
-		else if( 2 == noteInfo.nNoteType || 5 == noteInfo.nNoteType ) // slide
+		else if( ( int )ENoteType.SLIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType ) // slide
 		{
 			vSlideDir = vScreenEnd - vScreenStart;
 			vSlideDir.Normalize();
@@ -393,7 +393,7 @@ public class NoteAttribute : MonoBehaviour
 			}
 		}
 
-		if( 4 == noteInfo.nNoteType || 5 == noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )
 		{
 			// On mobile and device builds, link notes stay hidden until AnimateGuideNote reveals
 			// them.
@@ -461,7 +461,7 @@ public class NoteAttribute : MonoBehaviour
 		eNoteState = ENoteState.Active;
 		
 		// 연계 노트
-		if( 4 != noteInfo.nNoteType && 5 != noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE != noteInfo.nNoteType && ( int )ENoteType.GUIDE_SLIDE != noteInfo.nNoteType )
 		{
 			Vector3 vPre = NoteManager.GetInstance.GetPreNotePos( noteInfo.nIndex );
 			// prev value
@@ -497,7 +497,7 @@ public class NoteAttribute : MonoBehaviour
 	
 	private void ShowGuideNote()
 	{
-		if( 4 == noteInfo.nNoteType || 5 == noteInfo.nNoteType )	// 연계 노트
+		if( ( int )ENoteType.GUIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )	// 연계 노트
 		{
 			// Link notes wait nGuideBeatIndex / nReadyBeatCount of a beat before the guide starts.
 			fStartGuideTime = ((float)noteInfo.nGuideBeatIndex / (float)IntegrateClass.nReadyBeatCount ) * IntegrateClass.GetTimePerBeat();
@@ -588,7 +588,7 @@ public class NoteAttribute : MonoBehaviour
 			}
 		}
 		
-		if( 4 == noteInfo.nNoteType || 5 == noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )
 		{
 			// 연계 노트는 가이드 겸용 노트가 됨
 			if( null != spriteNote )
@@ -675,7 +675,7 @@ public class NoteAttribute : MonoBehaviour
 					 new EZAnimation.Interpolator( EZAnimation.linear ),
 					 fFadeTime, fDelayTime,
 					 null, FadeOutDelegate );
-		if( 4 == noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE == noteInfo.nNoteType )
 		{
 			FadeSprite.Do( guideNote, EZAnimation.ANIM_MODE.To, baseNote.color, Color.clear,
 					 new EZAnimation.Interpolator( EZAnimation.linear ),
@@ -694,7 +694,7 @@ public class NoteAttribute : MonoBehaviour
 					 new EZAnimation.Interpolator( EZAnimation.linear ),
 					 fFadeTime, fDelayTime,
 					 null, null );
-		if( 4 == noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE == noteInfo.nNoteType )
 		{
 			FadeSprite.Do( guideNote, EZAnimation.ANIM_MODE.To, Color.clear, Color.white,
 					 new EZAnimation.Interpolator( EZAnimation.linear ),
@@ -726,7 +726,7 @@ public class NoteAttribute : MonoBehaviour
 	/// </summary>
 	private void FadeOutDelegate( EZAnimation anim ) 
 	{
-		if( 4 == noteInfo.nNoteType )
+		if( ( int )ENoteType.GUIDE == noteInfo.nNoteType )
 		{
 			GradeEffect();
 		}
@@ -747,7 +747,7 @@ public class NoteAttribute : MonoBehaviour
 			return;
 		}
 		
-		if( 1 != noteInfo.nNoteType )
+		if( ( int )ENoteType.DRAG_LINE != noteInfo.nNoteType )
 		{
 			return;
 		}
@@ -940,7 +940,7 @@ public class NoteAttribute : MonoBehaviour
 
 	public void EventCollide( POINTER_INFO.INPUT_EVENT evt )
 	{
-		if( 0 == noteInfo.nNoteType )	// touch
+		if( ( int )ENoteType.NORMAL == noteInfo.nNoteType )	// touch
 		{
 			if( POINTER_INFO.INPUT_EVENT.PRESS == evt )
 			{
@@ -958,7 +958,7 @@ public class NoteAttribute : MonoBehaviour
 				}
 			}
 		}
-		else if( 2 == noteInfo.nNoteType || 5 == noteInfo.nNoteType )	// flick
+		else if( ( int )ENoteType.SLIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )	// flick
 		{
 			if( POINTER_INFO.INPUT_EVENT.PRESS == evt )
 			{
@@ -1008,7 +1008,7 @@ public class NoteAttribute : MonoBehaviour
 				}
 			}
 		}
-		else if( 4 == noteInfo.nNoteType )	// 연계 노트, 가이드 점
+		else if( ( int )ENoteType.GUIDE == noteInfo.nNoteType )	// 연계 노트, 가이드 점
 		{
 			if( POINTER_INFO.INPUT_EVENT.PRESS == evt )
 			{
@@ -1018,7 +1018,7 @@ public class NoteAttribute : MonoBehaviour
 				TouchAllEffect();
 			}
 		}
-		else if( 1 == noteInfo.nNoteType )	// Drag
+		else if( ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType )	// Drag
 		{
 			if( POINTER_INFO.INPUT_EVENT.PRESS == evt )
 			{
@@ -1128,7 +1128,7 @@ public class NoteAttribute : MonoBehaviour
 			return;
 		}
 		
-		if( 1 == noteInfo.nNoteType &&
+		if( ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType &&
 			ENoteGrade.NONE < aGrade[0] )
 		{
 			if( ENoteGrade.MISS != aGrade[1] )
@@ -1156,13 +1156,13 @@ public class NoteAttribute : MonoBehaviour
 		
 		bool bDrag = false;
 		
-		if( 2 == noteInfo.nNoteType || 5 == noteInfo.nNoteType )
+		if( ( int )ENoteType.SLIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType )
 		{
 			bDrag = true;
 		}
 		
 		Vector3 vPos = baseNote.transform.position;
-		if( 1 == noteInfo.nNoteType &&
+		if( ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType &&
 			ENoteGrade.NONE != aGrade[2] )
 		{
 			vPos = vScreenEnd;
@@ -1520,7 +1520,7 @@ public class NoteAttribute : MonoBehaviour
 			}
 		}
 		
-		if( 1 == noteInfo.nNoteType )	// drag
+		if( ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType )	// drag
 		{
 			if( null != lineRenderer )
 			{
@@ -1531,7 +1531,7 @@ public class NoteAttribute : MonoBehaviour
 				lineRenderer.sharedMaterial = newMat;
 			}
 		}
-		else if( 2 == noteInfo.nNoteType || 5 == noteInfo.nNoteType ) // slide
+		else if( ( int )ENoteType.SLIDE == noteInfo.nNoteType || ( int )ENoteType.GUIDE_SLIDE == noteInfo.nNoteType ) // slide
 		{
 			if( null != lineRenderer )
 			{
@@ -1586,7 +1586,7 @@ public class NoteAttribute : MonoBehaviour
 	private float GetDistToMoveLine()
 	{
 		float fDist = 100.0f;
-		if( 0 == noteInfo.nNoteType || 1 == noteInfo.nNoteType || 2 == noteInfo.nNoteType )
+		if( ( int )ENoteType.NORMAL == noteInfo.nNoteType || ( int )ENoteType.DRAG_LINE == noteInfo.nNoteType || ( int )ENoteType.SLIDE == noteInfo.nNoteType )
 		{
 			if( noteMoveLine != null )
 			{
@@ -1604,7 +1604,7 @@ public class NoteAttribute : MonoBehaviour
 				}
 			}
 		}
-		else if( 4 == noteInfo.nNoteType )
+		else if( ( int )ENoteType.GUIDE == noteInfo.nNoteType )
 		{
 			if( 1.0f == guideNote.gameObject.transform.localScale.x )
 			{

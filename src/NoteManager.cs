@@ -117,7 +117,7 @@ public class NoteManager : MonoBehaviour {
 					if(null != noteAttr){
 						// Types 4 and 5 are guide notes. Only the first note per nGuideBeatIndex
 						// joins listGuide, and the list is sorted again after each add.
-						if(sector.aNoteInfo[i].nNoteType == 4 || sector.aNoteInfo[i].nNoteType == 5){
+						if(sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE || sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE_SLIDE){
 							if(false == IsGuideIndex(sector.aNoteInfo[i].nGuideBeatIndex)){
 								listGuide.Add(sector.aNoteInfo[i]);
 								
@@ -169,7 +169,7 @@ public class NoteManager : MonoBehaviour {
 			Vector3 vPos;
 			for (int i = 0; i < listNotes.Count; i++) 
 			{
-				if(listNotes[i].noteInfo.nNoteType == 4 || listNotes[i].noteInfo.nNoteType == 5)
+				if(listNotes[i].noteInfo.nNoteType == (int)QualaNex.ENoteType.GUIDE || listNotes[i].noteInfo.nNoteType == (int)QualaNex.ENoteType.GUIDE_SLIDE)
 				{
 					vPos = GetPreGuidePos(GetGuideIndex(listNotes[i].noteInfo.nGuideBeatIndex) - 1);
 				}
@@ -259,13 +259,13 @@ public class NoteManager : MonoBehaviour {
 				int nLinkNoteIndex = listNotes[i].noteInfo.nLinkNoteIndex;
 				if(nLinkNoteIndex > -1){
 					NoteAttribute noteAttr = GetNoteAttr(nLinkNoteIndex);
-					if(null != noteAttr && noteAttr.noteInfo.nNoteType == 1)
+					if(null != noteAttr && noteAttr.noteInfo.nNoteType == (int)QualaNex.ENoteType.DRAG_LINE)
 						return noteAttr.noteInfo.GetEndPos();
 					else if(null != noteAttr)
 						return noteAttr.noteInfo.GetStartPos();
 				}
 				else if(i > 0){
-					if(listNotes[i-1].noteInfo.nNoteType == 1)
+					if(listNotes[i-1].noteInfo.nNoteType == (int)QualaNex.ENoteType.DRAG_LINE)
 						return listNotes[i-1].noteInfo.GetEndPos();
 					else
 						return listNotes[i-1].noteInfo.GetStartPos();
@@ -877,7 +877,7 @@ public class NoteManager : MonoBehaviour {
 			for (int i = 0; i < sector.aNoteInfo.Length; i++) {
 				if(null != sector.aNoteInfo[i]){
 					// Note types 4 and 5 mark guide notes.
-					if(sector.aNoteInfo[i].nNoteType == 4 || sector.aNoteInfo[i].nNoteType == 5){
+					if(sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE || sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE_SLIDE){
 						return true;
 					}
 				}
@@ -1056,7 +1056,7 @@ public class NoteManager : MonoBehaviour {
 			case "NoteType":
 				if(textReader.GetAttribute("Index") != null){
 					listBeat[nIndex].aNoteInfo[nPatternIndex].nNoteType = Convert.ToInt32(textReader.GetAttribute("Index"));
-					if(listBeat[nIndex].aNoteInfo[nPatternIndex].nNoteType == 1){
+					if(listBeat[nIndex].aNoteInfo[nPatternIndex].nNoteType == (int)QualaNex.ENoteType.DRAG_LINE){
 						listBeat[nIndex].nTotalPatternCount++;
 					}
 				}
