@@ -1187,10 +1187,10 @@ public class NoteAttribute : MonoBehaviour
 		{
 			gameScene.SetScore( ( int )aGrade[2], baseNote.transform.position, false );
 			EffectManager.GetInstance.CreateEffectGrade( aGrade[2], vScreenEnd );
-			gameScene.CalcTotalScore( 4, baseNote.transform.position, noteInfo.nNoteType, false );
+			gameScene.CalcTotalScore( ( int )ENoteGrade.PERFECT, baseNote.transform.position, noteInfo.nNoteType, false );
 			if( aGrade[2] == ENoteGrade.PERFECT && NoteManager.GetInstance.TouchPattern( baseNote.transform.position ) )
 			{
-				gameScene.CalcTotalScore( 4, baseNote.transform.position, noteInfo.nNoteType, true );
+				gameScene.CalcTotalScore( ( int )ENoteGrade.PERFECT, baseNote.transform.position, noteInfo.nNoteType, true );
 				gameScene.SetScore( ( int )aGrade[2], baseNote.transform.position, true );
 			}
 		}
@@ -1198,10 +1198,10 @@ public class NoteAttribute : MonoBehaviour
 		{
 			EffectManager.GetInstance.CreateEffectGrade( aGrade[0],	baseNote.transform.position );
 			gameScene.SetScore( ( int )aGrade[0], baseNote.transform.position, false );
-			gameScene.CalcTotalScore( 4, baseNote.transform.position, noteInfo.nNoteType, false );
+			gameScene.CalcTotalScore( ( int )ENoteGrade.PERFECT, baseNote.transform.position, noteInfo.nNoteType, false );
 			if( aGrade[0] == ENoteGrade.PERFECT && NoteManager.GetInstance.TouchPattern( baseNote.transform.position ) )
 			{
-				gameScene.CalcTotalScore( 4, baseNote.transform.position, noteInfo.nNoteType, true );
+				gameScene.CalcTotalScore( ( int )ENoteGrade.PERFECT, baseNote.transform.position, noteInfo.nNoteType, true );
 				gameScene.SetScore( ( int )aGrade[0], baseNote.transform.position, true );
 			}
 		}
