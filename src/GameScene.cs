@@ -1143,7 +1143,7 @@ public class GameScene : MonoBehaviour {
         IntegrateClass.iGradeCollection = sAlreadyPlayData.GradeCollection;
         IntegrateClass.bPlayerGetBadge = false;
 
-        if (IntegrateClass.iGrade == 4 || IntegrateClass.iGrade == 9 || IntegrateClass.iGrade == 14 || IntegrateClass.iGrade == 19 || IntegrateClass.iGrade == 24)
+        if (IntegrateClass.iGrade == (int)EGrade.S || IntegrateClass.iGrade == (int)EGrade.NOT_S_FINISH || IntegrateClass.iGrade == (int)EGrade.RETURN_S_FINISH || IntegrateClass.iGrade == (int)EGrade.LEFT_S_FINISH || IntegrateClass.iGrade == (int)EGrade.REASON_S_FINISH)
         {
             IntegrateClass.iGradeCollection++;
             IntegrateClass.bPlayerGetBadge = true;
