@@ -17,7 +17,7 @@ public class PPPlugController{
 	private static AndroidJavaObject ppFacade = null;
 	
 	
-	private static String trasactionId()
+	private static String transactionId()
 	{	
 		System.Random _random= new System.Random((int)System.DateTime.Now.Ticks);
 		
@@ -26,8 +26,8 @@ public class PPPlugController{
 
 		for(int i=0;i<20;i++)
 		{
-			char treu_a=Convert.ToChar(Convert.ToInt32(Math.Floor( 26 * _random.NextDouble() + 65)));
-			transactionId+= treu_a;
+			char letter=Convert.ToChar(Convert.ToInt32(Math.Floor( 26 * _random.NextDouble() + 65)));
+			transactionId+= letter;
 		}	
 		return transactionId;
 	}
@@ -37,7 +37,7 @@ public class PPPlugController{
 	
 		// Be sure to call this method before using any functions on the object.
 		public static bool initializeBribevelPlus(string gameObject, int appId, string appKey, string appSecret, 
-			bool isStandalone, int apiServer, Country country, ScreenOrientation screenOrientation, LogLevel logLeven, PG pg, string gcmSenderId)
+			bool isStandalone, int apiServer, Country country, ScreenOrientation screenOrientation, LogLevel logLevel, PG pg, string gcmSenderId)
 		{
 		
 			if(ppFacade != null)
@@ -54,7 +54,7 @@ public class PPPlugController{
 			{
 				ppFacade = new AndroidJavaObject("com.pmangplus.unity3d.PPFacade", new object[0]);
 				result = ppFacade.Call<bool> ("initializeBribevelPlus", _mainActivityinstance, gameObject, appId, appKey, appSecret, isStandalone,  
-					apiServer, country.ToString(), screenOrientation.ToString(), logLeven.ToString(), pg.ToString(), gcmSenderId); 
+					apiServer, country.ToString(), screenOrientation.ToString(), logLevel.ToString(), pg.ToString(), gcmSenderId); 
 			}							
 			else
 			{

@@ -467,17 +467,17 @@ public class PopupManager : MonoBehaviour
 			);
 		
 		//가장 우선순위가 높은 놈을 처리한다
-		CPopupManagerItem p_ClassPopupManagerItem = _listPopupItem[0];
-        switch (p_ClassPopupManagerItem.eType)
+		CPopupManagerItem cPopupManagerItem = _listPopupItem[0];
+        switch (cPopupManagerItem.eType)
         {
             case EPopupManagerSkinType.NORMAL:
-                    _goUIPanel_Opened = _goArrUIPanel_NORMAL[(int)p_ClassPopupManagerItem.eStyle];
+                    _goUIPanel_Opened = _goArrUIPanel_NORMAL[(int)cPopupManagerItem.eStyle];
                     break;
             case EPopupManagerSkinType.WARNING:
-                    _goUIPanel_Opened = _goArrUIPanel_WARNING[(int)p_ClassPopupManagerItem.eStyle];
+                    _goUIPanel_Opened = _goArrUIPanel_WARNING[(int)cPopupManagerItem.eStyle];
                     break;
             case EPopupManagerSkinType.BEAUTIFUL:
-                    _goUIPanel_Opened = _goArrUIPanel_BEAUTIFUL[(int)p_ClassPopupManagerItem.eStyle];
+                    _goUIPanel_Opened = _goArrUIPanel_BEAUTIFUL[(int)cPopupManagerItem.eStyle];
                     break;
         }
 
@@ -542,8 +542,8 @@ public class PopupManager : MonoBehaviour
 
         // Children are matched by name containment. The else-if chain gives each child at most one
         // of button text or image.
-        Transform[] arrButtons = _goUIPanel_Opened.GetComponentsInChildren<Transform>();
-        foreach (Transform trTemp in arrButtons)
+        Transform[] arrTransforms = _goUIPanel_Opened.GetComponentsInChildren<Transform>();
+        foreach (Transform trTemp in arrTransforms)
         {
             if (_listPopupItem[0].ButtonFirst != null && _listPopupItem[0].ButtonFirst.bUse && trTemp.gameObject.name.Contains(STR_OBJNAME_BUTTON_FIRST))
             {
@@ -557,8 +557,8 @@ public class PopupManager : MonoBehaviour
             }
             else if (_listPopupItem[0].Content.texImage != null && trTemp.gameObject.name.Contains(STR_OBJNAME_TEXTURE))
             {
-                UITexture UILabelTemp = trTemp.gameObject.GetComponentInChildren<UITexture>();
-                UILabelTemp.material.mainTexture = _listPopupItem[0].Content.texImage;
+                UITexture UITextureTemp = trTemp.gameObject.GetComponentInChildren<UITexture>();
+                UITextureTemp.material.mainTexture = _listPopupItem[0].Content.texImage;
             }
             else
             {
@@ -568,10 +568,10 @@ public class PopupManager : MonoBehaviour
         
         // Repositioned after the text is set, because its OnEnable ran during
         // SetActiveRecursively, before the message changed.
-        PopupManager_IconPosition arrImage = _goUIPanel_Opened.GetComponentInChildren<PopupManager_IconPosition>();
-        if (arrImage != null)
+        PopupManager_IconPosition cIconPosition = _goUIPanel_Opened.GetComponentInChildren<PopupManager_IconPosition>();
+        if (cIconPosition != null)
         {
-            arrImage.Calc_Position();            
+            cIconPosition.Calc_Position();            
         }       
         
         // PlayForward TweenPosition
@@ -756,8 +756,8 @@ public class PopupManager : MonoBehaviour
         goPopupMessage.transform.parent = _goSysMsgAnchor.transform;
         goPopupMessage.transform.localPosition = _goSysMsgMother.transform.localPosition;
         goPopupMessage.transform.localScale = _goSysMsgMother.transform.localScale;
-        PopupManager_SystemMessage goSysMsg = goPopupMessage.GetComponent<PopupManager_SystemMessage>();
-        goSysMsg.Init(p_strMessage, p_fSeconds);
+        PopupManager_SystemMessage cSysMsg = goPopupMessage.GetComponent<PopupManager_SystemMessage>();
+        cSysMsg.Init(p_strMessage, p_fSeconds);
 
         // Only one message at a time. Destroying the older one also cancels its pending Invoke
         // calls, so only the newest message's timer calls Callback_SystemMessage.

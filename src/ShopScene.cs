@@ -86,21 +86,21 @@ public class ShopScene : MonoBehaviour
 	{
 		// Returning from a game goes to the lobby. A same-scene, start or main menu origin goes to
 		// the main menu, and anything else goes back to where it came from.
-		if (CMain.g_OdlScene == CMain.g_CurScene)
+		if (CMain.g_OldScene == CMain.g_CurScene)
 		{
 			CMain.c_SceneManager.ChangeScene(EScene.eMainMenuScene);
 		}
-		else if (CMain.g_OdlScene == EScene.eStart || CMain.g_OdlScene == EScene.eMainMenuScene)
+		else if (CMain.g_OldScene == EScene.eStart || CMain.g_OldScene == EScene.eMainMenuScene)
 		{
 			CMain.c_SceneManager.ChangeScene(EScene.eMainMenuScene);
 		}
-		else if (CMain.g_OdlScene == EScene.eGameScene)
+		else if (CMain.g_OldScene == EScene.eGameScene)
 		{
 			CMain.c_SceneManager.ChangeScene(EScene.eLobbyScene);
 		}
 		else
 		{
-			CMain.c_SceneManager.ChangeScene(CMain.g_OdlScene);
+			CMain.c_SceneManager.ChangeScene(CMain.g_OldScene);
 		}
 	}
 
@@ -127,8 +127,8 @@ public class ShopScene : MonoBehaviour
 			{
 				// The HardClip shader lets the texture clip inside the scrolling panel. A new
 				// material is created for each assignment.
-				info.uitexureThumb.material = new Material (Shader.Find ("Unlit/Transparent Colored (HardClip)"));
-				info.uitexureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
+				info.uitextureThumb.material = new Material (Shader.Find ("Unlit/Transparent Colored (HardClip)"));
+				info.uitextureThumb.material.mainTexture = (Texture2D)item.objDownloaded;
 			}
 		}
 	}
@@ -513,7 +513,7 @@ public class ShopScene : MonoBehaviour
 				if (null != texThumbnail)
 				{
 					ThumbImageInfo info = new ThumbImageInfo();
-					info.uitexureThumb = texThumbnail;
+					info.uitextureThumb = texThumbnail;
 					info.strResourceName = mus.Bundle;
 					listThumb.Add(info);
 				}
