@@ -6,7 +6,7 @@ public class GameScene : MonoBehaviour {
 	public EZUIButton[] btnFever = new EZUIButton[4];
 	private int nMyLeftFeverCount = 1;
 	public SpriteText textFeverTime;
-    private bool nIsFeverCoolTime = false;
+    private bool bIsFeverCoolTime = false;
     private bool bDidUseAutoPerfect = false;
     private float fAutoPerfectTime = 0.0f;
 	public float fItemCoolTime = 20.0f;
@@ -18,7 +18,7 @@ public class GameScene : MonoBehaviour {
     private CMyCharItem cMyCharItem_AutoPerfect = null;
     public EZUIButton btnPerfect;
     public EZUIButton btnEnergyUp;
-    private SpriteText textStartPoint;
+    private SpriteText textStarPoint;
     private PackedSprite spriteLevel;
     private Vector3 vSpriteLevel;
 
@@ -241,7 +241,7 @@ public class GameScene : MonoBehaviour {
                 btnFever[i].gameObject.transform.GetComponent<BoxCollider>().size = new Vector3(60, 60, 0);
                 btnFever[i].gameObject.active = true;
 
-                ApplyStarPointToFuntional();
+                ApplyStarPointToFunctional();
             }
         }
 
@@ -277,10 +277,10 @@ public class GameScene : MonoBehaviour {
             Transform tf = btnEnergyUp.gameObject.transform.FindChild("spriteStarPoint");
             if (null != tf)
             {
-                textStartPoint = tf.FindChild("textStarPoint").GetComponent(typeof(SpriteText)) as SpriteText;
-                if (null != textStartPoint)
+                textStarPoint = tf.FindChild("textStarPoint").GetComponent(typeof(SpriteText)) as SpriteText;
+                if (null != textStarPoint)
                 {
-                    textStartPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
+                    textStarPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
                 }
             }
 
@@ -295,7 +295,7 @@ public class GameScene : MonoBehaviour {
                 spriteLevel.transform.localPosition = vOffset;
             }
 
-            ApplyStarPointToFuntional();
+            ApplyStarPointToFunctional();
         }
 
         if (null != textComboCount)
@@ -323,7 +323,7 @@ public class GameScene : MonoBehaviour {
 
 		InitResult();
 
-		IntegrateClass.difficultyMode = DifficulyMode.Easy;
+		IntegrateClass.difficultyMode = DifficultyMode.Easy;
 		SetLevelText();
 	}
 
@@ -354,7 +354,7 @@ public class GameScene : MonoBehaviour {
 		}
 	}
 
-    private void ApplyStarPointToFuntional()
+    private void ApplyStarPointToFunctional()
     {
         if (IntegrateClass.iPlayerStarPoint >= ClassGameBalance.StarPointPerStarEnergyCount)
         {
@@ -369,7 +369,7 @@ public class GameScene : MonoBehaviour {
 
         if (IntegrateClass.iPlayerStarPoint >= ClassGameBalance.StarPointPerFeverCount)
         {
-            if (nIsFeverCoolTime == true)
+            if (bIsFeverCoolTime == true)
             {
                 btnFever[0].SetControlState(EZUIButton.CONTROL_STATE.DISABLED);
                 NotEnoughStar2.gameObject.active = false;
@@ -432,17 +432,17 @@ public class GameScene : MonoBehaviour {
             }
         }
 
-        if (nIsFeverCoolTime == true)
+        if (bIsFeverCoolTime == true)
         {
             fAccumFeverCoolTime += Time.deltaTime;
             float fCoolTime = fItemCoolTime - fAccumFeverCoolTime;
             if (fCoolTime <= 0.0f)
             {
-                nIsFeverCoolTime = false;
+                bIsFeverCoolTime = false;
                 fAccumFeverCoolTime = 0.0f;
 
                 btnFever[0].gameObject.active = true;
-                ApplyStarPointToFuntional();
+                ApplyStarPointToFunctional();
                 EffectManager.GetInstance.CreateEffectBoom3(btnFever[0].transform.position, Vector3.zero);
                 EffectManager.GetInstance.CreateEffectBoom3(btnFever[0].transform.position, Vector3.zero);
                 EffectManager.GetInstance.CreateEffectBoom3(btnFever[0].transform.position, Vector3.zero);
@@ -599,14 +599,14 @@ public class GameScene : MonoBehaviour {
                     {
                         progressLevel.Value = (float)nCurStarEnergy / (float)(ClassGameBalance.nMaxLevelCount * ClassGameBalance.nMaxStarEnergyPerCount);
                     }
-                    if (null != textStartPoint)
+                    if (null != textStarPoint)
                     {
-                        textStartPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
+                        textStarPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
                     }
 
                     EffectManager.GetInstance.CreateEffectBoom3(ptr.hitInfo.collider.transform.position, Vector3.zero);
 
-                    ApplyStarPointToFuntional();
+                    ApplyStarPointToFunctional();
                 }
                 else
                 {
@@ -626,9 +626,9 @@ public class GameScene : MonoBehaviour {
                 {
                     IntegrateClass.iPlayerStarPoint -= ClassGameBalance.StarPointPerFeverCount;
                     IntegrateClass.iUseStarPoint += ClassGameBalance.StarPointPerFeverCount;
-                    if (null != textStartPoint)
+                    if (null != textStarPoint)
                     {
-                        textStartPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
+                        textStarPoint.Text = IntegrateClass.iPlayerStarPoint.ToString();
                     }
 
                     CMain.c_SceneManager.PlayEffectSound("Fever");
@@ -637,7 +637,7 @@ public class GameScene : MonoBehaviour {
                     fAccumFeverTime = 0.0f;
                     fAccumFeverCoolTime = 0.0f;
                     btnFever[0].SetControlState(EZUIButton.CONTROL_STATE.DISABLED);
-                    nIsFeverCoolTime = true;
+                    bIsFeverCoolTime = true;
                     EffectManager.GetInstance.CreateEffectBoom3(ptr.hitInfo.collider.transform.position, Vector3.zero);
                 }
                 else
@@ -663,7 +663,7 @@ public class GameScene : MonoBehaviour {
 		if (nScore > 0 && nScore <= 4)
         {
 			nScore = 4;
-			nScore = ClassGameBalance.NoteScore[(int)IntegrateClass.nDifficulty, nScore - 1];
+			nScore = ClassGameBalance.NoteScore[IntegrateClass.nDifficulty, nScore - 1];
 		}
 		else
         {
@@ -671,7 +671,7 @@ public class GameScene : MonoBehaviour {
 		}
 		nCalcCombo++;
 
-		nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.y);
+		nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.y);
 
 		if (nCalcCombo % 10 == 0)
 		{
@@ -722,7 +722,7 @@ public class GameScene : MonoBehaviour {
 
 		    if (nScore > 0 && nScore <= 4)
 		    {
-			    nScore = ClassGameBalance.NoteScore[(int)IntegrateClass.nDifficulty, nScore - 1];
+			    nScore = ClassGameBalance.NoteScore[IntegrateClass.nDifficulty, nScore - 1];
 		    }
 		    else
 		    {
@@ -739,15 +739,15 @@ public class GameScene : MonoBehaviour {
 
             if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 6)
 		    {
-                nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.z);
+                nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.z);
             }
 		    else if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 3)
 		    {
-			    nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.y);
+			    nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.y);
 		    }
 		    else
 		    {
-			    nScore = (int)((float)nScore * ClassGameBalance.vBonusScoreRate.x);
+			    nScore = (int)(nScore * ClassGameBalance.vBonusScoreRate.x);
 		    }
 					
 		    if (nCombo % 10 == 0)
@@ -841,19 +841,19 @@ public class GameScene : MonoBehaviour {
 
 	public void CheckLevel()
 	{
-		DifficulyMode level;
+		DifficultyMode level;
 
 		if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 6)
 		{
-			level = DifficulyMode.Hard;
+			level = DifficultyMode.Hard;
 		}
 		else if (nCurStarEnergy >= ClassGameBalance.nMaxStarEnergyPerCount * 3)
 		{
-			level = DifficulyMode.Normal;
+			level = DifficultyMode.Normal;
 		}
 		else
 		{
-			level = DifficulyMode.Easy;
+			level = DifficultyMode.Easy;
         }
 
         if (IntegrateClass.difficultyMode != level)
@@ -1010,7 +1010,7 @@ public class GameScene : MonoBehaviour {
 			IntegrateClass.bComboMission = false;
 		}
 
-		float fScoreMax = NoteManager.GetInstance.nTotalNoteCount * (30.0f/IntegrateClass.GetAudioSource.clip.length) * 3.0f * ClassGameBalance.NoteScore[(int)IntegrateClass.nDifficulty,3];
+		float fScoreMax = NoteManager.GetInstance.nTotalNoteCount * (30.0f/IntegrateClass.GetAudioSource.clip.length) * 3.0f * ClassGameBalance.NoteScore[IntegrateClass.nDifficulty,3];
 		NoteManager.GetInstance.nTotalNoteCount = 0;
 		nCalcScore += (int)fScoreMax + NoteManager.GetInstance.nPerfectTotalPatternCount * ClassGameBalance.nScorePerOneMissionCombo;
 		float fRatio = (float)IntegrateClass.iScore / (float)nCalcScore;
@@ -1019,7 +1019,7 @@ public class GameScene : MonoBehaviour {
 		int gradeIndex = 0;
 		for (i = 0; i < 5; i++)
 		{
-			if (fRatio * 100.0f < ClassGameBalance.Grade[(int)IntegrateClass.nDifficulty,i])
+			if (fRatio * 100.0f < ClassGameBalance.Grade[IntegrateClass.nDifficulty,i])
 			{
 				gradeIndex = Mathf.Max(i - 1, 0);
 				break;
@@ -1039,10 +1039,10 @@ public class GameScene : MonoBehaviour {
 			CMain.c_SceneManager.PlayEffectSound("GameSuccess");
 		}
 
-        IntegrateClass.iAddExp = (int)(ClassGameBalance.Exp[(int)IntegrateClass.nDifficulty] * fRatio);
-        IntegrateClass.iAddStarPoint = (int)(ClassGameBalance.Exp[(int)IntegrateClass.nDifficulty] * fRatio);
-        IntegrateClass.iAddGiftPoint = (int)(ClassGameBalance.Exp[(int)IntegrateClass.nDifficulty] * fRatio);
-        IntegrateClass.iGrade = gradeIndex + (((int)IntegrateClass.nDifficulty)*5);
+        IntegrateClass.iAddExp = (int)(ClassGameBalance.Exp[IntegrateClass.nDifficulty] * fRatio);
+        IntegrateClass.iAddStarPoint = (int)(ClassGameBalance.Exp[IntegrateClass.nDifficulty] * fRatio);
+        IntegrateClass.iAddGiftPoint = (int)(ClassGameBalance.Exp[IntegrateClass.nDifficulty] * fRatio);
+        IntegrateClass.iGrade = gradeIndex + (IntegrateClass.nDifficulty*5);
 
         IntegrateClass.iPlayerLevel = InfoPlayer.g_iMyLevel;
         IntegrateClass.iPlayerGiftPoint = InfoPlayer.g_iMyGiftPoint;
@@ -1143,7 +1143,7 @@ public class GameScene : MonoBehaviour {
         IntegrateClass.iGradeCollection = sAlreadyPlayData.GradeCollection;
         IntegrateClass.bPlayerGetBadge = false;
 
-        if (IntegrateClass.iGrade == 4 || IntegrateClass.iGrade == 9 || IntegrateClass.iGrade == 14 || IntegrateClass.iGrade == 19 || IntegrateClass.iGrade == 24)
+        if (IntegrateClass.iGrade == (int)EGrade.S || IntegrateClass.iGrade == (int)EGrade.NOT_S_FINISH || IntegrateClass.iGrade == (int)EGrade.RETURN_S_FINISH || IntegrateClass.iGrade == (int)EGrade.LEFT_S_FINISH || IntegrateClass.iGrade == (int)EGrade.REASON_S_FINISH)
         {
             IntegrateClass.iGradeCollection++;
             IntegrateClass.bPlayerGetBadge = true;
