@@ -10,7 +10,7 @@ public class GamePlay : MonoBehaviour {
 	public Camera renderCam;			// 툴용으로 사용되는 액티브 카메라
 	public Material mat;				// RenderTexture에 유니티 UI를 담을때 사용한다.
 	
-	public float 		fMoveSpeed   = 3f;	// LSC 작업 2102_바 이동속도 문제
+	public float 		fMoveTime   = 3f;	// LSC 작업 2102_바 이동속도 문제
 	
 	private int			nCurBeatSector;
 	private int			nOldBeatSector;
@@ -58,7 +58,7 @@ public class GamePlay : MonoBehaviour {
 			aMoveLine[i].btnMoveLine.gameObject.name = "MoveLineV_" + i.ToString();
 			aMoveLine[i].eMoveType	= EMoveLineType.LtoR;
 			aMoveLine[i].btnMoveLine.gameObject.active = false;
-			aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+			aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 		}
 
 		// 이동 위치값을 계산해 둔다.
@@ -81,10 +81,10 @@ public class GamePlay : MonoBehaviour {
 			GameObject cameraOutput = GameObject.Find("ToolCamera");
 			renderCam = cameraOutput.GetComponent(typeof(Camera)) as Camera;
 			renderCam.orthographicSize = Screen.height * 0.5f;
-			IntegrateClass.rednerCam = renderCam;
+			IntegrateClass.renderCam = renderCam;
 			
 			// The 480x320 RGB565 target is created only on desktop.
-			IntegrateClass.rednerCam.targetTexture = IntegrateClass.renderTex = new RenderTexture(480, 320, 24, RenderTextureFormat.RGB565);	
+			IntegrateClass.renderCam.targetTexture = IntegrateClass.renderTex = new RenderTexture(480, 320, 24, RenderTextureFormat.RGB565);	
 	
 		}
 		else
@@ -179,11 +179,11 @@ public class GamePlay : MonoBehaviour {
 			int nNextNextSectorBeatIndex;
 			
 			// 페이드 인 이펙트를 주는 부분.
-			int nCheckFadeInIndex = NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + 2);
+			int nCheckFadeInIndex = NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + 2);
 			// Notes are prepared two sectors ahead, and only when that sector exists.
 			if( nCheckFadeInIndex > 0 )
 			{
-				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
+				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				nNextSectorBeatIndex		= NoteManager.GetInstance.GetNextSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				
 				// A next index of 0 means there is no following sector, so a fixed 4 beats is used
@@ -201,7 +201,7 @@ public class GamePlay : MonoBehaviour {
 					{
 						// On mobile, auto difficulty is always the opposite of developer mode
 						// before the level is checked.
-						IntegrateClass.bAutoDifficulty = !IntegrateClass.bDevelopeMode;
+						IntegrateClass.bAutoDifficulty = !IntegrateClass.bDevelopMode;
 					}
 						
 					CGame.objGameScene.CheckLevel();
@@ -211,10 +211,10 @@ public class GamePlay : MonoBehaviour {
 				NoteManager.GetInstance.ReadyNote(nCurBeatSector + 2);
 			}
 			
-			int nCheckNextIndex = NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
+			int nCheckNextIndex = NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 			if( nCheckNextIndex > 0 )
 			{
-				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
+				nCurSectorBeatIndex			= NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				nNextSectorBeatIndex		= NoteManager.GetInstance.GetNextSectorBeatIndex(nCurBeatSector + nReadyBeatCount);
 				nNextNextSectorBeatIndex	= NoteManager.GetInstance.GetNextSectorBeatIndex(nNextSectorBeatIndex);
 				
@@ -227,24 +227,24 @@ public class GamePlay : MonoBehaviour {
 				
 				if(IntegrateClass.nReadyBeatCount > 0)
 				{
-					// The name says speed, but this is the sweep duration in seconds, handed to
+					// This is the sweep duration in seconds, handed to
 					// the line's fMoveTime. It mixes the global count of beats to the next sector
 					// with the local nReadyBeatCount. For example, 8 beats, 0.5 s per beat and a
 					// local count of 2 give 8*0.5 + 0.5*(4*2/5) = 4.0 + 0.8 = 4.8 s.
-					fMoveSpeed		= ( IntegrateClass.nReadyBeatCount * IntegrateClass.GetTimePerBeat() ) + (IntegrateClass.GetTimePerBeat() * (4f * nReadyBeatCount / 5f));
+					fMoveTime		= ( IntegrateClass.nReadyBeatCount * IntegrateClass.GetTimePerBeat() ) + (IntegrateClass.GetTimePerBeat() * (4f * nReadyBeatCount / 5f));
 					
 					ResetMoveLine(nCurBeatSector + nReadyBeatCount);
 					StartMoveLine();				
 				}
 			}
 			
-			int nChkSector = NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector + 1);
+			int nChkSector = NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector + 1);
 			if( nChkSector > 0 )
 			{
 				NoteManager.GetInstance.SetAlpha(nCurBeatSector + 1, baseMoveLine);
 			}
 			
-			nCurSectorBeatIndex	= NoteManager.GetInstance.GetCutSectorBeatIndex(nCurBeatSector);			
+			nCurSectorBeatIndex	= NoteManager.GetInstance.GetCurSectorBeatIndex(nCurBeatSector);			
 			if( nCurSectorBeatIndex > 0 )
 			{
 				nNextSectorBeatIndex		= NoteManager.GetInstance.GetNextSectorBeatIndex(nCurBeatSector);
@@ -303,7 +303,7 @@ public class GamePlay : MonoBehaviour {
 				vRtoL == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				// A state of -1 marks the slot as free, and ResetMoveLine only reuses slots in
 				// that state.
@@ -313,7 +313,7 @@ public class GamePlay : MonoBehaviour {
 				vLtoR == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				aMoveLine[i].nState	= -1;
 			}
@@ -321,7 +321,7 @@ public class GamePlay : MonoBehaviour {
 				vBtoT == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				aMoveLine[i].nState	= -1;
 			}
@@ -329,7 +329,7 @@ public class GamePlay : MonoBehaviour {
 				vTtoB == aMoveLine[i].btnMoveLine.transform.position)
 			{
 				// 일단 화면 밖의 임의의 위치로 내보낸다.
-				aMoveLine[i].btnMoveLine.transform.position	= GloalVariable.vResetCoord;
+				aMoveLine[i].btnMoveLine.transform.position	= GlobalVariable.vResetCoord;
 				aMoveLine[i].btnMoveLine.gameObject.active	= false;
 				aMoveLine[i].nState	= -1;
 			}
@@ -422,7 +422,7 @@ public class GamePlay : MonoBehaviour {
 			// 시작위치로 이동시키고.
 			baseMoveLine.btnMoveLine.transform.position = vLineStart;
 		
-			baseMoveLine.fMoveTime	= fMoveSpeed;
+			baseMoveLine.fMoveTime	= fMoveTime;
 			baseMoveLine.fAccumTime	= 0.0f;
 		}
 	}

@@ -45,8 +45,8 @@ public class IntegrateClass
 	public static bool bAutoPlay = false;
 	public static int nReplayCount = 3;
 	public static bool bFeverMode = false;
-	public static bool bDevelopeMode = false;
-	public static DifficulyMode difficultyMode = DifficulyMode.Normal;
+	public static bool bDevelopMode = false;
+	public static DifficultyMode difficultyMode = DifficultyMode.Normal;
 	public static ESortType eSortTypeMySongType = ESortType.NONE;
 	public static int eSortTypeSearchIndex = 0;
 	public static ESortType eSortTypeSearch = ESortType.NONE;
@@ -138,7 +138,7 @@ public class IntegrateClass
 		return new Vector2(vResolution.x / 480, vResolution.y / 320);
 	}
 
-	public static Camera rednerCam = null;
+	public static Camera renderCam = null;
 	public static RenderTexture renderTex = null;
 	
 	public static void ReadXMLData()

@@ -31,8 +31,8 @@ public class NoteManager : MonoBehaviour {
 	
 #region - Field -
 	
-	public GameObject[] aGameNote = new GameObject[32];
-	private NoteAttribute[] aNoteAttr = new NoteAttribute[32];
+	public GameObject[] aGameNote = new GameObject[QualaNex.GlobalVariable.nMaxNoteCount];
+	private NoteAttribute[] aNoteAttr = new NoteAttribute[QualaNex.GlobalVariable.nMaxNoteCount];
 	
 	private List<BeatSector> listBeatSector;
 	private List<BeatSector> listBeatSectorNormal = new List<BeatSector>();
@@ -117,7 +117,7 @@ public class NoteManager : MonoBehaviour {
 					if(null != noteAttr){
 						// Types 4 and 5 are guide notes. Only the first note per nGuideBeatIndex
 						// joins listGuide, and the list is sorted again after each add.
-						if(sector.aNoteInfo[i].nNoteType == 4 || sector.aNoteInfo[i].nNoteType == 5){
+						if(sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE || sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE_SLIDE){
 							if(false == IsGuideIndex(sector.aNoteInfo[i].nGuideBeatIndex)){
 								listGuide.Add(sector.aNoteInfo[i]);
 								
@@ -131,7 +131,7 @@ public class NoteManager : MonoBehaviour {
 
 						// The beat number sets the depth and wraps every 20 beats. For example,
 						// beat 47 gives z = 7.
-						noteAttr.transform.position = new Vector3(noteAttr.transform.position.x, noteAttr.transform.position.y, (float)nCurBeat % 20.0f);
+						noteAttr.transform.position = new Vector3(noteAttr.transform.position.x, noteAttr.transform.position.y, nCurBeat % 20.0f);
 						
 						listNotes.Add(noteAttr);
 					}
@@ -169,7 +169,7 @@ public class NoteManager : MonoBehaviour {
 			Vector3 vPos;
 			for (int i = 0; i < listNotes.Count; i++) 
 			{
-				if(listNotes[i].noteInfo.nNoteType == 4 || listNotes[i].noteInfo.nNoteType == 5)
+				if(listNotes[i].noteInfo.nNoteType == (int)QualaNex.ENoteType.GUIDE || listNotes[i].noteInfo.nNoteType == (int)QualaNex.ENoteType.GUIDE_SLIDE)
 				{
 					vPos = GetPreGuidePos(GetGuideIndex(listNotes[i].noteInfo.nGuideBeatIndex) - 1);
 				}
@@ -232,7 +232,7 @@ public class NoteManager : MonoBehaviour {
 				return listGuide[i].GetStartPos();
 		}
 		
-		return QualaNex.GloalVariable.vResetCoord;
+		return QualaNex.GlobalVariable.vResetCoord;
 	}
 
 	public Vector3 GetLinkNote(int nIndex)
@@ -244,7 +244,7 @@ public class NoteManager : MonoBehaviour {
 			}
 		}
 		
-		return QualaNex.GloalVariable.vResetCoord;
+		return QualaNex.GlobalVariable.vResetCoord;
 	}
 
 	/// <summary>
@@ -259,13 +259,13 @@ public class NoteManager : MonoBehaviour {
 				int nLinkNoteIndex = listNotes[i].noteInfo.nLinkNoteIndex;
 				if(nLinkNoteIndex > -1){
 					NoteAttribute noteAttr = GetNoteAttr(nLinkNoteIndex);
-					if(null != noteAttr && noteAttr.noteInfo.nNoteType == 1)
+					if(null != noteAttr && noteAttr.noteInfo.nNoteType == (int)QualaNex.ENoteType.DRAG_LINE)
 						return noteAttr.noteInfo.GetEndPos();
 					else if(null != noteAttr)
 						return noteAttr.noteInfo.GetStartPos();
 				}
 				else if(i > 0){
-					if(listNotes[i-1].noteInfo.nNoteType == 1)
+					if(listNotes[i-1].noteInfo.nNoteType == (int)QualaNex.ENoteType.DRAG_LINE)
 						return listNotes[i-1].noteInfo.GetEndPos();
 					else
 						return listNotes[i-1].noteInfo.GetStartPos();
@@ -273,7 +273,7 @@ public class NoteManager : MonoBehaviour {
 			}
 		}
 		
-		return QualaNex.GloalVariable.vResetCoord;
+		return QualaNex.GlobalVariable.vResetCoord;
 	}
 	
 	public int GetPatternCount()
@@ -416,7 +416,7 @@ public class NoteManager : MonoBehaviour {
 		return listBeatSector[nIndex].nSector;		
 	}
 	
-	public int GetCutSectorBeatIndex(int nCurBeat)
+	public int GetCurSectorBeatIndex(int nCurBeat)
 	{
 		if(-1 == nCurBeat){
 			return 0;
@@ -484,24 +484,24 @@ public class NoteManager : MonoBehaviour {
 		// The difficulty comes from nLevel minus one, and the value read from difficultyMode is
 		// overwritten. Sectors are matched by their nSector number, not by list position. The
 		// result is null when no sector matches or the level maps to no mode.
-		DifficulyMode mode = IntegrateClass.difficultyMode;
-		mode = (DifficulyMode)(IntegrateClass.nLevel - 1);
+		DifficultyMode mode = IntegrateClass.difficultyMode;
+		mode = (DifficultyMode)(IntegrateClass.nLevel - 1);
 		
-		if(DifficulyMode.Easy == mode){
+		if(DifficultyMode.Easy == mode){
 			for (int i = 0; i < listBeatSectorEasy.Count; i++) {
 				if(nIndex == listBeatSectorEasy[i].nSector){
 					return listBeatSectorEasy[i];
 				}
 			}
 		}
-		else if(DifficulyMode.Normal == mode){
+		else if(DifficultyMode.Normal == mode){
 			for (int i = 0; i < listBeatSectorNormal.Count; i++) {
 				if(nIndex == listBeatSectorNormal[i].nSector){
 					return listBeatSectorNormal[i];
 				}
 			}
 		}
-		else if(DifficulyMode.Hard == mode){
+		else if(DifficultyMode.Hard == mode){
 			for (int i = 0; i < listBeatSectorHard.Count; i++) {
 				if(nIndex == listBeatSectorHard[i].nSector){
 					return listBeatSectorHard[i];
@@ -513,10 +513,10 @@ public class NoteManager : MonoBehaviour {
 	
 	private BeatSector GetPrevBeatSector(int nIndex)
 	{
-		DifficulyMode mode = IntegrateClass.difficultyMode;
-		mode = (DifficulyMode)(IntegrateClass.nLevel - 1);
+		DifficultyMode mode = IntegrateClass.difficultyMode;
+		mode = (DifficultyMode)(IntegrateClass.nLevel - 1);
 		
-		if(DifficulyMode.Easy == mode){
+		if(DifficultyMode.Easy == mode){
 			for (int i = 0; i < listBeatSectorEasy.Count; i++) {
 				if(nIndex == listBeatSectorEasy[i].nSector){
 					if((i-1) < 0)
@@ -526,7 +526,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Normal == mode){
+		else if(DifficultyMode.Normal == mode){
 			for (int i = 0; i < listBeatSectorNormal.Count; i++) {
 				if(nIndex == listBeatSectorNormal[i].nSector){
 					if((i-1) < 0)
@@ -536,7 +536,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Hard == mode){
+		else if(DifficultyMode.Hard == mode){
 			for (int i = 0; i < listBeatSectorHard.Count; i++) {
 				if(nIndex == listBeatSectorHard[i].nSector){
 					if((i-1) < 0)
@@ -551,10 +551,10 @@ public class NoteManager : MonoBehaviour {
 	
 	private BeatSector GetNextBeatSector(int nIndex)
 	{
-		DifficulyMode mode = IntegrateClass.difficultyMode;
-		mode = (DifficulyMode)(IntegrateClass.nLevel - 1);
+		DifficultyMode mode = IntegrateClass.difficultyMode;
+		mode = (DifficultyMode)(IntegrateClass.nLevel - 1);
 		
-		if(DifficulyMode.Easy == mode){
+		if(DifficultyMode.Easy == mode){
 			for (int i = 0; i < listBeatSectorEasy.Count; i++) {
 				if(nIndex == listBeatSectorEasy[i].nSector){
 					if((i+1) >= listBeatSectorEasy.Count)
@@ -564,7 +564,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Normal == mode){
+		else if(DifficultyMode.Normal == mode){
 			for (int i = 0; i < listBeatSectorNormal.Count; i++) {
 				if(nIndex == listBeatSectorNormal[i].nSector){
 					if((i+1) >= listBeatSectorNormal.Count)
@@ -574,7 +574,7 @@ public class NoteManager : MonoBehaviour {
 				}
 			}
 		}
-		else if(DifficulyMode.Hard == mode){
+		else if(DifficultyMode.Hard == mode){
 			for (int i = 0; i < listBeatSectorHard.Count; i++) {
 				if(nIndex == listBeatSectorHard[i].nSector){
 					if((i+1) >= listBeatSectorHard.Count)
@@ -877,7 +877,7 @@ public class NoteManager : MonoBehaviour {
 			for (int i = 0; i < sector.aNoteInfo.Length; i++) {
 				if(null != sector.aNoteInfo[i]){
 					// Note types 4 and 5 mark guide notes.
-					if(sector.aNoteInfo[i].nNoteType == 4 || sector.aNoteInfo[i].nNoteType == 5){
+					if(sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE || sector.aNoteInfo[i].nNoteType == (int)QualaNex.ENoteType.GUIDE_SLIDE){
 						return true;
 					}
 				}
@@ -948,7 +948,7 @@ public class NoteManager : MonoBehaviour {
 			xw.WriteAttributeString("Content", listBeatSector[i].szSectorContent);
 			
 			for (int j = 0; j < listBeatSector[i].listNoteInfo.Count; j++) {
-				ScriptNoteInfo note = (ScriptNoteInfo)listBeatSector[i].listNoteInfo[j];
+				ScriptNoteInfo note = listBeatSector[i].listNoteInfo[j];
 				// Only notes with coordinates are written. The note type is stored in the Index
 				// attribute of NoteType.
 				if(note != null && note.IsCoord())
@@ -1035,7 +1035,7 @@ public class NoteManager : MonoBehaviour {
 				}
 				
 				if(textReader.GetAttribute("Content") != null){
-					beatSector.szSectorContent = ((string)textReader.GetAttribute("Content"));
+					beatSector.szSectorContent = textReader.GetAttribute("Content");
 					
 					listBeat.Add(beatSector);
 					nIndex++;
@@ -1056,7 +1056,7 @@ public class NoteManager : MonoBehaviour {
 			case "NoteType":
 				if(textReader.GetAttribute("Index") != null){
 					listBeat[nIndex].aNoteInfo[nPatternIndex].nNoteType = Convert.ToInt32(textReader.GetAttribute("Index"));
-					if(listBeat[nIndex].aNoteInfo[nPatternIndex].nNoteType == 1){
+					if(listBeat[nIndex].aNoteInfo[nPatternIndex].nNoteType == (int)QualaNex.ENoteType.DRAG_LINE){
 						listBeat[nIndex].nTotalPatternCount++;
 					}
 				}
