@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Explicit values 0 to 2, with eRESULT the last step.
+/// Explicit values 0 to 4, with eREADY the last step.
 /// </summary>
 public enum EGameStep : int
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 
 /// <summary>
-/// Implicit values 0 to 3, with eDefault 0 as the initial value.
+/// Implicit values 0 to 5, with eDefault 0 as the initial value.
 /// </summary>
 public enum ERankType:int
 {
