@@ -56,7 +56,7 @@ public class AniEvent : MonoBehaviour
 		ResetAniEvent();
 		CreateAniEventListbyMusic();
 		g_bActive = true;
-		c._CharacterManager.myCharacter.comp.Play_SpecialAni("19", CCharINI.fFadeLength, false);
+		CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni("19", CCharINI.fFadeLength, false);
 	}
 
 	void Update()
@@ -103,8 +103,8 @@ public class AniEvent : MonoBehaviour
 				// 0).
 				if(data.iResetPos == 1)
 				{
-					c._CharacterManager.myCharacter.comp.Set_GroundHeight(0.0f);
-					c._CharacterManager.myCharacter.comp.Set_CharPosition(0.0f, 0.0f);
+					CCharacter._CharacterManager.myCharacter.comp.Set_GroundHeight(0.0f);
+					CCharacter._CharacterManager.myCharacter.comp.Set_CharPosition(0.0f, 0.0f);
 				}
 				g_iPlayEventIndex++;
 			}				
@@ -128,8 +128,8 @@ public class AniEvent : MonoBehaviour
 			strAnim = ((int)Enum.Parse(typeof(eBundleAniType), "DANCE_" + str)).ToString(); 				
 		}
 
-		c._CharacterManager.myCharacter.comp.Set_AniSpeed(strAnim, fSpeed);
-		c._CharacterManager.myCharacter.comp.Play_SpecialAni(strAnim, fBlend, true);
+		CCharacter._CharacterManager.myCharacter.comp.Set_AniSpeed(strAnim, fSpeed);
+		CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni(strAnim, fBlend, true);
 	}
 
 

@@ -29,7 +29,7 @@ public static class CMain
 	public static GUI_Style_Menu	c_GUI_Style;
 	public static DownloadFile		c_DownloadFile;
 	public static SceneManager		c_SceneManager;
-	public static CharacterManager	c_CharacterManager { get { return c._CharacterManager; } }
+	public static CharacterManager	c_CharacterManager { get { return CCharacter._CharacterManager; } }
 	
 	public static bool				g_bStartGameLoading;
 	public static bool				g_bPause;

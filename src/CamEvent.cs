@@ -122,16 +122,16 @@ public class CamEvent : MonoBehaviour
 		// The rig follows the character only after the first camera event has been taken.
 		if(g_objCamAni && g_iPlayEventIndex > 0)
 		{
-			g_objCamAni.transform.position = c._CharacterManager.myCharacter.go.transform.position;
+			g_objCamAni.transform.position = CCharacter._CharacterManager.myCharacter.go.transform.position;
 			if(g_trCamAni)
 			{
 				g_pCamera.transform.position = g_trCamAni.transform.position;
 				// This keeps the camera at least 1 unit behind Bone_fst in z. With the bone at 0.4
 				// and the camera at 0, the gap is 0.4, so the camera moves to -0.6.
-				if(c._CharacterManager.myCharacter.comp.Bone_fst.transform.position.z - g_pCamera.transform.position.z < 1)
+				if(CCharacter._CharacterManager.myCharacter.comp.Bone_fst.transform.position.z - g_pCamera.transform.position.z < 1)
 				{
 					g_pCamera.transform.position = new Vector3(g_pCamera.transform.position.x, g_pCamera.transform.position.y, 
-                        g_pCamera.transform.position.z - (1.0f - (c._CharacterManager.myCharacter.comp.Bone_fst.transform.position.z - g_pCamera.transform.position.z)));
+                        g_pCamera.transform.position.z - (1.0f - (CCharacter._CharacterManager.myCharacter.comp.Bone_fst.transform.position.z - g_pCamera.transform.position.z)));
 				}
 			}
 		}
@@ -374,7 +374,7 @@ public class CamEvent : MonoBehaviour
 
 				if(!bScan)
 				{
-					GameObject obj = Utility.FindObjectTransform(c._CharacterManager.myCharacter.go, data.sLookAt);
+					GameObject obj = Utility.FindObjectTransform(CCharacter._CharacterManager.myCharacter.go, data.sLookAt);
 					
 					g_arrLookAtList.Add(obj);
 					if(!g_objLookAt && obj)

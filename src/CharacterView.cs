@@ -1,5 +1,5 @@
 using UnityEngine;
-using CC = c;
+using CC = CCharacter;
 
 public class CharacterView : MonoBehaviour 
 {

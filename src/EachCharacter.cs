@@ -511,12 +511,12 @@ public class EachCharacter : MonoBehaviour {
     }
 
     public void Set_Quality(eCharacterQuality p_Quality) {
-        // Any value other than HIGH selects the light shader. The call goes to c._CharacterManager
+        // Any value other than HIGH selects the light shader. The call goes to CCharacter._CharacterManager
         // and not to this character's Creator.
         if (p_Quality == eCharacterQuality.HIGH) {
-            c._CharacterManager.Set_ShaderHeavy();
+            CCharacter._CharacterManager.Set_ShaderHeavy();
         } else {
-            c._CharacterManager.Set_ShaderLight();
+            CCharacter._CharacterManager.Set_ShaderLight();
         }
     }
 

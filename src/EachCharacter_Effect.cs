@@ -48,7 +48,7 @@ public class EachCharacter_Effect : MonoBehaviour {
             effect.fDepth = p_CA.fEffect1DepthZ;
             // The second argument is the friend character's component when one exists, otherwise
             // this character itself.
-            effect.Init(_comp, c._CharacterManager.friendCharacter != null ? c._CharacterManager.friendCharacter.comp : _comp);
+            effect.Init(_comp, CCharacter._CharacterManager.friendCharacter != null ? CCharacter._CharacterManager.friendCharacter.comp : _comp);
 
             listClassCharEffect.Add(effect);
         }
@@ -61,7 +61,7 @@ public class EachCharacter_Effect : MonoBehaviour {
             effect.ePositionType = p_CA.eEffect2PositionType;
             effect.fPositionY = p_CA.fEffect2PositionY;
             effect.fDepth = p_CA.fEffect2DepthZ;
-            effect.Init(_comp, c._CharacterManager.friendCharacter != null ? c._CharacterManager.friendCharacter.comp : _comp);
+            effect.Init(_comp, CCharacter._CharacterManager.friendCharacter != null ? CCharacter._CharacterManager.friendCharacter.comp : _comp);
 
             listClassCharEffect.Add(effect);
         }

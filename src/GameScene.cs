@@ -196,7 +196,7 @@ public class GameScene : MonoBehaviour {
 
         nMyLeftFeverCount = 1;
 
-        cMyCharItem_Fever = c._CharacterManager.myCharacter.Get_MyCharItemFunction(EProductFunctionType.FEVER);
+        cMyCharItem_Fever = CCharacter._CharacterManager.myCharacter.Get_MyCharItemFunction(EProductFunctionType.FEVER);
         if (cMyCharItem_Fever != null)
         {
             if (string.IsNullOrEmpty(cMyCharItem_Fever.product.nFunctionParam1) == false)
@@ -254,7 +254,7 @@ public class GameScene : MonoBehaviour {
             btnPerfect.gameObject.transform.position = new Vector3(fx, fy, 1.0f);
             btnPerfect.gameObject.active = false;
 
-            cMyCharItem_AutoPerfect = c._CharacterManager.myCharacter.Get_MyCharItemFunction(EProductFunctionType.AUTOPERFECT);
+            cMyCharItem_AutoPerfect = CCharacter._CharacterManager.myCharacter.Get_MyCharItemFunction(EProductFunctionType.AUTOPERFECT);
             if (cMyCharItem_AutoPerfect != null)
             {
                 btnPerfect.gameObject.active = true;

@@ -246,9 +246,9 @@ public class GameWaitScene_EventReceiver : MonoBehaviour
 
 	void OnDrag(Vector2 vDelta)
 	{
-		if( "TextureCharView" == name && null != c._CharacterView)
+		if( "TextureCharView" == name && null != CCharacter._CharacterView)
 		{
-			c._CharacterView.RotateCharacter(vDelta);
+			CCharacter._CharacterView.RotateCharacter(vDelta);
 		}
 	}
 }

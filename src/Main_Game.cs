@@ -50,13 +50,13 @@ public class Main_Game : MonoBehaviour
 	{
 		if (p_bHigh)
 		{
-			c._CharacterManager.Set_ShaderHeavy();
+			CCharacter._CharacterManager.Set_ShaderHeavy();
 		}
 		else
 		{
 			if (INI.UseHighGraphic == 0)
 			{
-				c._CharacterManager.Set_ShaderLight();
+				CCharacter._CharacterManager.Set_ShaderLight();
 			}
 		}
 	}
@@ -117,7 +117,7 @@ public class Main_Game : MonoBehaviour
 				CGame.c_SoundManager.PauseAll();
 			}
 
-			float Speed = c._CharacterManager.myCharacter.comp.Pause_SpecialAni();
+			float Speed = CCharacter._CharacterManager.myCharacter.comp.Pause_SpecialAni();
 			if (Speed > 0)
 			{
 				g_StoredCurrentAniSpeed = Speed;
@@ -132,7 +132,7 @@ public class Main_Game : MonoBehaviour
 				CGame.c_SoundManager.PlayAll();
 			}
 
-			c._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
+			CCharacter._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
 		}
 	}
 
@@ -231,7 +231,7 @@ public class Main_Game : MonoBehaviour
 		CGame.objGameScene.SetGameState(EGameStep.ePLAYGAME);
 		CGame.c_SoundManager.PlayBGM();
 
-		c._CharacterManager.myCharacter.comp.Play_SpecialAni("20", 0.3f, false);
+		CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni("20", 0.3f, false);
 	}
 
 	public void SetAnimationMiss()
@@ -240,8 +240,8 @@ public class Main_Game : MonoBehaviour
 
 		if (_nMissAccumulate > _nMissJudgment)
 		{
-			c._CharacterManager.myCharacter.comp.Set_AniSpeed("21", 1.0f);
-			c._CharacterManager.myCharacter.comp.Play_TopLayerAni("21", 3, 0.3f);
+			CCharacter._CharacterManager.myCharacter.comp.Set_AniSpeed("21", 1.0f);
+			CCharacter._CharacterManager.myCharacter.comp.Play_TopLayerAni("21", 3, 0.3f);
 		}
 	}
 
@@ -343,12 +343,12 @@ public class Main_Game : MonoBehaviour
 				)
 			{
 				// sucess
-				c._CharacterManager.myCharacter.comp.Play_SpecialAni("22", 0.3f, false);
+				CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni("22", 0.3f, false);
 			}
 			else
 			{
 				// fail
-				c._CharacterManager.myCharacter.comp.Play_SpecialAni("23", 0.3f, false);
+				CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni("23", 0.3f, false);
 			}
 
 			// camera animation reset
@@ -368,9 +368,9 @@ public class Main_Game : MonoBehaviour
 				g_bEndGame = true;
 				CGame.c_SoundManager.StopAll();
 				
-				if (c._CharacterManager.myCharacter != null)
+				if (CCharacter._CharacterManager.myCharacter != null)
 				{
-					c._CharacterManager.myCharacter.comp.Play_SpecialAni("18", 0.3f, false);
+					CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni("18", 0.3f, false);
 				}
 				CGame.objGameScene.SetGameState(EGameStep.eRESULT);
 
@@ -386,9 +386,9 @@ public class Main_Game : MonoBehaviour
 			g_bEndGame = true;
 			CGame.c_SoundManager.StopAll();
 
-			if (c._CharacterManager.myCharacter != null)
+			if (CCharacter._CharacterManager.myCharacter != null)
 			{
-				c._CharacterManager.myCharacter.comp.Play_SpecialAni("18", 0.3f, false);
+				CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni("18", 0.3f, false);
 			}
 			CGame.objGameScene.SetGameState(EGameStep.eRESULT);
 			ResetGameClass();
@@ -424,7 +424,7 @@ public class Main_Game : MonoBehaviour
 			CGame.c_SoundManager.PlayAll();
 		}
 		
-		c._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
+		CCharacter._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
 	}
 
 	void GameOver()
@@ -446,9 +446,9 @@ public class Main_Game : MonoBehaviour
 
 	private void PHPDidGameExit()
 	{
-		if (c._CharacterManager.myCharacter != null)
+		if (CCharacter._CharacterManager.myCharacter != null)
 		{
-			c._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
+			CCharacter._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
 		}
 	
 		CMain.c_SceneManager.ChangeScene(EScene.eLobbyScene);
@@ -469,8 +469,8 @@ public class Main_Game : MonoBehaviour
 
 	private void PHPDidDummyGameExit()
 	{
-		c._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
-		c._CharacterManager.myCharacter.comp.Play_SpecialAni("18", 0.3f, false);
+		CCharacter._CharacterManager.myCharacter.comp.Resume_SpecialAni(g_StoredCurrentAniSpeed);
+		CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni("18", 0.3f, false);
 
 		CMain.c_SceneManager.ChangeScene(EScene.eShopScene);
 	}
@@ -492,12 +492,12 @@ public class Main_Game : MonoBehaviour
 	// add for camera adjustment
 	private void ResetCameraTransform()
 	{
-		c._CharacterManager.myCharacter.comp.Set_GroundHeight(0);
+		CCharacter._CharacterManager.myCharacter.comp.Set_GroundHeight(0);
 
 
-		c._CharacterManager.myCharacter.comp.Set_CharPosition(0.0f, 0.0f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_CharPosition(0.0f, 0.0f);
 
-		c._CharacterManager.myCharacter.comp.Set_CharRotation(180.0f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_CharRotation(180.0f);
 
 		if (CGame.g_pCurrCamera)
 		{

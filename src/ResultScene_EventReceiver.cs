@@ -106,9 +106,9 @@ public class ResultScene_EventReceiver : MonoBehaviour {
 
 	void OnDrag(Vector2 vDelta)
 	{
-		if ( this.name == "TextureCharView" && c._CharacterView) 
+		if ( this.name == "TextureCharView" && CCharacter._CharacterView) 
 		{
-			c._CharacterView.RotateCharacter(vDelta);
+			CCharacter._CharacterView.RotateCharacter(vDelta);
 		}
 	} // OnDrag()
 	

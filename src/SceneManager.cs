@@ -351,8 +351,8 @@ public class SceneManager : MonoBehaviour
 	
 	public void CheckLoadCharacter()
 	{
-		c._CharacterManager = gameObject.AddComponent<CharacterManager>();
-		c._CharacterManager.Init();
+		CCharacter._CharacterManager = gameObject.AddComponent<CharacterManager>();
+		CCharacter._CharacterManager.Init();
 		
 		if(InfoPlayer.g_bNewMember || InfoPlayer.g_iMyGender == 0)
 		{
@@ -372,7 +372,7 @@ public class SceneManager : MonoBehaviour
 	
 	public void Create_Gender( ECharGender p_eGender )
 	{
-		c._CharacterManager.Add_Character_Basic ( p_eGender );
+		CCharacter._CharacterManager.Add_Character_Basic ( p_eGender );
 	}
 
 	public void Finish_CreatedCharacter()
@@ -387,7 +387,7 @@ public class SceneManager : MonoBehaviour
 			CharAni.bLookAtEnable = false;
 			CharAni.eFaceEmotion = EFaceEmotion.SMILE;
 			CharAni.wrapMode = WrapMode.PingPong;
-			c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni );
+			CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni );
 		}
 		
 		bundleScript.goAni[23].animation.clip.name = 23.ToString ();
@@ -395,28 +395,28 @@ public class SceneManager : MonoBehaviour
 		CharAni23.bLookAtEnable = false;
 		CharAni23.eFaceEmotion = EFaceEmotion.ANGRYFIX;
 		CharAni23.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni23 );
+		CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni23 );
 		
 		bundleScript.goAni[19].animation.clip.name = 19.ToString ();
 		CInfoTableCharAni CharAni19 = new CInfoTableCharAni(bundleScript.goAni[19].animation.clip, false, false);
 		CharAni19.bLookAtEnable = false;
 		CharAni19.eFaceEmotion = EFaceEmotion.SMILEFIX;
 		CharAni19.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni19 );
+		CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni19 );
 		
 		bundleScript.goAni[18].animation.clip.name = 18.ToString ();
 		CInfoTableCharAni CharAni18 = new CInfoTableCharAni(bundleScript.goAni[18].animation.clip, false, false);
 		CharAni18.bLookAtEnable = true;
 		CharAni18.eFaceEmotion = EFaceEmotion.SMILE;
 		CharAni18.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni18 );
+		CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni18 );
 		
 		bundleScript.goAni[20].animation.clip.name = 20.ToString ();
 		CInfoTableCharAni CharAni20 = new CInfoTableCharAni(bundleScript.goAni[20].animation.clip, false, false);
 		CharAni20.bLookAtEnable = false;
 		CharAni20.eFaceEmotion = EFaceEmotion.SMILE;
 		CharAni20.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni20 );
+		CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni20 );
 		
 		bundleScript.goAni[21].animation.clip.name = 21.ToString ();
 		CInfoTableCharAni CharAni21 = new CInfoTableCharAni(bundleScript.goAni[21].animation.clip, false, false);
@@ -424,14 +424,14 @@ public class SceneManager : MonoBehaviour
 		CharAni21.nLayer = 4;
 		CharAni21.eFaceEmotion = EFaceEmotion.ANGRYFIX;
 		CharAni21.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni21 );
+		CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni21 );
 		
 		bundleScript.goAni[22].animation.clip.name = 22.ToString ();
 		CInfoTableCharAni CharAni22 = new CInfoTableCharAni(bundleScript.goAni[22].animation.clip, false, false);
 		CharAni22.bLookAtEnable = false;
 		CharAni22.eFaceEmotion = EFaceEmotion.SMILEFIX;
 		CharAni22.wrapMode = WrapMode.Loop;
-		c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni22 );
+		CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni22 );
 		
 		CMain.g_bDidCreateCharacter = true;
 	}
@@ -494,7 +494,7 @@ public class SceneManager : MonoBehaviour
 			CharAni.bLookAtEnable = false;
 			CharAni.eFaceEmotion = EFaceEmotion.SMILE;
 			CharAni.wrapMode = WrapMode.PingPong;
-			c._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni );
+			CCharacter._CharacterManager.myCharacter.comp.Add_SpecialAni ( CharAni );
 			
 			listTemporarySpecialDance.Add(CharAni);
 		}
@@ -504,19 +504,19 @@ public class SceneManager : MonoBehaviour
 	{
 		foreach(CInfoTableCharAni charAni in listTemporarySpecialDance)
 		{
-			c._CharacterManager.myCharacter.comp.Remove_Ani ( charAni.strName );
+			CCharacter._CharacterManager.myCharacter.comp.Remove_Ani ( charAni.strName );
 		}
 		listTemporarySpecialDance.Clear();
 	}
 	
 	public void Save_MyItem( bool p_bForce )
 	{
-		if ( c._CharacterManager.myCharacter == null )
+		if ( CCharacter._CharacterManager.myCharacter == null )
 		{
 			return;
 		}
 		
-		string strResult_Item = c._CharacterManager.myCharacter.ToString_listInvenCMyCharItem( p_bForce );
+		string strResult_Item = CCharacter._CharacterManager.myCharacter.ToString_listInvenCMyCharItem( p_bForce );
 		if ( strResult_Item == string.Empty ) // 변경된 아이템이 없는 경우. 성별만 업뎃함.
 		{
 			WWWForm wwwSHA = new WWWForm();
@@ -578,7 +578,7 @@ public class SceneManager : MonoBehaviour
 			int nProductID = Convert.ToInt32 ( strIDs[1] );
 			string strPassthrough = strIDs[2];
 			
-			foreach ( CMyCharItem item in c._CharacterManager.myCharacter.listInvenCMyCharItem )
+			foreach ( CMyCharItem item in CCharacter._CharacterManager.myCharacter.listInvenCMyCharItem )
 			{
 				if ( item.product.nProductId == nProductID )
 				{
@@ -597,7 +597,7 @@ public class SceneManager : MonoBehaviour
 	
 	public void Load_MyItem()
 	{
-		if ( c._CharacterManager.myCharacter != null )
+		if ( CCharacter._CharacterManager.myCharacter != null )
 		{
 			return;
 		}
@@ -618,7 +618,7 @@ public class SceneManager : MonoBehaviour
 	private void PHPDidLoadInventory( CDownManagerItem p_item )
 	{
 		string resultString = (string)p_item.objDownloaded;
-		c._CharacterManager.Create_Character_fromDBString( (ECharGender)InfoPlayer.g_iMyGender, resultString );
+		CCharacter._CharacterManager.Create_Character_fromDBString( (ECharGender)InfoPlayer.g_iMyGender, resultString );
 		Save_MyItem(false);
 		
 		DownAniBundle ();
@@ -629,25 +629,25 @@ public class SceneManager : MonoBehaviour
 	//-- 만들고자 하는 아이템을 보유하고 있는지 확인하고 구매처리를 합니다.
 	public void Create_TriedParts_onDB()
 	{
-		int nProductID = c._CharacterManager.myCharacter.triedParts.nProductId;
+		int nProductID = CCharacter._CharacterManager.myCharacter.triedParts.nProductId;
 		if ( CCharTables.dicCProductTableCharItem.ContainsKey( nProductID ) == false )
 		{
 			return;	
 		}
 		
-		int nPublishingID = c._CharacterManager.myCharacter.triedParts.nPublishingId;
+		int nPublishingID = CCharacter._CharacterManager.myCharacter.triedParts.nPublishingId;
 		
 		string sCreateType = string.Empty;
 		int nCreatePrice = 0;
-		if ( c._CharacterManager.myCharacter.triedParts.nPriceCash > 0 )
+		if ( CCharacter._CharacterManager.myCharacter.triedParts.nPriceCash > 0 )
 		{
 			sCreateType = "MUSIC_COIN";
-			nCreatePrice = c._CharacterManager.myCharacter.triedParts.nPriceCash;
+			nCreatePrice = CCharacter._CharacterManager.myCharacter.triedParts.nPriceCash;
 		}
-		else if ( c._CharacterManager.myCharacter.triedParts.nPricePoint > 0 )
+		else if ( CCharacter._CharacterManager.myCharacter.triedParts.nPricePoint > 0 )
 		{
 			sCreateType = "STAR_POINT";
-			nCreatePrice = c._CharacterManager.myCharacter.triedParts.nPricePoint;
+			nCreatePrice = CCharacter._CharacterManager.myCharacter.triedParts.nPricePoint;
 		}
 		else
 		{
@@ -670,7 +670,7 @@ public class SceneManager : MonoBehaviour
 	private void PHPDidCreateTriedParts( CDownManagerItem item )
 	{
 		string strResult = (string)item.objDownloaded;
-		if ( c._CharacterManager.myCharacter.Add_TriedParts_fromDBString_toInven( strResult ) == true )
+		if ( CCharacter._CharacterManager.myCharacter.Add_TriedParts_fromDBString_toInven( strResult ) == true )
 		{
 			Save_MyItem(false);		
 		}
@@ -702,7 +702,7 @@ public class SceneManager : MonoBehaviour
 	private void PHPDidCreateProduct( CDownManagerItem item )
 	{
 		string strResult = (string)item.objDownloaded;
-		if ( c._CharacterManager.myCharacter.Add_Product_fromDBString_toInven( strResult ) == true )
+		if ( CCharacter._CharacterManager.myCharacter.Add_Product_fromDBString_toInven( strResult ) == true )
 		{
 			Save_MyItem(false);		
 		}
@@ -748,24 +748,24 @@ public class SceneManager : MonoBehaviour
 	public void InitScene( EScene Scene )
 	{	
 		// 캐릭터 hide
-		if ( c._CharacterManager.myCharacter != null )
+		if ( CCharacter._CharacterManager.myCharacter != null )
 		{
-			c._CharacterManager.myCharacter.comp.Play_SpecialAni((18).ToString(), 0.3f, false);
+			CCharacter._CharacterManager.myCharacter.comp.Play_SpecialAni((18).ToString(), 0.3f, false);
 			
 			if ( Scene == EScene.eGameWaitScene || Scene == EScene.eGameScene || Scene == EScene.eMyPageScene || Scene == EScene.eResultScene )
 			{
-				c._CharacterManager.myCharacter.go.SetActiveRecursively( true );
-				c._CharacterManager.myCharacter.comp.Rearrange_Character();
+				CCharacter._CharacterManager.myCharacter.go.SetActiveRecursively( true );
+				CCharacter._CharacterManager.myCharacter.comp.Rearrange_Character();
 				if(INI.UseHighGraphic != 1)
 				{
-					c._CharacterManager.myCharacter.comp.Set_Quality( EachCharacter.eCharacterQuality.LOW );	
+					CCharacter._CharacterManager.myCharacter.comp.Set_Quality( EachCharacter.eCharacterQuality.LOW );	
 				}
 			}
 			else
 			{
-				if ( c._CharacterManager.myCharacter.go != null )
+				if ( CCharacter._CharacterManager.myCharacter.go != null )
 				{
-					c._CharacterManager.myCharacter.go.SetActiveRecursively( false );
+					CCharacter._CharacterManager.myCharacter.go.SetActiveRecursively( false );
 				}
 			}
 		}
@@ -946,7 +946,7 @@ public class SceneManager : MonoBehaviour
 			}
 			IntegrateClass.eSortType = ESortType.NONE;
 			
-			c._CharacterManager = gameObject.AddComponent<CharacterManager>();
+			CCharacter._CharacterManager = gameObject.AddComponent<CharacterManager>();
 			CMain.c_SceneManager.ChangeScene( EScene.eLobbyScene );
 		}
 		else

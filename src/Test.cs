@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Static references; Test assigns _CharacterManager only.
 /// </summary>
-public class c
+public class CCharacter
 {
     public static CharacterManager _CharacterManager;
     public static CharacterView _CharacterView;
@@ -16,13 +16,13 @@ public class Test : MonoBehaviour
     {
         // Init runs before a character is added. Ground height is set before the character is
         // positioned.
-        c._CharacterManager = gameObject.AddComponent<CharacterManager>();
-        if (c._CharacterManager)
+        CCharacter._CharacterManager = gameObject.AddComponent<CharacterManager>();
+        if (CCharacter._CharacterManager)
         {
-            c._CharacterManager.Init();
-            c._CharacterManager.Add_Character_RandomProduct(ECharGender.FEMALE);
-            c._CharacterManager.myCharacter.comp.Set_GroundHeight(0.0f);
-            c._CharacterManager.myCharacter.comp.Set_CharPosition(0.0f, 0.0f);
+            CCharacter._CharacterManager.Init();
+            CCharacter._CharacterManager.Add_Character_RandomProduct(ECharGender.FEMALE);
+            CCharacter._CharacterManager.myCharacter.comp.Set_GroundHeight(0.0f);
+            CCharacter._CharacterManager.myCharacter.comp.Set_CharPosition(0.0f, 0.0f);
         }
     }
 }

@@ -157,8 +157,8 @@ public class TutorialScene : MonoBehaviour
 		_UIRoot = gameObject.GetComponent<UIRoot>();
 		_UIRoot_AutoResize = gameObject.GetComponent<UIRoot_AutoResize>();
 
-		c._CharacterManager.myCharacter.comp.Set_GroundHeight(-10f);
-		c._CharacterManager.myCharacter.comp.Set_CharPosition(0, -3f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_GroundHeight(-10f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_CharPosition(0, -3f);
 
 		// Step1 must run only once, because it adds to _fGap without resetting it.
 		Step1();
@@ -244,7 +244,7 @@ public class TutorialScene : MonoBehaviour
 		// The outfit comes from the gender-specific bonus ID and must exist in
 		// dicCProductTableCharItem.
 		int TutorialBonus = 0;
-		if(c._CharacterManager.myCharacter.eGender == ECharGender.MALE)
+		if(CCharacter._CharacterManager.myCharacter.eGender == ECharGender.MALE)
 		{
 			TutorialBonus = INI.MaleTutorialBonus;
 		}
@@ -256,9 +256,9 @@ public class TutorialScene : MonoBehaviour
 		Texture2D thumb = Resources.Load(product.info.strResourcePath + product.info.strResourceName + "_Thumb") as Texture2D;
 		// The gift is granted only when the inventory is empty. The thumbnail is loaded either way
 		// because both popups show it.
-		if(c._CharacterManager.myCharacter.listInvenCMyCharItem.Count == 0)
+		if(CCharacter._CharacterManager.myCharacter.listInvenCMyCharItem.Count == 0)
 		{
-			c._CharacterManager.myCharacter.Try_Parts(product);
+			CCharacter._CharacterManager.myCharacter.Try_Parts(product);
 			CMain.c_SceneManager.Create_TriedParts_onDB();
 			PopupManager.Add(EPopupManagerSkinType.BEAUTIFUL, new CPopupManagerContent("튜토리얼 완료 선물", product.info.strName + " 획득!", thumb), new CPopupManagerButton("확인"));
 		}
@@ -276,9 +276,9 @@ public class TutorialScene : MonoBehaviour
 		
 		// Enlarged-scene settings for the closing line. DidMusicBundle restores the scale, ground
 		// height and position that Awake set before leaving.
-		c._CharacterManager.myCharacter.go.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
-		c._CharacterManager.myCharacter.comp.Set_GroundHeight(-0.91f);
-		c._CharacterManager.myCharacter.comp.Set_CharPosition(0, -3f);
+		CCharacter._CharacterManager.myCharacter.go.transform.localScale = new Vector3(0.7f, 0.7f, 0.7f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_GroundHeight(-0.91f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_CharPosition(0, -3f);
 
 		_fGap = 0.1f;
 		Invoke("In_TXT7", _fGap);
@@ -846,9 +846,9 @@ public class TutorialScene : MonoBehaviour
 	/// </summary>
 	public void DidMusicBundle(CDownManagerItem item)
 	{
-		c._CharacterManager.myCharacter.go.transform.localScale = new Vector3(1f, 1f, 1f);
-		c._CharacterManager.myCharacter.comp.Set_GroundHeight(-10f);
-		c._CharacterManager.myCharacter.comp.Set_CharPosition(0, -3f);
+		CCharacter._CharacterManager.myCharacter.go.transform.localScale = new Vector3(1f, 1f, 1f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_GroundHeight(-10f);
+		CCharacter._CharacterManager.myCharacter.comp.Set_CharPosition(0, -3f);
 
 		AssetBundle BundleObject = (AssetBundle)item.objDownloaded;
 		if(BundleObject)

@@ -18,7 +18,7 @@ public class StartTests
 			string shown = run.Run("add Test", "wait 1", "show");
 			Assert.Equal(2, shown.Split('\n').Count(l => l.StartsWith("  Char_Item_f_face_")));
 			Assert.DoesNotContain("Not Enough EssentialParts", shown);
-			dynamic manager = run.Get("c", "_CharacterManager");
+			dynamic manager = run.Get("CCharacter", "_CharacterManager");
 			dynamic position = manager.myCharacter.go.transform.position;
 			Assert.True(position.x == 0f && position.z == 0f);
 			// a second character, the first killed, a third: each gets its own id
@@ -38,7 +38,7 @@ public class StartTests
 		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
-			dynamic comp = ((dynamic)run.Get("c", "_CharacterManager")).myCharacter.comp;
+			dynamic comp = ((dynamic)run.Get("CCharacter", "_CharacterManager")).myCharacter.comp;
 			// "21" for 1 s, fading 0.5 s: 0.1 s into its fade-out its weight is 0.8
 			comp.Play_TopLayerAni("21", 1f, 0.5f);
 			run.Run("wait 1.1");
@@ -61,7 +61,7 @@ public class StartTests
 		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
-			dynamic comp = ((dynamic)run.Get("c", "_CharacterManager")).myCharacter.comp;
+			dynamic comp = ((dynamic)run.Get("CCharacter", "_CharacterManager")).myCharacter.comp;
 			dynamic clip = Activator.CreateInstance(run.Type("CInfoTableCharAni"));
 			clip.strEffect1ResourceName = "Effect/Spark";
 			clip.fEffect1SpawnDelay = 0.5f;

@@ -50,7 +50,7 @@ public class TutorialTests
 		using (GameRun run = new GameRun(p_member: GameRun.Returning))
 		{
 			Assert.True(run.Until(() => run.Shows("_panel_Menu")));
-			dynamic me = ((dynamic)run.Get("c", "_CharacterManager")).myCharacter;
+			dynamic me = ((dynamic)run.Get("CCharacter", "_CharacterManager")).myCharacter;
 			dynamic blouse = ((dynamic)run.Get("CCharTables", "dicCProductTableCharItem"))[122801901];
 			me.Try_Parts(blouse);
 			me.Try_Parts(blouse);
